@@ -1,0 +1,484 @@
+using System;
+using System.Windows.Forms;
+using System.Xml.XPath;
+using ikvm.extensions;
+using org.w3c.dom;
+using java.lang;
+using java.util;
+using java.io;
+using java.util.concurrent;
+using java.util.concurrent.atomic;
+using javax.jcr;
+
+
+public partial class CQConnectorInterface
+{
+        // Just in case there is a file in SCC which is not in CMS, don't want the
+        // complete operation to fail.
+        public virtual string GetMissingFileAlert()
+        {
+            return m_executor.GetMissingFileList();
+        }
+
+        public virtual string GetMissingFileAlert(string nodeLocalPath)
+        {
+            return m_executor.GetMissingFileList(nodeLocalPath);
+        }
+
+        // tf file syntax
+        // <nodeLocalPath, lockToken, owner, nodePath>
+        private static string getTokenInfo(string cmsSession, string nodePath, string userID)
+        {
+            var allList = readTokenInfo(cmsSession, userID);
+            return getTokenInfoFromList(cmsSession, nodePath, allList);
+        }
+
+        public virtual void SetShowDamFilesOnly(bool value, string folders)
+        {
+            var enabled = value ? 1 : 0;
+            m_ShowDamFilesOnly = enabled != 0;
+            // An empty or null folder list leaves m_DamFolders null rather than an empty array.
+            m_DamFolders = folders != null && !folders.isEmpty() ? folders.split(",") : null;
+        }
+
+        public virtual void SetSortChildren(bool value)
+        {
+            var enabled = value ? 1 : 0;
+            m_SortChildren = enabled != 0;
+        }
+
+        public virtual void SetAllowedChar(int iAllowedChar, string allowedChars)
+        {
+            m_iAllowedChar = iAllowedChar;
+            m_allowedChars = allowedChars;
+        }
+
+        public virtual bool GetNodeInternalErrorStatus()
+        {
+            // True when the executor reports an internal error code of zero, false for any other
+            // code.
+            return (m_executor.GetInternalError() != 0 ? 0 : 1) != 0;
+        }
+
+        public virtual bool GetNodeInternalErrorStatus(string localFilePath)
+        {
+            return (m_executor.GetInternalError(localFilePath) != 0 ? 0 : 1) != 0;
+        }
+
+        public virtual void SetNodeIsLockedMsg(string msg)
+        {
+            CQConnectorUtil.SetNodeIsLockedMessage(msg);
+        }
+
+        public virtual void SetLogging(bool value)
+        {
+            var enabled = value ? 1 : 0;
+            CQConnectorUtil.m_enableLogging = enabled != 0;
+        }
+
+        public virtual void SetMaxThreads(int value)
+        {
+            CQConnectorUtil.WriteStackToLog(new StringBuilder("SETTING MAX THREADS VALUE TO: ").append(value)
+                .toString());
+            // Values are clamped to the range 1 to 100, so 0 or a negative becomes 1 and 250
+            // becomes 100.
+            if (value < 1)
+                MYTHREADS = 1;
+            else if (value > 100)
+                MYTHREADS = 100;
+            else
+                MYTHREADS = value;
+        }
+
+        public static string[] GetNewNodeSetAsStringList()
+        {
+            string[] nodePaths = null;
+            try
+            {
+                // The set is copied into an array first; the log loop and the return value both
+                // use that copy.
+                nodePaths = (string[]) m_newNodePathSet.toArray(new string[m_newNodePathSet.size()]);
+                var paths = nodePaths;
+                var count = paths.Length;
+                for (var index = 0; index < count; index++)
+                {
+                    var path = paths[index];
+                    CQConnectorUtil.WriteStringToLog(new StringBuilder("GetNewNodeSetAsStringList: ").append(path)
+                        .append(" ").toString());
+                }
+
+                var thisArray = nodePaths;
+                return thisArray;
+            }
+            catch (System.Exception ex)
+            {
+                var error = ex;
+                CQConnectorUtil.WriteStackToLog(error);
+                // On failure the error is recorded and whatever was assigned before the exception
+                // is returned, which can be null.
+                SetErrorMessage(error.getMessage());
+            }
+
+            return nodePaths;
+        }
+
+        public virtual void SetNodeNameHasInvalidCharsMsg(string msg)
+        {
+            CQConnectorUtil.SetNodeNameHasInvalidCharsMsg(msg);
+        }
+
+        public virtual string CQGetMissingNodePath(string cmsSession, string nodePath, string depNodeName)
+        {
+            var cqNode = new CQNode(cmsSession, null, nodePath, MyHttpClient.GetUserID(cmsSession));
+            var dependents = cqNode.getFmDependents().iterator();
+            while (dependents.hasNext())
+            {
+                var dependent = (string) dependents.next();
+                // The match is a plain substring test, so a name contained in a longer dependent
+                // path also matches.
+                if (dependent.Contains(depNodeName))
+                {
+                    // The dependent path is resolved against the folder of nodePath, the part up
+                    // to and including the last '/'.
+                    var p_IsModFileToCMS = relativizeNodePath(nodePath.substring(0,
+                                                               nodePath.lastIndexOf("/") + 1), dependent);
+                    // Only the first matching dependent that is absent on the server is returned;
+                    // matching dependents that exist are skipped.
+                    if (!MyHttpClient.PathExists(cmsSession, p_IsModFileToCMS)) return p_IsModFileToCMS;
+                }
+            }
+
+            return null;
+        }
+
+        public virtual bool IsNodeIsCheckedOutByCurrentUser(string cmsSession, string nodePath)
+        {
+            CQConnectorUtil.WriteStringToLog(new StringBuilder("{IsNodeIsCheckedOutByCurrentUser} ")
+            .append(cmsSession).append(" ").append(nodePath).toString());
+            var cqNode = new CQNode(cmsSession, null, nodePath, MyHttpClient.GetUserID(cmsSession));
+            CQConnectorUtil.WriteStringToLog(new StringBuilder("{IsNodeIsCheckedOutByCurrentUser} node")
+            .append(cqNode.getPath()).append(" is checkout value ").append(cqNode.isCheckedOutByCurrentUser()).toString());
+            return cqNode.isCheckedOutByCurrentUser();
+        }
+
+        public virtual bool IsNodeIsCheckedOut(string cmsSession, string nodePath)
+        {
+
+            CQConnectorUtil.WriteStringToLog(new StringBuilder("{IsNodeIsCheckedOut} ")
+                .append(cmsSession).append(" ").append(nodePath).toString());
+            var cqNode = new CQNode(cmsSession, null, nodePath, MyHttpClient.GetUserID(cmsSession));
+
+            CQConnectorUtil.WriteStringToLog(new StringBuilder("{IsNodeIsCheckedOut} node")
+                .append(cqNode.getPath()).append(" is checkout value ").append(cqNode.isCheckedOut()).toString());
+            return cqNode.isCheckedOut();
+        }
+
+        public virtual void SetMissingFileMessage(string message)
+        {
+            m_missingFileMessage = message;
+        }
+
+        public virtual void SetExplicitLockUnlockMenus(bool value)
+        {
+            var enabled = value ? 1 : 0;
+            CQConnectorUtil.m_enableExplicitLockUnlockMenus = enabled != 0;
+        }
+
+        public virtual bool LockNode(string cmsSession, string nodePath)
+        {
+            try
+            {
+                CQConnectorUtil.WriteStringToLog(new StringBuilder().append("LockNode :: Customisation")
+                .append(cmsSession).append(" ").append(nodePath).toString());
+                var userID = MyHttpClient.GetUserID(cmsSession);
+                // A quick operation bypasses the local lock-token list: the token is neither
+                // stored after locking nor looked up before unlocking.
+                var isQuickOperation = CQShouldIgnoreLockTokens(cmsSession, nodePath) ? 1 : 0;
+                var text = lockNode(cmsSession, nodePath, userID, isQuickOperation != 0);
+                CQConnectorUtil.WriteStringToLog(new StringBuilder().append("LockNode :: lockToken ")
+                .append(text).toString());
+                if (text != null)
+                {
+                    if (isQuickOperation == 0)
+                    {
+                        // The node path is stored both as the local path and the node path of the
+                        // token entry, and the token file is written straight after so the token
+                        // outlives this session.
+                        appendLockToken(nodePath, text, userID, nodePath);
+                        WriteTokenInfo(cmsSession, userID);
+                    }
+                    return true;
+                }
+            }
+            catch (System.Exception ex)
+            {
+                var error = ex;
+                CQConnectorUtil.WriteStackToLog(error, nodePath);
+                SetErrorMessage(error.getMessage());
+            }
+            return false;
+        }
+
+        public virtual bool UnlockNode(string cmsSession, string nodePath)
+        {
+
+            try
+            {
+                CQConnectorUtil.WriteStringToLog(new StringBuilder().append("UnlockNode :: nodePath ")
+                .append(nodePath).toString());
+                var userID = MyHttpClient.GetUserID(cmsSession);
+                var isQuickOperation = CQShouldIgnoreLockTokens(cmsSession, nodePath) ? 1 : 0;
+                // An empty list stands in for the token list on quick operations, so the logging
+                // below works the same on both paths.
+                var list = isQuickOperation != 0 ? new ArrayList() : getLockTokenInfo(cmsSession, userID);
+                CQConnectorUtil.WriteStringToLog(new StringBuilder().append("UnlockNode :: tokens ")
+                .append(CQConnectorUtil.ListToString((List) list)).toString());
+                if (isQuickOperation == 0)
+                {
+                    
+                        var unlockNodeInfo = cmsSession;
+                        var fileInManifest = nodePath;
+                        var tokens = (List) list;
+                        var p_hd2d_token = getTokenInfoFromList(unlockNodeInfo, fileInManifest, tokens);
+                        CQConnectorUtil.WriteStringToLog(new StringBuilder("UnlockNode :: getTokenInfoFromList ").append(p_hd2d_token).toString());
+                        // Without a stored token for this node the unlock is not attempted and the
+                        // method returns false.
+                        if (p_hd2d_token != null
+                            && unlockNode(cmsSession, nodePath, p_hd2d_token, isQuickOperation != 0))
+                        {
+                            // The released token is recorded with a zero value before the token
+                            // file is rewritten by RemoveToken.
+                            CQNodeToken.GetNodeTokenList().add(new CQNodeToken(nodePath, p_hd2d_token, userID, 0L));
+                            // After a successful unlock the local copy is made read-only, so it
+                            // cannot be edited without locking again.
+                            CQConnectorUtil.makeLocalFileReadOnly(new StringBuilder().append(m_currentDir).append(nodePath)
+                                .toString());
+                            CQConnectorUtil.WriteStringToLog(new StringBuilder("UnlockNode :: makeLocalFileReadOnly ").append(m_currentDir).append(nodePath).toString());
+                            RemoveToken(cmsSession, userID);
+                            return true;
+                        }
+                }
+                else if (unlockNode(cmsSession, nodePath, null, isQuickOperation != 0))
+                {
+                    CQConnectorUtil.WriteStringToLog(new StringBuilder("UnlockNode :: makeLocalFileReadOnly ").append(m_currentDir).append(nodePath).toString());
+                    CQConnectorUtil.makeLocalFileReadOnly(new StringBuilder().append(m_currentDir).append(nodePath)
+                        .toString());
+                    return true;
+                }
+            }
+            catch (System.Exception ex)
+            {
+                var error = ex;
+                CQConnectorUtil.WriteStackToLog(error, nodePath);
+                SetErrorMessage(error.getMessage());
+            }
+
+            return false;
+        }
+
+        public virtual string CQNodeGetLocalFilePathViewOnly(string cmsSession, string nodePath)
+        {
+            // The view-only path uses backslashes, so "/a/b.xml" under the view-only directory
+            // becomes "...\a\b.xml".
+            return (new StringBuilder().append(CQConnectorUtil.getViewOnlyApplicationDir(cmsSession)).append(nodePath))
+                .toString().replace('/', '\\');
+        }
+
+        public virtual string CQGetReviewComments(string cmsSession, string filePath)
+        {
+            // An empty CMS path means the file has no counterpart in the repository; the review
+            // calls below then return empty, false or 0 without contacting the server.
+            var cmsFilePathFromFilePath = getCmsFilePathFromFilePath(cmsSession, filePath);
+            if (cmsFilePathFromFilePath.Length != 0)
+                return MyHttpClient.GetReviewComments(cmsSession, cmsFilePathFromFilePath);
+            return "";
+        }
+
+        public virtual bool CQStartReviewComments(string cmsSession, string filePath)
+        {
+            var cmsFilePathFromFilePath = getCmsFilePathFromFilePath(cmsSession, filePath);
+            return cmsFilePathFromFilePath.Length != 0 && MyHttpClient.StartReviewComments(cmsSession, cmsFilePathFromFilePath);
+        }
+
+        public virtual bool CQAddReviewComment(string cmsSession, string filePath, string comment)
+        {
+            var cmsFilePathFromFilePath = getCmsFilePathFromFilePath(cmsSession, filePath);
+            return cmsFilePathFromFilePath.Length != 0 && MyHttpClient.AddReviewComment(cmsSession, cmsFilePathFromFilePath, comment);
+        }
+
+        public virtual bool CQAddReviewReply(string cmsSession, string filePath, string commentId, string reply)
+        {
+            var cmsFilePathFromFilePath = getCmsFilePathFromFilePath(cmsSession, filePath);
+            return cmsFilePathFromFilePath.Length != 0 && MyHttpClient.AddReviewReply(cmsSession, cmsFilePathFromFilePath, commentId, reply);
+        }
+
+        public virtual List CQGetSearchResults(string cmsSession, string path, string query)
+        {
+            return MyHttpClient.GetSearchResults(cmsSession, path, query);
+        }
+
+        public virtual int CQIsUnderReview(string cmsSession, string filePath)
+        {
+            var cmsFilePathFromFilePath = getCmsFilePathFromFilePath(cmsSession, filePath);
+            if (cmsFilePathFromFilePath.Length != 0)
+                return MyHttpClient.IsUnderReview(cmsSession, cmsFilePathFromFilePath);
+            return 0;
+        }
+
+        public virtual bool CQCommentStatusChange(string cmsSession, string filePath, string commentId, string status)
+        {
+            var cmsFilePathFromFilePath = getCmsFilePathFromFilePath(cmsSession, filePath);
+            return cmsFilePathFromFilePath.Length != 0 && MyHttpClient.CommentStatusChange(cmsSession, cmsFilePathFromFilePath, commentId, status);
+        }
+
+        public virtual string CQGetServerURL(string cmsSession)
+        {
+            return MyHttpClient.GetServerURL(cmsSession);
+        }
+
+        private static int versionCompare(string version1, string version2)
+        {
+            var array = version1.split("\\.");
+            var array2 = version2.split("\\.");
+            var p = 0;
+            while (p < array.Length && p < array2.Length && array[p].equals(array2[p])) p++;
+            if (p < array.Length && p < array2.Length)
+            {
+                // Components are compared as integers, so "1.10" ranks above "1.9"; a non-numeric
+                // component at this position makes Integer.valueOf throw.
+                var integer = Integer.valueOf(array[p]).compareTo(Integer.valueOf(array2[p]));
+                return Integer.signum(integer);
+            }
+            // When one version is a prefix of the other, the longer one ranks higher, so "1.2.1"
+            // is above "1.2" and "1.2" is above "1.2.0"... Only equal-length fully matching
+            // versions give 0.
+            return Integer.signum(array.Length - array2.Length);
+        }
+
+        public virtual string GetCQApplicationDataDir()
+        {
+            CQConnectorUtil.WriteStringToLog(new StringBuilder().append("GetDefaultUserArea")
+                .append(CQConnectorUtil.GetDefaultUserArea()).toString());
+            return CQConnectorUtil.GetDefaultUserArea();
+        }
+
+        public virtual void SetupProxySettings(string proxyType, string server, string port)
+        {
+            try
+            {
+                CQConnectorUtil.AlwaysWriteStringToLog(
+                    "================================================================STARTING SESSION ================================================================================================");
+                CQConnectorUtil.AlwaysWriteStringToLog("SetupProxySettings");
+                CQConnectorUtil.AlwaysWriteStringToLog(proxyType);
+                CQConnectorUtil.AlwaysWriteStringToLog(server);
+                CQConnectorUtil.AlwaysWriteStringToLog(port);
+                // Proxy setup is skipped when either the type or the server is missing or empty,
+                // leaving the current proxy settings unchanged.
+                if (proxyType == null || server == null)
+                {
+                    CQConnectorUtil.WriteStringToLog("proxyType or server is null");
+                    return;
+                }
+                if (proxyType.isEmpty() || server.isEmpty())
+                {
+                    CQConnectorUtil.WriteStringToLog("proxyType or server length =0");
+                    return;
+                }
+                if (port == null)
+                {
+                    CQConnectorUtil.AlwaysWriteStringToLog("checking port");
+                    // A missing port defaults to 80, but an empty port string is passed on as it
+                    // is.
+                    port = "80";
+                }
+                CQConnectorUtil.AlwaysWriteStringToLog("SetupProxySettings");
+                CQConnectorUtil.AlwaysWriteStringToLog(new StringBuilder("proxyType  ").append(proxyType).toString());
+                CQConnectorUtil.AlwaysWriteStringToLog(new StringBuilder("server ").append(server).toString());
+                CQConnectorUtil.AlwaysWriteStringToLog(new StringBuilder("port ").append(port).toString());
+                MyHttpClient.SetProxyInfo(proxyType, server, port);
+            }
+            catch (System.Exception ex)
+            {
+                var error = ex;
+                CQConnectorUtil.WriteStackToLog(error);
+            }
+        }
+
+        internal static string AccessCheckoutFiles(CQConnectorInterface connector, string cmsSession, CQNode node, string nodePath,
+                          bool dynamicRules, string option, bool added, bool quickOperation, bool recursive)
+        {
+            var isDynamicRules = dynamicRules ? 1 : 0;
+            var isAdded = added ? 1 : 0;
+            var isQuickOperation = quickOperation ? 1 : 0;
+            var isRecursive = recursive ? 1 : 0;
+            return connector.checkoutFiles(cmsSession, node, nodePath, isDynamicRules != 0, option, isAdded != 0, isQuickOperation != 0, isRecursive != 0);
+        }
+
+        internal static CQExecutorService AccessExecutor()
+        {
+            return m_executor;
+        }
+
+        internal static bool AccessAllNodeCancelCheckout(CQConnectorInterface connector, string cmsSession, CQNode node, string nodePath,
+                        string option, bool dynamicRules, bool creating, List nodes, bool recursive)
+        {
+            var isDynamicRules = dynamicRules ? 1 : 0;
+            var creatingNode = creating ? 1 : 0;
+            var isRecursive = recursive ? 1 : 0;
+            return connector.allNodeCancelCheckout(cmsSession, node, nodePath, option, isDynamicRules != 0, creatingNode != 0, nodes, isRecursive != 0);
+        }
+
+        internal static bool AccessNodeTryCheckout(CQConnectorInterface connector, string cmsSession, CQNode node, string nodePath,
+                        bool creating, string firstOption, string secondOption, bool quickOperation)
+        {
+            var creatingNode = creating ? 1 : 0;
+            var isQuickOperation = quickOperation ? 1 : 0;
+            return connector.NodeTryCheckout(cmsSession, node, nodePath, creatingNode != 0, firstOption, secondOption, isQuickOperation != 0);
+        }
+
+        internal static void AccessSetUploadMainNodePath(string nodePath)
+        {
+            m_uploadMainNodePath = nodePath;
+        }
+
+        internal static void AccessExecuteUploadTask(string cmsSession, CQNode node, string nodePath, string localPath,
+                        string userID, string[] files, bool dynamicRules, string option)
+        {
+            var isDynamicRules = dynamicRules ? 1 : 0;
+            executeUploadTask(cmsSession, node, nodePath, localPath, userID, files, isDynamicRules != 0, option);
+        }
+
+        internal static void AccessRemoveFilesFromCQ(CQConnectorInterface connector, string cmsSession, CQNode node, bool recursive,
+                        AtomicBoolean result)
+        {
+            var isRecursive = recursive ? 1 : 0;
+            connector.removeFilesFromCQ(cmsSession, node, isRecursive != 0, result);
+        }
+
+        internal static string AccessRelativizeNodePath(string basePath, string nodePath)
+        {
+            return CQConnectorInterface.relativizeNodePath(basePath, nodePath);
+        }
+
+        internal static bool AccessFileAlreadyProcessed(CQConnectorInterface connector, string path)
+        {
+            return connector.fileAlreadyProcessed(path);
+        }
+
+        internal static string AccessMissingFileMessage()
+        {
+            return m_missingFileMessage;
+        }
+
+        internal static ConcurrentHashMap AccessNodePathMapCheckCylicDependancyDep()
+        {
+            return m_nodePathMapCheckCylicDependancyDep;
+        }
+
+        internal static void AccessGetDependencyData(CQConnectorInterface connector, CQNode node, string nodePath, Document document,
+                        bool recurseDep, ConcurrentHashSet nodePathSet)
+        {
+            var isRecurseDep = recurseDep ? 1 : 0;
+            connector.getDependencyData(node, nodePath, document, isRecurseDep != 0, nodePathSet);
+        }
+}

@@ -1,0 +1,463 @@
+using System;
+using javax.jcr;
+
+public partial class CQConnectorInterface
+{
+	public static void AddToMissingFile(string file, string nodeLocalPath)
+	{
+		CQConnectorUtil.WriteStringToLog("  {AddToMissingFile}", nodeLocalPath);
+		try
+		{
+			// The input is treated as a URI. When it cannot be parsed or resolved, the raw string
+			// is recorded instead so that the entry is not lost.
+			java.io.File file2 = new java.io.File(new java.net.URI(file));
+			m_executor.AddToMissingFileList(file2.getCanonicalPath() + "\n", nodeLocalPath);
+		}
+		catch (Exception)
+		{
+			CQConnectorUtil.WriteStringToLog(" EXCEPTION {AddToMissingFile}", nodeLocalPath);
+			m_executor.AddToMissingFileList(file + "\n", nodeLocalPath);
+		}
+	}
+
+	private static void enableLocking2(string user, string newNodePath)
+	{
+		java.util.ArrayList arrayList = new java.util.ArrayList();
+		arrayList.add(MIX_VERSIONABLE);
+		arrayList.add(MIX_LOCKABLE);
+		CQConnectorUtil.WriteStringToLog("enableLocking2 :: " + newNodePath + " " + CQConnectorUtil.ArrayListToString(arrayList));
+		// This replaces any mixin list already queued for this path with versionable plus
+		// lockable.
+		m_propertyMap.put(newNodePath + "/jcr:mixinTypes", arrayList);
+	}
+
+	private static void setFMDependentProperty(string user, CQNode node, string newNodePath, string[] dependency, bool isdebug)
+	{
+		try
+		{
+			// This logs node.getPath() before the null check, so a null node throws here, and the
+			// throw is caught and logged below.
+			CQConnectorUtil.WriteStringToLog("setFMDependentProperty  node" + node.getPath() + " newNodesPath " + newNodePath + " dependency" + dependency.ToString());
+			if (node == null || !node.exists())
+			{
+				return;
+			}
+			// Dependents build up under "<path>/jcr:content/<FM_DEPENDENTS>" in the pending
+			// property map. Repeat calls append to the list and never replace it.
+			string text = newNodePath + "/" + JCR_CONTENT + "/" + FM_DEPENDENTS;
+			CQConnectorUtil.WriteStringToLog("{setFMDependentProperty}  key " + text);
+			if (dependency == null || dependency.Length <= 0)
+			{
+				return;
+			}
+			for (int i = 0; i < dependency.Length; i++)
+			{
+				if (!m_propertyMap.containsKey(text))
+				{
+					m_propertyMap.put(text, new java.util.ArrayList());
+				}
+				java.util.ArrayList arrayList = (java.util.ArrayList)m_propertyMap.@get(text);
+				arrayList.add(dependency[i]);
+				CQConnectorUtil.WriteStringToLog("{setFMDependentProperty}  list " + CQConnectorUtil.ArrayListToString(arrayList));
+			}
+		}
+		catch (Exception ex)
+		{
+			CQConnectorUtil.WriteStackToLog(getStackTrace(ex));
+		}
+	}
+
+	public static string getStackTrace(Exception t)
+	{
+		java.io.StringWriter stringWriter = new java.io.StringWriter();
+		java.lang.Throwable.instancehelper_printStackTrace(t, new java.io.PrintWriter(stringWriter));
+		return stringWriter.toString();
+	}
+
+	private static void dumpNodeMap()
+	{
+	}
+
+	private static void nodeInternalError(string msg)
+	{
+		m_executor.InternalError(msg);
+	}
+
+	public static void SetErrorMessage(string errMsg, string nodeLocalPath)
+	{
+		m_executor.AddTaskMessage(errMsg, nodeLocalPath);
+	}
+
+	private static string getTokenInfoFromList(string user, string path, java.util.List lockList)
+	{
+		if (lockList == null)
+		{
+			return null;
+		}
+		for (int i = 0; i < lockList.size(); i++)
+		{
+			// Each entry reads "path::token" or "path::token::creationTime". An entry with no "::"
+			// makes IndexOf return -1 and Substring throw, so every entry must carry one.
+			string text = (string)lockList.@get(i);
+			int num = text.IndexOf("::");
+			string path2 = text.Substring(0, num);
+			if (path2.Equals(path))
+			{
+				// Only the first entry whose path equals the requested path counts. The token runs
+				// to the last "::", so a token that itself holds "::" stays whole when a time
+				// follows it.
+				text = text.Substring(num + 2);
+				int num2 = text.LastIndexOf("::");
+				if (num2 != -1)
+				{
+					return text.Substring(0, num2);
+				}
+				return text;
+			}
+		}
+		return null;
+	}
+
+	private long getCreationTimeInfo(string user, string path, java.util.List lockList)
+	{
+		if (lockList == null)
+		{
+			return 0L;
+		}
+		for (int i = 0; i < lockList.size(); i++)
+		{
+			string text = (string)lockList.@get(i);
+			int num = text.IndexOf("::");
+			string path2 = text.Substring(0, num);
+			if (path2.Equals(path))
+			{
+				text = text.Substring(num + 2);
+				int num2 = text.LastIndexOf("::");
+				if (num2 != -1)
+				{
+					// The part after the last "::" must parse as a long or Parse throws. For
+					// "a/b::tok::1700" this returns 1700, and for "a/b::tok" it returns 0.
+					return long.Parse(text.Substring(num2 + 2));
+				}
+				return 0L;
+			}
+		}
+		return 0L;
+	}
+
+	private static bool unlockNode(string user, string nodePath, string lockToken, bool forceDeleteNode)
+	{
+		// A forced unlock ignores the token. Without force, a null or empty token returns false
+		// before any request is sent.
+		int num = ((forceDeleteNode != false) ? 1 : 0);
+		CQConnectorUtil.WriteStringToLog("  {unlockNode} nodePath lockToken" + nodePath + lockToken);
+		if (num == 0)
+		{
+			if (lockToken == null || lockToken.Length == 0)
+			{
+				return false;
+			}
+			CQConnectorUtil.WriteStringToLog("Unlocking using token: " + lockToken, nodePath);
+		}
+		else
+		{
+			CQConnectorUtil.WriteStringToLog("Unlocking without using token", nodePath);
+		}
+		int num2 = (MyHttpClient.UnlockNode(user, nodePath, lockToken, num != 0) ? 1 : 0);
+		if (num2 != 0)
+		{
+			CQConnectorUtil.WriteStringToLog("Unlocking Success", nodePath);
+		}
+		else
+		{
+			CQConnectorUtil.WriteStringToLog("Unlocking Failure", nodePath);
+		}
+		return num2 != 0;
+	}
+
+	private void executeCancelCheckout(string user, CQNode node, string newNodePath, bool isDeleted, string lockToken, java.util.List lockTokenList, bool skipCreationTime)
+	{
+		int num = (skipCreationTime ? 1 : 0);
+		int num2 = ((isDeleted != false) ? 1 : 0);
+		// The loop never runs twice. Every path through it ends in return or break, so it acts as
+		// a single try block.
+		while (true)
+		{
+			try
+			{
+				int num3 = 0;
+				int num4 = 0;
+				string text = new java.lang.StringBuilder().append((object)m_currentDir).append(newNodePath).toString();
+				string text2 = null;
+				if (num == 0)
+				{
+					text2 = getTokenInfoFromList(user, newNodePath, lockTokenList);
+					CQConnectorUtil.WriteStringToLog("  {executeCancelCheckout} Get token = " + text2, newNodePath);
+					if (text2 == null)
+					{
+						CQConnectorUtil.WriteStringToLog("  {executeCancelCheckout} !!! No Lock Token Supplied !!! ", newNodePath);
+						// With no token, the code only resets the local copy when the lock/unlock
+						// menu is disabled. Otherwise it does nothing at all.
+						if (!CQConnectorUtil.IsLockUnLockMenuDisabled())
+						{
+							return;
+						}
+						CQConnectorUtil.WriteStringToLog("  {executeCancelCheckout} Delete local file", newNodePath);
+						CQConnectorUtil.deleteLocalFile(new java.lang.StringBuilder().append((object)m_currentDir).append(newNodePath).toString());
+						CQConnectorUtil.WriteStringToLog("  {executeCancelCheckout} Update local file", newNodePath);
+						node.setCheckedOutByCurrentUser(false);
+						downloadContent2(user, node, newNodePath, true, false);
+						return;
+					}
+				}
+				if (num2 != 0)
+				{
+					java.io.File file = new java.io.File(text);
+					// A lock entry with no time gives 0. That makes any existing local file count
+					// as newer, so unlocking is skipped.
+					long num5 = getCreationTimeInfo(user, newNodePath, lockTokenList);
+					long num6 = (file.exists() ? file.lastModified() : 0);
+					// When a deleted entry's local file changed after the recorded creation time,
+					// the lock and the local copy are left alone, which keeps the newer local
+					// edits.
+					if (num5 < num6)
+					{
+						num3 = 1;
+					}
+				}
+				if (num3 == 0)
+				{
+					CQConnectorUtil.WriteStringToLog("  {executeCancelCheckout} Is checked out by current user?", newNodePath);
+					if (node.isCheckedOutByCurrentUser())
+					{
+						CQConnectorUtil.WriteStringToLog("  {executeCancelCheckout} Trying to unlock", newNodePath);
+						// When creation time is skipped, no token is looked up, so text2 is null
+						// and the unlock must go through without a token.
+						if (unlockNode(user, node.getPath(), text2, num != 0))
+						{
+							if (num == 0)
+							{
+								// The released token is recorded only when a token was actually
+								// used.
+								CQNodeToken.GetNodeTokenList().add(new CQNodeToken(newNodePath, text2, lockToken, 0L));
+							}
+							num4 = 1;
+						}
+					}
+					if (num4 != 0)
+					{
+						CQConnectorUtil.WriteStringToLog("  {executeCancelCheckout} Delete local file", newNodePath);
+						CQConnectorUtil.deleteLocalFile(new java.lang.StringBuilder().append((object)m_currentDir).append(newNodePath).toString());
+						CQConnectorUtil.WriteStringToLog("  {executeCancelCheckout} Update local file", newNodePath);
+						node.setCheckedOutByCurrentUser(false);
+						downloadContent2(user, node, newNodePath, true, false);
+						break;
+					}
+				}
+				break;
+			}
+			catch (Exception ex)
+			{
+				CQConnectorUtil.WriteStackToLog(ex, newNodePath);
+				break;
+			}
+		}
+	}
+
+	private bool allNodeCancelCheckout(string user, CQNode node, string newNodePath, string lockToken, bool isLocked, bool isDeleted, java.util.List lockTokenList, bool skipCreationTime)
+	{
+		int num = (isDeleted ? 1 : 0);
+		int num2 = (skipCreationTime ? 1 : 0);
+		int num3 = (isLocked ? 1 : 0);
+		try
+		{
+			// Each path is claimed under the lock before any work is done. This stops cyclic or
+			// shared dependents from being cancelled twice or recursing without end, and a repeat
+			// path counts as success.
+			lock (m_nodePathMap)
+			{
+				if (m_nodePathMap.contains(newNodePath))
+				{
+					CQConnectorUtil.WriteStringToLog("  {allNodeCancelCheckout} Cache Hit Successful", newNodePath);
+					return true;
+				}
+				m_nodePathMap.@add(newNodePath);
+				dumpNodeMap();
+				CQConnectorUtil.WriteStringToLog("  {allNodeCancelCheckout} Cache not hit. Adding...", newNodePath);
+			}
+			executeCancelCheckout(user, node, newNodePath, num != 0, lockToken, lockTokenList, num2 != 0);
+			// Dependents are followed only for locked entries, and each dependent is processed
+			// with the same flags.
+			if (num3 != 0)
+			{
+				java.util.List fmDependents = node.getFmDependents();
+				if (fmDependents != null && fmDependents.size() != 0)
+				{
+					java.util.Iterator iterator = fmDependents.iterator();
+					while (iterator.hasNext())
+					{
+						// Dependents are resolved against the parent folder of this node. For
+						// "/a/b/c.fm" and dependent "d.fm" the path is "/a/b/d.fm".
+						string text = newNodePath.Substring(0, newNodePath.LastIndexOf("/") + 1) + (string)iterator.next();
+						CQNode cQNode = new CQNode(user, (Node)null, text, lockToken);
+						// Dependents missing from the repository are skipped and do not fail the
+						// whole cancel.
+						if (!cQNode.exists())
+						{
+							continue;
+						}
+						allNodeCancelCheckout(user, cQNode, text, lockToken, num3 != 0, num != 0, lockTokenList, num2 != 0);
+					}
+				}
+			}
+		}
+		catch (Exception ex)
+		{
+			CQConnectorUtil.WriteStackToLog(ex, newNodePath);
+			SetErrorMessage(ex.Message);
+			return false;
+		}
+		return true;
+	}
+
+	private static bool enableLocking(string user, string newNodePath)
+	{
+		try
+		{
+			CQConnectorUtil.WriteStringToLog("enableLocking :: Update mixing");
+			if (MyHttpClient.UpdateMixinProperties(user, newNodePath))
+			{
+				return true;
+			}
+		}
+		catch (Exception ex)
+		{
+			CQConnectorUtil.WriteStackToLog(ex, newNodePath);
+		}
+		return false;
+	}
+
+	public virtual string CQNodeGetLocalFilePath(string cmsSession, string nodePath)
+	{
+		// The path is turned into a Windows path by swapping every '/' for '\\'.
+		return new java.lang.StringBuilder().append((object)CQConnectorUtil.getWorkingApplicationDir(cmsSession)).append(nodePath).toString().Replace('/', '\\');
+	}
+
+	private static string lockNode(string user, string nodePath, string lockToken, bool skipLocking, bool tryToSteal)
+	{
+		int num = (skipLocking ? 1 : 0);
+		int num2 = (tryToSteal ? 1 : 0);
+		if (num != 0)
+		{
+			return null;
+		}
+		return lockNode(user, nodePath, lockToken, num2 != 0);
+	}
+
+	private static void setListOfMissingFile(string file)
+	{
+		m_executor.AddToMissingFileList(file);
+	}
+
+	private void appendLockToken(string newNodePath, string fromNodePath, string token, string lockToken)
+	{
+		CQNodeToken.GetNodeTokenList().add(new CQNodeToken(newNodePath, fromNodePath, token, lockToken));
+	}
+
+	private string RemoveReadOnlyLock(string user, CQNode node, string newNodePath, bool isDeleted, bool skipRelease)
+	{
+		int num = ((skipRelease != false) ? 1 : 0);
+		int num2 = (isDeleted ? 1 : 0);
+		string path = new java.lang.StringBuilder().append((object)m_currentDir).append(newNodePath).toString().Replace('/', '\\');
+		CQConnectorUtil.WriteStringToLog("{RemoveReadOnlyLock} newFilePath" + path);
+		java.io.File file = new java.io.File(path);
+		if (!node.exists())
+		{
+			CQConnectorUtil.WriteStringToLog("{RemoveReadOnlyLock} no object return");
+			return null;
+		}
+		int num3 = 0;
+		// The local file is made read-only when the release is skipped, when the entry is deleted,
+		// or when someone else has it checked out. Otherwise it is made writable.
+		if (num != 0 || num2 != 0 || (node.isCheckedOut() && !node.isCheckedOutByCurrentUser()))
+		{
+			CQConnectorUtil.WriteStringToLog(" RemoveReadOnlyLock readOnly = true");
+			num3 = 1;
+		}
+		if (file.exists())
+		{
+			CQConnectorUtil.WriteStringToLog(" RemoveReadOnlyLock file.exists");
+			file.setWritable(num3 == 0);
+			CQConnectorUtil.WriteStringToLog(new java.lang.StringBuilder(" RemoveReadOnlyLock file.setWritable to ").append(num3 == 0).toString());
+			CQConnectorUtil.WriteStringToLog(" RemoveReadOnlyLock" + path);
+			// The path is returned whether or not the file exists, and null is returned only when
+			// the node is missing.
+			return path;
+		}
+		CQConnectorUtil.WriteStringToLog(" RemoveReadOnlyLock file does not exist" + path);
+		return path;
+	}
+
+	public static void printStringMap(ConcurrentHashSet currentMap)
+	{
+		if (!CQConnectorUtil.DEBUGLOGGING)
+		{
+			return;
+		}
+		try
+		{
+			if (currentMap == null || currentMap.size() <= 0)
+			{
+				return;
+			}
+			// The set is copied to an array first so that logging works on a fixed snapshot.
+			string[] array = (string[])currentMap.toArray(new string[currentMap.size()]);
+			string[] array2 = array;
+			foreach (string text in array2)
+			{
+				CQConnectorUtil.WriteStringToLog(new java.lang.StringBuilder("printStringMap: ").append(text).append(" ").toString());
+			}
+			return;
+		}
+		catch (Exception ex)
+		{
+			CQConnectorUtil.WriteStackToLog(ex);
+			SetErrorMessage(ex.Message);
+		}
+	}
+
+	private bool IsnodeIsSeen(string newNodePath)
+	{
+		try
+		{
+			if (m_nodePathMapCheckCylicDependancy.containsKey(newNodePath))
+			{
+				return true;
+			}
+		}
+		catch (Exception)
+		{
+		}
+		return false;
+	}
+
+	private void nodeIsSeen(string newNodePath)
+	{
+		try
+		{
+			if (m_nodePathMapCheckCylicDependancy.containsKey(newNodePath))
+			{
+				// This counts how many times each path has been visited. A path with any count is
+				// reported as seen by IsnodeIsSeen.
+				m_nodePathMapCheckCylicDependancy.put(newNodePath, java.lang.Integer.valueOf(((java.lang.Integer)m_nodePathMapCheckCylicDependancy.@get(newNodePath)).intValue() + 1));
+			}
+			else
+			{
+				m_nodePathMapCheckCylicDependancy.put(newNodePath, java.lang.Integer.valueOf(1));
+			}
+		}
+		catch (Exception)
+		{
+		}
+	}
+}

@@ -1,0 +1,153 @@
+using System;
+
+/// <summary>
+/// Runs one checkin or first upload for a single local file. Missing or conflicting files are
+/// reported through AddToMissingFile or SetErrorMessage rather than thrown.
+/// </summary>
+public class CheckinOrUploadTask : CQTask
+{
+    private string cmsSession;
+
+    private string versionLabel;
+
+    private CQFileNode fileNode;
+
+    private string userId;
+
+    private string curDirPath;
+
+    private bool isDAM;
+
+    private bool ignoreLockTokens;
+
+    private java.util.List lockTokenInfos;
+
+    public CheckinOrUploadTask(string cmsSession, CQFileNode file, string versionLabel, string userId, string curDirPath, bool isDAM, java.util.List lockTokenInfos, bool ignoreLockTokens) : 
+        base("CheckinOrUploadTask")
+    {
+        int num = (isDAM ? 1 : 0);
+        int num2 = (ignoreLockTokens ? 1 : 0);
+        this.cmsSession = cmsSession;
+        this.fileNode = file;
+        this.versionLabel = versionLabel;
+        this.userId = userId;
+        this.curDirPath = curDirPath;
+        this.isDAM = num != 0;
+        this.lockTokenInfos = lockTokenInfos;
+        this.ignoreLockTokens = num2 != 0;
+    }
+
+    public override void RunInternal()
+    {
+        string relativePath = null;
+        try
+        {
+            // Escapes "%" before "+" so the "%25" added here is not escaped again. The "+" pattern
+            // is a regex, so it needs the backslash. Example: "a+b%.txt" becomes "a%2bb%25.txt".
+            relativePath = java.lang.String.instancehelper_replaceAll(
+                java.lang.String.instancehelper_replaceAll(this.fileNode.getFile(), "%", "%25"), "\\+",
+                "%2b");
+            global::CQConnectorUtil.WriteStringToLog("localFilePath: " + relativePath);
+            string nodePath = global::CQConnectorUtil.getRelativePath(relativePath,
+                this.curDirPath, "\\");
+            global::CQConnectorUtil.WriteStringToLog("CHECKIN getRelativePath: " + nodePath);
+            // A path starting with ".." lies outside curDirPath and cannot map to a repository
+            // node, so it is reported as missing.
+            if (nodePath == null || java.lang.String.instancehelper_isEmpty(nodePath) ||
+                java.lang.String.instancehelper_startsWith(nodePath, ".."))
+            {
+                global::CQConnectorUtil.WriteStringToLog("CHECKIN nodePath empty: ");
+                global::CQConnectorInterface.AddToMissingFile("Checkin failed (Cannot resolve node): " +
+                                                relativePath);
+                return;
+            }
+
+            // Repository paths use forward slashes, while the relative path was computed with
+            // backslashes.
+            nodePath = java.lang.String.instancehelper_replace(nodePath, '\\', '/');
+            CQNode cqNode = new CQNode(this.cmsSession, null, nodePath, this.userId);
+            global::CQConnectorUtil.WriteStringToLog("CHECKIN got cq node: ");
+            if (!cqNode.exists())
+            {
+                global::CQConnectorUtil.WriteStringToLog("CHECKIN got cq node: this is upload");
+                // 47 is the character '/'. The parent is everything before the last slash. A path
+                // with no slash gives lastIndexOf -1, and substring then throws
+                // StringIndexOutOfBoundsException, which is caught below.
+                string parentPath = global::CQConnectorInterface.EnsureExist(
+                    this.cmsSession, this.isDAM,
+                    java.lang.String.instancehelper_substring(nodePath, 0,
+                        java.lang.String.instancehelper_lastIndexOf(nodePath, 47)));
+                global::CQConnectorUtil.WriteStringToLog("CHECKIN got cq node: this is parent" + parentPath);
+                // A null parent path skips the upload without any report.
+                if (parentPath != null)
+                {
+                    cqNode.setComment(this.versionLabel);
+                    CQNode parentNode = new CQNode(this.cmsSession, null, parentPath, this.userId);
+                    string nodeName = java.lang.String.instancehelper_substring(nodePath,
+                        java.lang.String.instancehelper_lastIndexOf(nodePath, 47) + 1);
+                    global::CQConnectorUtil.WriteStringToLog("  {uploadAllNodesContent} upload single file", relativePath);
+                    global::CQConnectorInterface.uploadSingleNode(this.cmsSession, parentNode, relativePath,
+                        nodeName, null, this.userId, false, null);
+                    global::CQConnectorUtil.WriteStringToLog("  {uploadAllNodesContent} upload single file", relativePath, true);
+                }
+            }
+            else
+            {
+                global::CQConnectorUtil.WriteStringToLog("CHECKIN got cq node: this is checkin");
+                // When the lock menu is disabled, checkin goes ahead without checking who holds
+                // the checkout.
+                if (cqNode.isCheckedOutByCurrentUser() ||
+                    global::CQConnectorUtil.IsLockUnLockMenuDisabled())
+                {
+                    string[] dependents =
+                        (string[])this.fileNode.getDependents().toArray(
+                            new string[this.fileNode.getDependents().size()]);
+                    // Only the checkin branch decodes the escaped path. The upload branch passes
+                    // the escaped form.
+                    relativePath = java.net.URLDecoder.decode(relativePath, "UTF-8");
+                    global::CQConnectorUtil.WriteStringToLog("  {uploadAllNodesContent} Upload Content", nodePath);
+                    // A checkin failure is logged only. It sets no error message, and the closing
+                    // log line still runs.
+                    try
+                    {
+                        global::CQConnectorInterface.ExecuteCheckin(this.cmsSession, cqNode, relativePath,
+                            cqNode.getPath(), this.versionLabel, dependents, this.lockTokenInfos,
+                            this.ignoreLockTokens);
+                    }
+                    catch (Exception checkinEx)
+                    {
+                        global::CQConnectorUtil.WriteStackToLog(checkinEx);
+                    }
+                    global::CQConnectorUtil.WriteStringToLog("  {uploadAllNodesContent} Upload Content", nodePath, true);
+                }
+                else if (cqNode.isCheckedOut())
+                {
+                    global::CQConnectorUtil.WriteStringToLog(" user is not the owner add to missing file", relativePath);
+                    // Conflicting or stale checkouts are reported as missing only when checkin
+                    // with dependents is enabled. Otherwise they are only logged.
+                    if (global::CQConnectorUtil.GetCheckInWithDep())
+                    {
+                        global::CQConnectorInterface.AddToMissingFile(relativePath);
+                    }
+                }
+                else if (!cqNode.isCheckedOut())
+                {
+                    global::CQConnectorUtil.WriteStringToLog("File is not checked out anymore", relativePath);
+                    if (global::CQConnectorUtil.GetCheckInWithDep())
+                    {
+                        global::CQConnectorInterface.AddToMissingFile(relativePath);
+                    }
+                }
+            }
+        }
+        catch (java.lang.StringIndexOutOfBoundsException)
+        {
+            global::CQConnectorInterface.SetErrorMessage(java.lang.String.valueOf((object)relativePath) + " cannot be resolved.");
+        }
+        catch (Exception ex2)
+        {
+            global::CQConnectorUtil.WriteStackToLog(ex2);
+            global::CQConnectorInterface.SetErrorMessage(java.lang.Throwable.instancehelper_getMessage(ex2));
+        }
+    }
+}
