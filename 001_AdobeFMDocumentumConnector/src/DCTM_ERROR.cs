@@ -1,0 +1,8 @@
+namespace Adobe.FM.Documentum.Connector
+{
+    public enum DCTM_ERROR
+    {
+        FAILURE,
+        INVALID_PARAMETERS
+    }
+}

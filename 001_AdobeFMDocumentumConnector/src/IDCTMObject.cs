@@ -1,0 +1,6 @@
+namespace Adobe.FM.Documentum.Connector
+{
+    public interface IDCTMObject
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace Adobe.FM.Documentum.Connector
+{
+    public interface IDCTMRepositoryPreference
+    {
+        String DFSSDKPath { get; set; }
+        DCTM_LOCALE Locale { get; set; }
+    }
+}
