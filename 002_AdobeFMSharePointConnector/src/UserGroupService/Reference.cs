@@ -235,4 +235,178 @@ namespace Adobe.FM.SharePoint.Connector.UserGroupService {
             this.Body = Body;
         }
     }
+    [EditorBrowsableAttribute(EditorBrowsableState.Advanced)]
+    [GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [DebuggerStepThroughAttribute()]
+    [DataContractAttribute(Namespace="http://schemas.microsoft.com/sharepoint/soap/directory/")]
+    public class GetRoleCollectionFromUserResponseBody {
+        [DataMemberAttribute(EmitDefaultValue=false, Order=0)]
+        public System.Xml.XmlElement GetRoleCollectionFromUserResult;
+        public GetRoleCollectionFromUserResponseBody() {
+        }
+        public GetRoleCollectionFromUserResponseBody(System.Xml.XmlElement GetRoleCollectionFromUserResult) {
+            this.GetRoleCollectionFromUserResult = GetRoleCollectionFromUserResult;
+        }
+    }
+    [EditorBrowsableAttribute(EditorBrowsableState.Advanced)]
+    [GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [DebuggerStepThroughAttribute()]
+    [DataContractAttribute(Namespace="http://schemas.microsoft.com/sharepoint/soap/directory/")]
+    public class GetRoleInfoResponseBody {
+        [DataMemberAttribute(EmitDefaultValue=false, Order=0)]
+        public System.Xml.XmlElement GetRoleInfoResult;
+        public GetRoleInfoResponseBody() {
+        }
+        public GetRoleInfoResponseBody(System.Xml.XmlElement GetRoleInfoResult) {
+            this.GetRoleInfoResult = GetRoleInfoResult;
+        }
+    }
+    [EditorBrowsableAttribute(EditorBrowsableState.Advanced)]
+    [GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [DebuggerStepThroughAttribute()]
+    [DataContractAttribute(Namespace="http://schemas.microsoft.com/sharepoint/soap/directory/")]
+    public class AddRoleRequestBody {
+        [DataMemberAttribute(EmitDefaultValue=false, Order=0)]
+        public string roleName;
+        [DataMemberAttribute(EmitDefaultValue=false, Order=1)]
+        public string description;
+        [DataMemberAttribute(Order=2)]
+        public int permissionMask;
+        public AddRoleRequestBody() {
+        }
+        public AddRoleRequestBody(string roleName, string description, int permissionMask) {
+            this.roleName = roleName;
+            this.description = description;
+            this.permissionMask = permissionMask;
+        }
+    }
+    [EditorBrowsableAttribute(EditorBrowsableState.Advanced)]
+    [GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [DebuggerStepThroughAttribute()]
+    [DataContractAttribute]
+    public class AddRoleResponseBody {
+        public AddRoleResponseBody() {
+        }
+    }
+    [EditorBrowsableAttribute(EditorBrowsableState.Advanced)]
+    [GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [DebuggerStepThroughAttribute()]
+    [DataContractAttribute(Namespace="http://schemas.microsoft.com/sharepoint/soap/directory/")]
+    public class AddRoleDefRequestBody {
+        [DataMemberAttribute(EmitDefaultValue=false, Order=0)]
+        public string roleName;
+        [DataMemberAttribute(EmitDefaultValue=false, Order=1)]
+        public string description;
+        [DataMemberAttribute(Order=2)]
+        public ulong permissionMask;
+        public AddRoleDefRequestBody() {
+        }
+        public AddRoleDefRequestBody(string roleName, string description, ulong permissionMask) {
+            this.roleName = roleName;
+            this.description = description;
+            this.permissionMask = permissionMask;
+        }
+    }
+    [EditorBrowsableAttribute(EditorBrowsableState.Advanced)]
+    [GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [DebuggerStepThroughAttribute()]
+    [DataContractAttribute]
+    public class AddRoleDefResponseBody {
+        public AddRoleDefResponseBody() {
+        }
+    }
+    [EditorBrowsableAttribute(EditorBrowsableState.Advanced)]
+    [GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [DebuggerStepThroughAttribute()]
+    [DataContractAttribute(Namespace="http://schemas.microsoft.com/sharepoint/soap/directory/")]
+    public class UpdateRoleInfoRequestBody {
+        [DataMemberAttribute(EmitDefaultValue=false, Order=0)]
+        public string oldRoleName;
+        [DataMemberAttribute(EmitDefaultValue=false, Order=1)]
+        public string roleName;
+        [DataMemberAttribute(EmitDefaultValue=false, Order=2)]
+        public string description;
+        [DataMemberAttribute(Order=3)]
+        public int permissionMask;
+        public UpdateRoleInfoRequestBody() {
+        }
+        public UpdateRoleInfoRequestBody(string oldRoleName, string roleName, string description, int permissionMask) {
+            this.oldRoleName = oldRoleName;
+            this.roleName = roleName;
+            this.description = description;
+            this.permissionMask = permissionMask;
+        }
+    }
+    [EditorBrowsableAttribute(EditorBrowsableState.Advanced)]
+    [GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [DebuggerStepThroughAttribute()]
+    [DataContractAttribute(Namespace="http://schemas.microsoft.com/sharepoint/soap/directory/")]
+    public class UpdateRoleDefInfoRequestBody {
+        [DataMemberAttribute(EmitDefaultValue=false, Order=0)]
+        public string oldRoleName;
+        [DataMemberAttribute(EmitDefaultValue=false, Order=1)]
+        public string roleName;
+        [DataMemberAttribute(EmitDefaultValue=false, Order=2)]
+        public string description;
+        [DataMemberAttribute(Order=3)]
+        public ulong permissionMask;
+        public UpdateRoleDefInfoRequestBody() {
+        }
+        public UpdateRoleDefInfoRequestBody(string oldRoleName, string roleName, string description, ulong permissionMask) {
+            this.oldRoleName = oldRoleName;
+            this.roleName = roleName;
+            this.description = description;
+            this.permissionMask = permissionMask;
+        }
+    }
+    [EditorBrowsableAttribute(EditorBrowsableState.Advanced)]
+    [GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [DebuggerStepThroughAttribute()]
+    [DataContractAttribute]
+    public class UpdateRoleDefInfoResponseBody {
+        public UpdateRoleDefInfoResponseBody() {
+        }
+    }
+    [EditorBrowsableAttribute(EditorBrowsableState.Advanced)]
+    [GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [DebuggerStepThroughAttribute()]
+    [DataContractAttribute(Namespace="http://schemas.microsoft.com/sharepoint/soap/directory/")]
+    public class RemoveRoleRequestBody {
+        [DataMemberAttribute(EmitDefaultValue=false, Order=0)]
+        public string roleName;
+        public RemoveRoleRequestBody() {
+        }
+        public RemoveRoleRequestBody(string roleName) {
+            this.roleName = roleName;
+        }
+    }
+    [EditorBrowsableAttribute(EditorBrowsableState.Advanced)]
+    [GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [DebuggerStepThroughAttribute()]
+    [DataContractAttribute]
+    public class RemoveRoleResponseBody {
+        public RemoveRoleResponseBody() {
+        }
+    }
+    [EditorBrowsableAttribute(EditorBrowsableState.Advanced)]
+    [GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [DebuggerStepThroughAttribute()]
+    [DataContractAttribute(Namespace="http://schemas.microsoft.com/sharepoint/soap/directory/")]
+    public class GetUserLoginFromEmailRequestBody {
+        [DataMemberAttribute(EmitDefaultValue=false, Order=0)]
+        public System.Xml.XmlElement emailXml;
+        public GetUserLoginFromEmailRequestBody() {
+        }
+        public GetUserLoginFromEmailRequestBody(System.Xml.XmlElement emailXml) {
+            this.emailXml = emailXml;
+        }
+    }
+    [EditorBrowsableAttribute(EditorBrowsableState.Advanced)]
+    [GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [DebuggerStepThroughAttribute()]
+    [DataContractAttribute]
+    public class GetRolesAndPermissionsForSiteRequestBody {
+        public GetRolesAndPermissionsForSiteRequestBody() {
+        }
+    }
 }
