@@ -24,6 +24,8 @@ public class CQServer : IDisposable
     int nextId;
 
     public int Port { get; }
+    /// <summary>False makes it a CQ without the custom package: its servlets answer 404.</summary>
+    public bool PackageInstalled { get; set; } = true;
     public string Url => "http://localhost:" + Port;
 
     /// <summary>A server on port (0: a free one) for the "user:password" pairs (admin:admin when none).</summary>
@@ -260,6 +262,11 @@ public class CQServer : IDisposable
             if (r.Method == "LOCK") Lock(r, path);
             else if (r.Method == "UNLOCK") Unlock(r, path);
             else Send(r, 405, "Method not allowed");
+            return;
+        }
+        if (!PackageInstalled && Regex.IsMatch(r.Path, "^/bin/(publishlistener|fmdita/versioncontrol|referencelistener)$"))
+        {
+            Send(r, 404, Status("error", "Not found: " + r.Path));
             return;
         }
         switch (r.Path)
@@ -624,7 +631,7 @@ public class CQServer : IDisposable
         // The servlets of this stand-in count as one package; it has a neutral group of its own.
         Send(r, 200, "<?xml version=\"1.0\" encoding=\"utf-8\"?><crx version=\"stand-in\" user=\"" + Esc(r.User)
             + "\" workspace=\"crx.default\"><request><param name=\"cmd\" value=\"ls\"/></request><response><data><packages>"
-            + "<package><group>stand-in</group><name>cqserver</name><version>1.0</version><downloadName>cqserver-1.0.zip</downloadName></package>"
+            + (PackageInstalled ? "<package><group>stand-in</group><name>cqserver</name><version>1.0</version><downloadName>cqserver-1.0.zip</downloadName></package>" : "")
             + "</packages></data><status code=\"200\">ok</status></response></crx>", "text/xml;charset=utf-8");
     }
 
