@@ -1,0 +1,22 @@
+// Stand-in for the Java class library: java.lang.Exception.
+namespace java.lang
+{
+	public partial class Exception : Throwable
+	{
+		public Exception()
+		{
+		}
+
+		public Exception(string message) : base(message)
+		{
+		}
+
+		public Exception(string message, global::System.Exception cause) : base(message, cause)
+		{
+		}
+
+		public Exception(global::System.Exception cause) : base(cause)
+		{
+		}
+	}
+}

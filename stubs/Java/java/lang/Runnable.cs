@@ -1,0 +1,8 @@
+// Stand-in for the Java class library: java.lang.Runnable.
+namespace java.lang
+{
+	public partial interface Runnable
+	{
+		void run();
+	}
+}

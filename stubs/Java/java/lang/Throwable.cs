@@ -1,0 +1,95 @@
+// Stand-in for the Java class library: java.lang.Throwable, the root of the Java exceptions,
+// deriving from System.Exception; the static instancehelper_* members serve any .NET exception.
+namespace java.lang
+{
+	public partial class Throwable : global::System.Exception
+	{
+		private readonly string message;
+
+		public Throwable() : base()
+		{
+		}
+
+		public Throwable(string message) : base(message)
+		{
+			this.message = message;
+		}
+
+		public Throwable(string message, global::System.Exception cause) : base(message, cause)
+		{
+			this.message = message;
+		}
+
+		public Throwable(global::System.Exception cause) : this(cause == null ? null : cause.ToString(), cause)
+		{
+		}
+
+		public virtual string getMessage()
+		{
+			return message;
+		}
+
+		public virtual string getLocalizedMessage()
+		{
+			return getMessage();
+		}
+
+		public virtual string toString()
+		{
+			string msg = getLocalizedMessage();
+			return GetType().FullName + (msg == null ? "" : ": " + msg);
+		}
+
+		public override string ToString()
+		{
+			return toString();
+		}
+
+		public virtual void printStackTrace()
+		{
+			System.err.println(StackText(this));
+		}
+
+		public virtual void printStackTrace(java.io.PrintWriter s)
+		{
+			s.println(StackText(this));
+		}
+
+		public virtual StackTraceElement[] getStackTrace()
+		{
+			return Frames(this);
+		}
+
+		private static StackTraceElement[] Frames(global::System.Exception ex)
+		{
+			global::System.Diagnostics.StackFrame[] frames = new global::System.Diagnostics.StackTrace(ex, true).GetFrames() ?? new global::System.Diagnostics.StackFrame[0];
+			return global::System.Array.ConvertAll(frames, f => new StackTraceElement(f));
+		}
+
+		private static string StackText(global::System.Exception ex)
+		{
+			string text = ex is Throwable t ? t.toString() + global::System.Environment.NewLine + ex.StackTrace : ex.ToString();
+			return ex.InnerException == null ? text : text + global::System.Environment.NewLine + "Caused by: " + StackText(ex.InnerException);
+		}
+
+		public static string instancehelper_getMessage(global::System.Exception ex)
+		{
+			return ex is Throwable t ? t.getMessage() : ex.Message;
+		}
+
+		public static void instancehelper_printStackTrace(global::System.Exception ex)
+		{
+			System.err.println(StackText(ex));
+		}
+
+		public static void instancehelper_printStackTrace(global::System.Exception ex, java.io.PrintWriter s)
+		{
+			s.println(StackText(ex));
+		}
+
+		public static StackTraceElement[] instancehelper_getStackTrace(global::System.Exception ex)
+		{
+			return ex is Throwable t ? t.getStackTrace() : Frames(ex);
+		}
+	}
+}
