@@ -18,5 +18,9 @@ namespace java.lang
 		public Exception(global::System.Exception cause) : base(cause)
 		{
 		}
+
+		protected Exception(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) : base(info, context)
+		{
+		}
 	}
 }

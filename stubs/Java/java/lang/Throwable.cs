@@ -91,5 +91,9 @@ namespace java.lang
 		{
 			return ex is Throwable t ? t.getStackTrace() : Frames(ex);
 		}
+
+		protected Throwable(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) : base(info, context)
+		{
+		}
 	}
 }

@@ -1,0 +1,10 @@
+// Stand-in for the Java class library: java.util.List.
+namespace java.util
+{
+	public partial interface List : Collection
+	{
+		object get(int index);
+
+		object set(int index, object element);
+	}
+}

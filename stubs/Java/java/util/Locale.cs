@@ -1,0 +1,23 @@
+// Stand-in for the Java class library: java.util.Locale over a .NET CultureInfo.
+namespace java.util
+{
+	public sealed partial class Locale : java.lang.Object
+	{
+		internal readonly global::System.Globalization.CultureInfo culture;
+
+		private Locale(global::System.Globalization.CultureInfo culture)
+		{
+			this.culture = culture;
+		}
+
+		public static Locale getDefault()
+		{
+			return new Locale(global::System.Globalization.CultureInfo.CurrentCulture);
+		}
+
+		public override string toString()
+		{
+			return culture.Name.Replace('-', '_');
+		}
+	}
+}
