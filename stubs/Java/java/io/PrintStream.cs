@@ -1,5 +1,5 @@
-// Stand-in for the Java class library: java.io.PrintStream, here the standard output and error
-// streams of java.lang.System, writing to the .NET console writer current at each call.
+// Stand-in for the Java class library: java.io.PrintStream, here the standard output of
+// java.lang.System, writing to the .NET console writer current at each call.
 namespace java.io
 {
 	public partial class PrintStream : java.lang.Object

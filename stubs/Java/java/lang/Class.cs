@@ -23,10 +23,5 @@ namespace java.lang
 		{
 			return type.FullName.Replace('+', '$');
 		}
-
-		public override string toString()
-		{
-			return (type.IsInterface ? "interface " : "class ") + getName();
-		}
 	}
 }

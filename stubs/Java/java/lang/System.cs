@@ -1,4 +1,4 @@
-// Stand-in for the Java class library: java.lang.System (standard streams, time, system
+// Stand-in for the Java class library: java.lang.System (standard output, time, system
 // properties and the environment) over the .NET Console and Environment.
 using System.Collections.Concurrent;
 
@@ -7,7 +7,6 @@ namespace java.lang
 	public static partial class System
 	{
 		public static readonly java.io.PrintStream @out = new java.io.PrintStream(() => global::System.Console.Out);
-		public static readonly java.io.PrintStream err = new java.io.PrintStream(() => global::System.Console.Error);
 
 		private static readonly ConcurrentDictionary<string, string> properties = new ConcurrentDictionary<string, string>
 		{

@@ -45,16 +45,6 @@ namespace java.lang
 			return toString();
 		}
 
-		public virtual void printStackTrace()
-		{
-			System.err.println(StackText(this));
-		}
-
-		public virtual void printStackTrace(java.io.PrintWriter s)
-		{
-			s.println(StackText(this));
-		}
-
 		public virtual StackTraceElement[] getStackTrace()
 		{
 			return Frames(this);
@@ -75,11 +65,6 @@ namespace java.lang
 		public static string instancehelper_getMessage(global::System.Exception ex)
 		{
 			return ex is Throwable t ? t.getMessage() : ex.Message;
-		}
-
-		public static void instancehelper_printStackTrace(global::System.Exception ex)
-		{
-			System.err.println(StackText(ex));
 		}
 
 		public static void instancehelper_printStackTrace(global::System.Exception ex, java.io.PrintWriter s)

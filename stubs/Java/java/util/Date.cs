@@ -24,20 +24,5 @@ namespace java.util
 		{
 			return global::System.DateTimeOffset.FromUnixTimeMilliseconds(time).UtcDateTime.ToString("d MMM yyyy HH:mm:ss 'GMT'", global::System.Globalization.CultureInfo.InvariantCulture);
 		}
-
-		public override bool equals(object obj)
-		{
-			return obj is Date d && d.time == time;
-		}
-
-		public override int hashCode()
-		{
-			return (int)time ^ (int)(time >> 32);
-		}
-
-		public override string toString()
-		{
-			return global::System.DateTimeOffset.FromUnixTimeMilliseconds(time).ToLocalTime().ToString("ddd MMM dd HH:mm:ss 'GMT'zzz yyyy", global::System.Globalization.CultureInfo.InvariantCulture);
-		}
 	}
 }

@@ -14,10 +14,5 @@ namespace java.util
 		{
 			return new Locale(global::System.Globalization.CultureInfo.CurrentCulture);
 		}
-
-		public override string toString()
-		{
-			return culture.Name.Replace('-', '_');
-		}
 	}
 }
