@@ -8,7 +8,7 @@ namespace org.apache.commons.io
 		{
 			char[] buffer = new char[4096];
 			long count = 0;
-			for (int n = input.read(buffer); n != -1; n = input.read(buffer))
+			for (int n = input.read(buffer, 0, buffer.Length); n != -1; n = input.read(buffer, 0, buffer.Length))
 			{
 				output.write(new string(buffer, 0, n));
 				count += n;

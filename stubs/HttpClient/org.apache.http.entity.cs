@@ -60,7 +60,7 @@ namespace org.apache.http.entity
 
 		public override java.io.InputStream getContent()
 		{
-			return new java.io.ByteArrayInputStream(bytes);
+			return new org.apache.http.impl.client.ContentInputStream(bytes);
 		}
 
 		internal override HttpContent CreateContent()
@@ -120,7 +120,7 @@ namespace org.apache.http.entity.mime
 
 		public override java.io.InputStream getContent()
 		{
-			return new java.io.ByteArrayInputStream(CreateContent().ReadAsByteArrayAsync().Result);
+			return new org.apache.http.impl.client.ContentInputStream(CreateContent().ReadAsByteArrayAsync().Result);
 		}
 
 		internal override HttpContent CreateContent()

@@ -73,6 +73,17 @@ namespace org.apache.http.impl.conn
 	}
 }
 
+namespace org.apache.http.conn
+{
+	/// <summary>The server could not be reached (connection refused, unknown host).</summary>
+	public class HttpHostConnectException : java.io.IOException
+	{
+		internal HttpHostConnectException(string message, global::System.Exception cause) : base(message, cause)
+		{
+		}
+	}
+}
+
 namespace org.apache.http.impl.client
 {
 	public class BasicCredentialsProvider : java.lang.Object
@@ -216,7 +227,28 @@ namespace org.apache.http.impl.client
 				}
 			}
 			global::System.Net.Http.HttpClient client = ClientFor(req.getConfig() == null ? null : req.getConfig().getProxy());
-			BasicHttpResponse response;
+			// As Apache's default retry handler, a request without a body is sent again, up to three
+			// more times, when an I/O error other than a failed connection ends it; that includes the
+			// IOException of a response interceptor.
+			for (int attempt = 1; ; attempt++)
+			{
+				try
+				{
+					BasicHttpResponse response = SendFollowingRedirects(client, req, method, uri, target, authorization);
+					foreach (HttpResponseInterceptor interceptor in interceptors)
+					{
+						interceptor.process(response, context);
+					}
+					return response;
+				}
+				catch (java.io.IOException ex) when (attempt <= 3 && !(req is HttpEntityEnclosingRequestBase) && !(ex is org.apache.http.conn.HttpHostConnectException))
+				{
+				}
+			}
+		}
+
+		private static BasicHttpResponse SendFollowingRedirects(global::System.Net.Http.HttpClient client, HttpRequestBase req, string method, global::System.Uri uri, HttpHost target, string authorization)
+		{
 			for (int redirects = 0; ; redirects++)
 			{
 				HttpRequestMessage message = new HttpRequestMessage(new HttpMethod(method), uri);
@@ -246,7 +278,7 @@ namespace org.apache.http.impl.client
 				{
 					message.Headers.TryAddWithoutValidation("Authorization", authorization);
 				}
-				response = Send(client, message, method);
+				BasicHttpResponse response = Send(client, message, method);
 				int status = response.getStatusCode();
 				Header location = response.getFirstHeader("Location");
 				if ((method == "GET" || method == "HEAD") && (status == 301 || status == 302 || status == 303 || status == 307 || status == 308) && location != null && redirects < 50)
@@ -254,13 +286,8 @@ namespace org.apache.http.impl.client
 					uri = new global::System.Uri(uri, location.getValue());
 					continue;
 				}
-				break;
+				return response;
 			}
-			foreach (HttpResponseInterceptor interceptor in interceptors)
-			{
-				interceptor.process(response, context);
-			}
-			return response;
 		}
 
 		private static BasicHttpResponse Send(global::System.Net.Http.HttpClient client, HttpRequestMessage message, string method)
@@ -288,6 +315,13 @@ namespace org.apache.http.impl.client
 			catch (global::System.AggregateException ex)
 			{
 				global::System.Exception cause = ex.GetBaseException();
+				for (global::System.Exception inner = cause; inner != null; inner = inner.InnerException)
+				{
+					if (inner is global::System.Net.Sockets.SocketException)
+					{
+						throw new org.apache.http.conn.HttpHostConnectException(cause.Message, cause);
+					}
+				}
 				throw new java.io.IOException(cause.Message, cause);
 			}
 			finally
@@ -322,7 +356,45 @@ namespace org.apache.http.impl.client
 
 		public java.io.InputStream getContent()
 		{
-			return new java.io.ByteArrayInputStream(bytes);
+			return new org.apache.http.impl.client.ContentInputStream(bytes);
+		}
+	}
+
+	/// <summary>A java.io.InputStream over a body held in memory.</summary>
+	internal sealed class ContentInputStream : java.io.InputStream
+	{
+		private readonly byte[] bytes;
+		private int position;
+
+		internal ContentInputStream(byte[] bytes)
+		{
+			this.bytes = bytes;
+		}
+
+		public override int read()
+		{
+			return position < bytes.Length ? bytes[position++] : -1;
+		}
+
+		public override int read(byte[] b, int off, int len)
+		{
+			if (len == 0)
+			{
+				return 0;
+			}
+			int n = global::System.Math.Min(len, bytes.Length - position);
+			if (n <= 0)
+			{
+				return -1;
+			}
+			global::System.Array.Copy(bytes, position, b, off, n);
+			position += n;
+			return n;
+		}
+
+		public override int available()
+		{
+			return bytes.Length - position;
 		}
 	}
 }
