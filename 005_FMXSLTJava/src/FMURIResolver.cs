@@ -1,3 +1,4 @@
+using sharpen.renamed;
 /// <summary>
 /// Lets the host redirect stylesheet imports, includes and document() lookups to local files.
 /// </summary>

@@ -3,6 +3,8 @@ using System.Diagnostics.CodeAnalysis;
 using System.Runtime.Versioning;
 using IKVM.Attributes;
 using IKVM.Runtime;
+using FMXSLTJava;
+using sharpen.renamed;
 
 #pragma warning disable 109
 

@@ -66,7 +66,7 @@ namespace FMXSLTJava
 			}
 			// The host is told before the downstream handler, so it sees the document start even
 			// if the base call fails.
-			global::FMXSLTJava.FMXSLTJavaLayer.GetInstance().StartDocument(documentId);
+			global::FMXSLTJavaLayer.GetInstance().StartDocument(documentId);
 			try
 			{
 				base.startDocument();
@@ -75,7 +75,7 @@ namespace FMXSLTJava
 			{
 				// A downstream SAXException is reported as a message and swallowed rather than
 				// stopping the parse.
-				global::FMXSLTJava.FMXSLTJavaLayer.GetInstance().Message(ex.getMessage());
+				global::FMXSLTJavaLayer.GetInstance().Message(ex.getMessage());
 			}
 		}
 		
@@ -88,14 +88,14 @@ namespace FMXSLTJava
 			// Cleared so the next document does not report this document's ids when no new locator
 			// arrives.
 			this.m_locator = null;
-			global::FMXSLTJava.FMXSLTJavaLayer.GetInstance().EndDocument();
+			global::FMXSLTJavaLayer.GetInstance().EndDocument();
 			try
 			{
 				base.endDocument();
 			}
 			catch (org.xml.sax.SAXException ex)
 			{
-				global::FMXSLTJava.FMXSLTJavaLayer.GetInstance().Message(ex.getMessage());
+				global::FMXSLTJavaLayer.GetInstance().Message(ex.getMessage());
 			}
 		}
 		
@@ -118,7 +118,7 @@ namespace FMXSLTJava
 		{
 			// The host returns a local file path; null or empty means no mapping, and null tells
 			// the parser to resolve the entity itself.
-			string text = global::FMXSLTJava.FMXSLTJavaLayer.GetInstance().ResolveEntity(publicId, systemId);
+			string text = global::FMXSLTJavaLayer.GetInstance().ResolveEntity(publicId, systemId);
 			if (text != null && text.Length != 0)
 			{
 				try
@@ -145,7 +145,7 @@ namespace FMXSLTJava
 		{
 			// Same mapping as the two-argument form, but the host also receives the entity name
 			// and base URI.
-			string text = global::FMXSLTJava.FMXSLTJavaLayer.GetInstance().ResolveEntity(name, publicId, baseURI, systemId);
+			string text = global::FMXSLTJavaLayer.GetInstance().ResolveEntity(name, publicId, baseURI, systemId);
 			if (text != null && text.Length != 0)
 			{
 				try
@@ -165,7 +165,7 @@ namespace FMXSLTJava
 		}), MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual void startEntity(string name)
 		{
-			global::FMXSLTJava.FMXSLTJavaLayer.GetInstance().StartEntity(name);
+			global::FMXSLTJavaLayer.GetInstance().StartEntity(name);
 		}
 		
 		[LineNumberTable(new byte[] {
@@ -173,7 +173,7 @@ namespace FMXSLTJava
 		}), MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual void endEntity(string name)
 		{
-			global::FMXSLTJava.FMXSLTJavaLayer.GetInstance().EndEntity(name);
+			global::FMXSLTJavaLayer.GetInstance().EndEntity(name);
 		}
 		
 		[LineNumberTable(new byte[] {
@@ -181,7 +181,7 @@ namespace FMXSLTJava
 		}), MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual void startDTD(string name, string publicId, string systemId)
 		{
-			global::FMXSLTJava.FMXSLTJavaLayer.GetInstance().StartDTD(name, publicId, systemId);
+			global::FMXSLTJavaLayer.GetInstance().StartDTD(name, publicId, systemId);
 		}
 		
 		[LineNumberTable(new byte[] {
@@ -189,7 +189,7 @@ namespace FMXSLTJava
 		}), MethodImpl(MethodImplOptions.NoInlining)]
 		public virtual void endDTD()
 		{
-			global::FMXSLTJava.FMXSLTJavaLayer.GetInstance().EndDTD();
+			global::FMXSLTJavaLayer.GetInstance().EndDTD();
 		}
 		
 		[LineNumberTable(new byte[] {
@@ -201,7 +201,7 @@ namespace FMXSLTJava
 		{
 			// Only the host is told; the exception is not rethrown here, so whether parsing stops
 			// depends on the parser.
-			global::FMXSLTJava.FMXSLTJavaLayer.GetInstance().FatalError(e.getMessage(), e.getPublicId(), e.getSystemId(), e.getLineNumber(), e.getColumnNumber());
+			global::FMXSLTJavaLayer.GetInstance().FatalError(e.getMessage(), e.getPublicId(), e.getSystemId(), e.getLineNumber(), e.getColumnNumber());
 		}
 		
 		[LineNumberTable(new byte[] {
@@ -211,7 +211,7 @@ namespace FMXSLTJava
 		}), MethodImpl(MethodImplOptions.NoInlining)]
 		public override void warning(org.xml.sax.SAXParseException e)
 		{
-			global::FMXSLTJava.FMXSLTJavaLayer.GetInstance().Warning(e.getMessage(), e.getPublicId(), e.getSystemId(), e.getLineNumber(), e.getColumnNumber());
+			global::FMXSLTJavaLayer.GetInstance().Warning(e.getMessage(), e.getPublicId(), e.getSystemId(), e.getLineNumber(), e.getColumnNumber());
 		}
 		
 		[LineNumberTable(new byte[] {
@@ -221,7 +221,7 @@ namespace FMXSLTJava
 		}), MethodImpl(MethodImplOptions.NoInlining)]
 		public override void error(org.xml.sax.SAXParseException e)
 		{
-			global::FMXSLTJava.FMXSLTJavaLayer.GetInstance().Error(e.getMessage(), e.getPublicId(), e.getSystemId(), e.getLineNumber(), e.getColumnNumber());
+			global::FMXSLTJavaLayer.GetInstance().Error(e.getMessage(), e.getPublicId(), e.getSystemId(), e.getLineNumber(), e.getColumnNumber());
 		}
 
 		// Comments and CDATA boundaries are ignored; only entity and DTD lexical events reach the

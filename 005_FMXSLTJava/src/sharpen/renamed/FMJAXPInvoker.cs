@@ -1,4 +1,5 @@
 using System;
+using FMXSLTJava;
 namespace sharpen.renamed {
   
   public partial class FMJAXPInvoker : java.lang.Object {
