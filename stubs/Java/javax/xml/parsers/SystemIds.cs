@@ -51,6 +51,10 @@ namespace javax.xml.parsers
 			{
 				throw new XmlException("Not a system id: " + relativeUri);
 			}
+			if (relativeUri.StartsWith(Scheme, StringComparison.Ordinal))
+			{
+				return new Uri(relativeUri);
+			}
 			string baseId = baseUri == null ? null : SystemId(baseUri.OriginalString);
 			return new Uri(Add(relativeUri, baseId, Resolve(baseId, relativeUri)));
 		}
