@@ -56,8 +56,7 @@ public class FMXSLTJavaLayer : java.lang.Object
 	{
 		if (this.m_fmXSLTJavaHandler != null)
 		{
-			// The handler must also implement IFMEntityResolver, or this cast throws
-			// InvalidCastException.
+			// IFMXSLTJavaHandler includes IFMEntityResolver, so the cast holds.
 			return ((IFMEntityResolver)this.m_fmXSLTJavaHandler).ResolveEntity(publicId, systemId);
 		}
 		// With no handler, null is returned, and the entity is left for the parser to resolve
