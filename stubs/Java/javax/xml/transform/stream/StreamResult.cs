@@ -7,10 +7,16 @@ namespace javax.xml.transform.stream
 	public partial class StreamResult : java.lang.Object, Result
 	{
 		private readonly java.io.Writer writer;
+		private readonly java.io.File file;
 
 		public StreamResult(java.io.Writer writer)
 		{
 			this.writer = writer;
+		}
+
+		public StreamResult(java.io.File file)
+		{
+			this.file = file;
 		}
 
 		public virtual java.io.Writer getWriter()
@@ -20,6 +26,10 @@ namespace javax.xml.transform.stream
 
 		internal XmlWriter CreateWriter(XmlWriterSettings settings)
 		{
+			if (writer == null)
+			{
+				return XmlWriter.Create(global::System.IO.File.Create(file.getAbsolutePath()), settings);
+			}
 			return XmlWriter.Create(new WriterAdapter(writer, settings.Encoding), settings);
 		}
 	}
