@@ -1,10 +1,11 @@
 // Stand-in for the Java class library (SAX): org.xml.sax.InputSource, the document a parser reads,
-// named by its system id (a URL).
+// named by its system id (a URL) or given as a character stream.
 namespace org.xml.sax
 {
 	public partial class InputSource : java.lang.Object
 	{
 		private string systemId;
+		private java.io.Reader characterStream;
 
 		public InputSource()
 		{
@@ -13,6 +14,16 @@ namespace org.xml.sax
 		public InputSource(string systemId)
 		{
 			this.systemId = systemId;
+		}
+
+		public InputSource(java.io.Reader characterStream)
+		{
+			this.characterStream = characterStream;
+		}
+
+		public virtual java.io.Reader getCharacterStream()
+		{
+			return characterStream;
 		}
 
 		public virtual string getSystemId()

@@ -8,10 +8,6 @@ namespace org.xml.sax
 		private readonly int lineNumber;
 		private readonly int columnNumber;
 
-		public SAXParseException(string message, Locator locator) : this(message, locator?.getPublicId(), locator?.getSystemId(), locator == null ? -1 : locator.getLineNumber(), locator == null ? -1 : locator.getColumnNumber())
-		{
-		}
-
 		public SAXParseException(string message, string publicId, string systemId, int lineNumber, int columnNumber) : base(message)
 		{
 			this.publicId = publicId;
