@@ -3,6 +3,7 @@ using IKVM.Runtime;
 
 namespace org.apache.jackrabbit.core.query.lucene
 {
+	using org.apache.jackrabbit.core.state;
 	using org.apache.jackrabbit.spi;
 	using org.apache.jackrabbit.spi.commons.query;
 	using org.slf4j;
