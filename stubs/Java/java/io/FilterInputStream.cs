@@ -1,12 +1,11 @@
-// Stand-in for the Java class library: java.io.FilterInputStream, a stream that hands every call on to
-// the stream it wraps.
+// Stand-in for the Java class library: java.io.FilterInputStream, passing reads on to another stream.
 namespace java.io
 {
 	public partial class FilterInputStream : InputStream
 	{
-		protected volatile InputStream @in;
+		protected internal volatile InputStream @in;
 
-		protected FilterInputStream(InputStream @in)
+		protected internal FilterInputStream(InputStream @in)
 		{
 			this.@in = @in;
 		}
@@ -19,6 +18,11 @@ namespace java.io
 		public override int read(byte[] b, int off, int len)
 		{
 			return @in.read(b, off, len);
+		}
+
+		public override int available()
+		{
+			return @in.available();
 		}
 
 		public override void close()
