@@ -362,7 +362,7 @@ public partial class CQConnectorInterface
                     // Tokens are loaded once, from the first entry, and the same list is handed to
                     // every CancelCheckoutInit. When tokens are ignored, an empty list is passed
                     // instead.
-                    tokens = (ignoreLockTokens) != 0 ? new ArrayList() : getLockTokenInfo(cmsSession, userId);
+                    tokens = (ignoreLockTokens) != 0 ? new ArrayList() : (ArrayList)getLockTokenInfo(cmsSession, userId);
                     first = 1;
                 }
 

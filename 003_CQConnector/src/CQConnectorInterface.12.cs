@@ -95,7 +95,7 @@ public partial class CQConnectorInterface : java.lang.Object
             // Each dependent is resolved as its own node using the parent's user ID, and it is
             // then deleted with the same remove-dependents setting.
             CQNode node = new CQNode(session, null, dependent, parentNode.getUserID());
-            CQConnectorInterface.x(outer, session, node, removeDependents, success);
+            CQConnectorInterface.AccessRemoveFilesFromCQ(outer, session, node, removeDependents, success);
         }
     }
 
@@ -170,7 +170,7 @@ public partial class CQConnectorInterface : java.lang.Object
             try
             {
                 CQConnectorUtil.WriteStringToLog("  {RunInternal} CQUploadTask");
-                CQConnectorInterface.w(this.session, this.parentNode, this.parentNode.getPath() + "/" + this.nodeName, this.nodeName, this.localFilePath, this.dependency, this.isMainNode, this.baseFilePath);
+                CQConnectorInterface.AccessExecuteUploadTask(this.session, this.parentNode, this.parentNode.getPath() + "/" + this.nodeName, this.nodeName, this.localFilePath, this.dependency, this.isMainNode, this.baseFilePath);
             }
             catch (Exception ex)
             {
@@ -221,9 +221,9 @@ public partial class CQConnectorInterface : java.lang.Object
                 // The dependent name is resolved against the folder of the current node.
                 // Everything up to and including the last '/' is kept, or the whole prefix is
                 // empty when there is no '/'.
-                string childPath = CQConnectorInterface.y(this.nodePath.Substring(0, this.nodePath.LastIndexOf("/") + 1), this.dependent);
+                string childPath = CQConnectorInterface.AccessRelativizeNodePath(this.nodePath.Substring(0, this.nodePath.LastIndexOf("/") + 1), this.dependent);
                 CQConnectorUtil.WriteStringToLog("  {getDependencyData} Get Child Path", childPath);
-                if (!CQConnectorInterface.z(this.outer, childPath))
+                if (!CQConnectorInterface.AccessFileAlreadyProcessed(this.outer, childPath))
                 {
                     CQNode curdependentnode = new CQNode(this.session, null, childPath, this.node.getUserID());
                     org.w3c.dom.Element element = this.document.createElement("node");
@@ -243,7 +243,7 @@ public partial class CQConnectorInterface : java.lang.Object
                     }
                     else
                     {
-                        element.setAttribute("serverpath", CQConnectorInterface.aa());
+                        element.setAttribute("serverpath", CQConnectorInterface.AccessMissingFileMessage());
                     }
                     if (curdependentnode.isVersionable())
                     {
@@ -298,15 +298,15 @@ public partial class CQConnectorInterface : java.lang.Object
                     // If a path has already been seen, only its count goes up. Recursion happens
                     // only the first time, which keeps shared or cyclic dependents from being
                     // walked again.
-                    if (CQConnectorInterface.ab().containsKey(childPath))
+                    if (CQConnectorInterface.AccessNodePathMapCheckCylicDependancyDep().containsKey(childPath))
                     {
                         CQConnectorUtil.WriteStringToLog("{downloadNodeAndDependents}keyy is already present in the map" + childPath);
-                        CQConnectorInterface.ab().put(childPath, java.lang.Integer.valueOf(((java.lang.Integer)CQConnectorInterface.ab().get(childPath)).intValue() + 1));
-                        CQConnectorUtil.WriteStringToLog("{downloadNodeAndDependents}" + CQConnectorInterface.ab().get(childPath));
+                        CQConnectorInterface.AccessNodePathMapCheckCylicDependancyDep().put(childPath, java.lang.Integer.valueOf(((java.lang.Integer)CQConnectorInterface.AccessNodePathMapCheckCylicDependancyDep().get(childPath)).intValue() + 1));
+                        CQConnectorUtil.WriteStringToLog("{downloadNodeAndDependents}" + CQConnectorInterface.AccessNodePathMapCheckCylicDependancyDep().get(childPath));
                     }
                     else if (this.recursive)
                     {
-                        CQConnectorInterface.ac(this.outer, curdependentnode, this.session, this.document, this.recursive, this.elements);
+                        CQConnectorInterface.AccessGetDependencyData(this.outer, curdependentnode, this.session, this.document, this.recursive, this.elements);
                     }
                 }
             }
@@ -477,7 +477,7 @@ public partial class CQConnectorInterface : java.lang.Object
                 // Only a main file that uploaded successfully is passed on, and its dependents are
                 // not.
                 if (uploaded && isMainNode)
-                    CQConnectorInterface.v(currentNode.getPath());
+                    CQConnectorInterface.AccessSetUploadMainNodePath(currentNode.getPath());
             }
             catch (Exception ex)
             {

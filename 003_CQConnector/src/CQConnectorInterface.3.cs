@@ -309,11 +309,7 @@ public partial class CQConnectorInterface : java.lang.Object {
             // Only files present on disk are queued. Missing files are recorded, relative to
             // baseFilePath when one is given.
             if (new java.io.File(file).exists()) {
-                ExecuteTask(delegate {
-                    upload(sessionId, fileNode, mainCmsObjectPath, fileToReach, baseFilePath, pathSet);
-                    return;
-                }
-            );
+                ExecuteTask(new FileUploadWrapperTask(this, fileNode, mainCmsObjectPath, fileToReach, baseFilePath, pathSet, sessionId, parentNode, cqUserId));
             } else {
                 CQConnectorUtil.WriteStringToLog("  {UploadAllNodes} File doesn't exists: ", file);
                 if (baseFilePath != null && baseFilePath.Length > 0) {

@@ -80,7 +80,7 @@ public partial class CQConnectorInterface
         {
             String path = (String)it.next();
 
-            ExecuteTask(new CQConnectorInterface.RunnableAnonymousInnerClassHelper(this, path, cmsSession, versionLabel, iRecursive != 0));
+            ExecuteTask(new CQConnectorInterface.AddVersionLabelTask(this, path, cmsSession, versionLabel, iRecursive != 0));
         }
 
         exitExecutor();
@@ -193,7 +193,7 @@ public partial class CQConnectorInterface
                 String relativePath = relativizeNodePath(folderPath.Substring(0, folderPath.LastIndexOf("/") + 1), dependentPath);
                 if (relativePath != null)
                 {
-                    ExecuteTask(new CQConnectorInterface.RunnableAnonymousInnerClassHelper2(this, relativePath, CMSsession, folder, iDeleteDependents != 0, ok));
+                    ExecuteTask(new CQConnectorInterface.DeleteDependentTask(this, relativePath, CMSsession, folder, iDeleteDependents != 0, ok));
                 }
             }
         }
@@ -345,7 +345,7 @@ public partial class CQConnectorInterface
             while (pathsIterator.hasNext())
             {
                 string dependnetPath = (string)pathsIterator.next();
-                ExecuteTask(new CQConnectorInterface.RunnableAnonymousInnerClassHelper3(this, dependnetPath, path, nodeRelativePath, node, doc, duplicateFileNodes, iDeleteDependents != 0));
+                ExecuteTask(new CQConnectorInterface.DependencyTask(this, dependnetPath, path, nodeRelativePath, node, doc, duplicateFileNodes, iDeleteDependents != 0));
             }
         }
         catch (Exception e)

@@ -165,7 +165,7 @@ public partial class CQConnectorInterface : java.lang.Object
                 }
             }
 
-            ExecuteTask(new CQConnectorInterface.e(session, node, nodeName, localFilePath, dependency, mainNode==1?true:false, baseFilePath));
+            ExecuteTask(new CQConnectorInterface.UploadTask(session, node, nodeName, localFilePath, dependency, mainNode==1?true:false, baseFilePath));
         }
         catch (Exception e)
         {

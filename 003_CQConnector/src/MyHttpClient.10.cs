@@ -34,7 +34,7 @@ public partial class MyHttpClient
                 CQConnectorUtil.WriteStringToLog("Login again to get token");
 
                 // call the login method and refresh the login token
-                String loginToken = getLoginToken(cmsSession);
+                String loginToken = GetToken(cmsSession);
 
                 // Only a non-empty token replaces the stored one, so a failed login leaves the
                 // previous token in place for the next attempt.
@@ -42,7 +42,7 @@ public partial class MyHttpClient
                 {
                     // The lookup assumes an entry already exists for this session; without one the
                     // cast yields null and setLoginToken fails.
-                    MyHttpClient.HttpRequestInfo httpRequestInfo = (MyHttpClient.HttpRequestInfo)sessionIdToUserMap.@get((Object)cmsSession);
+                    MyHttpClient.HttpRequestInfo httpRequestInfo = (MyHttpClient.HttpRequestInfo)m_SessionHttpClientMap.@get((Object)cmsSession);
                     httpRequestInfo.setLoginToken(loginToken);
 
                 }

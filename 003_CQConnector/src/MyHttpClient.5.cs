@@ -68,7 +68,7 @@ public partial class MyHttpClient : global::java.lang.Object
         }
         // The result is stored even when the request threw, so a failure is cached as false. If
         // the exception came before uri was set, the stored URI is the empty string.
-        global::CQConnectorInterface.updateWithResponse(cmsSession, uri, num != 0, (string) null);
+        global::CQConnectorInterface.updateWithResponse(cmsSession, uri, num != 0, (java.util.List) null);
         return num != 0;
     }
 

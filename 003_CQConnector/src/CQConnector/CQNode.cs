@@ -1,7 +1,5 @@
 using System;
 
-namespace CQConnector
-{
 	/// <summary>
 	/// Wraps one repository item addressed by path. Most getters call ensureInit, which fetches the
 	/// item's JSON once on first use. getPath, getName, getUserID, getComment, getFmPreference and
@@ -676,4 +674,3 @@ namespace CQConnector
 			return this.versionHistory;
 		}
 	}
-}

@@ -1,10 +1,7 @@
-using cqconnectorj;
 using System;
 using System.IO;
 using System.Collections;
 using System.Collections.Generic;
-namespace cqconnectorj
-{
 	//
 	// Summary:
 	//     This class defines a set of utility functions.
@@ -913,4 +910,3 @@ namespace cqconnectorj
 			return CheckinWithDep;
 		}
 	}
-}
