@@ -1,5 +1,4 @@
 using System;
-using System.Windows.Forms;
 using System.Xml.XPath;
 using ikvm.extensions;
 using org.w3c.dom;

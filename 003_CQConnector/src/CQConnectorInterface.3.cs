@@ -7,7 +7,6 @@ using javax.jcr;
 using System.IO;
 using System.Runtime.CompilerServices;
 using IKVM.Attributes;
-using ikvm.runtime;
 
 public partial class CQConnectorInterface : java.lang.Object {
 

@@ -1,7 +1,4 @@
-using Hashtable = java.util.Hashtable;
 using IOException = java.io.IOException;
-using URLClassLoader = java.net.URLClassLoader;
-using ResourceBundle = java.util.ResourceBundle;
 using System.Collections.Generic;
 
 using System;

@@ -7,7 +7,6 @@ using org.w3c.dom;
 using java.util.concurrent.atomic;
 using java.util;
 using java.io;
-using org.apache.jackrabbit.value;
 using org.apache.http;
 using org.apache.http.message;
 using org.json.simple;

@@ -2,8 +2,6 @@ using javax.jcr;
 using java.lang;
 using java.util;
 using java.util.concurrent.atomic;
-using org.apache.jackrabbit.commons;
-using org.apache.jackrabbit.spi;
 using java.io;
 using org.apache.commons.httpclient;
 

@@ -3,7 +3,6 @@ using System.IO;
 using java.util;
 using javax.jcr;
 using javax.xml.parsers;
-using org.apache.jackrabbit.webdav.client.methods;
 using org.w3c.dom;
 
 public partial class CQConnectorInterface : java.lang.Object
