@@ -1,8 +1,8 @@
 // Stand-in for the Java class library: javax.xml.transform.dom.DOMSource, a DOM node as a
-// transformation source.
+// transformation source; the transformer reads it through IXPathNavigable.
 namespace javax.xml.transform.dom
 {
-	public partial class DOMSource : java.lang.Object, Source
+	public partial class DOMSource : java.lang.Object, Source, global::System.Xml.XPath.IXPathNavigable
 	{
 		private org.w3c.dom.Node node;
 
@@ -14,6 +14,16 @@ namespace javax.xml.transform.dom
 		public virtual org.w3c.dom.Node getNode()
 		{
 			return node;
+		}
+
+		public virtual string getSystemId()
+		{
+			return null;
+		}
+
+		public global::System.Xml.XPath.XPathNavigator CreateNavigator()
+		{
+			return org.w3c.dom.DomNode.Unwrap(node).CreateNavigator();
 		}
 	}
 }
