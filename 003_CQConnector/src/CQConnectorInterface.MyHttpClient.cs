@@ -349,7 +349,7 @@ public partial class MyHttpClient : java.lang.Object
 							// string paths.
 							if (((java.util.ArrayList)jSONArray).get(i) is string)
 							{
-								((java.util.List)arrayList).add((java.lang.Object)java.lang.Object.instancehelper_toString(((java.util.ArrayList)jSONArray).get(i)));
+								((java.util.List)arrayList).add((object)java.lang.Object.instancehelper_toString(((java.util.ArrayList)jSONArray).get(i)));
 							}
 						}
 					}
@@ -361,7 +361,7 @@ public partial class MyHttpClient : java.lang.Object
 						{
 							if (((java.util.ArrayList)jSONArray).get(i) is string)
 							{
-								((java.util.List)arrayList).add((java.lang.Object)java.lang.Object.instancehelper_toString(((java.util.ArrayList)jSONArray).get(i)));
+								((java.util.List)arrayList).add((object)java.lang.Object.instancehelper_toString(((java.util.ArrayList)jSONArray).get(i)));
 							}
 						}
 					}

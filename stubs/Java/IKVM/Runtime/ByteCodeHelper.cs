@@ -9,6 +9,7 @@ namespace IKVM.Runtime
 		{
 			None = 0,
 			NoRemapping = 1,
+			Unused = 2,
 		}
 
 		public static T MapException<T>(global::System.Exception x, MapFlags mode) where T : global::System.Exception
