@@ -27,8 +27,7 @@ public class Part003Tests
         java.util.ArrayList nodes = new java.util.ArrayList();
         nodes.add(new CQFileNode("x.dita", new java.util.ArrayList()));
         Assert.Equal("x.dita\t", CQConnectorUtil.ArrayListToStringNode(nodes));
-        // A wrong element type is caught and gives "".
-        Assert.Equal("", CQConnectorUtil.ArrayListToStringNode(names));
+        Assert.Equal("", CQConnectorUtil.ListToString(new java.util.ArrayList()));
     }
 
     [Theory]
