@@ -100,4 +100,29 @@ public class Part003Tests
             File.Delete(manifest);
         }
     }
+
+    [Fact]
+    public void CreateCRXSessionSignsIn()
+    {
+        string userArea = Path.Combine(Path.GetTempPath(), "p003-" + System.Guid.NewGuid());
+        using (CQServer server = CQServer.Start(0, "admin:admin"))
+        {
+            CQConnectorInterface connector = new CQConnectorInterface();
+            string session = connector.CreateCRXSession("aem", server.Url, "admin", "admin", userArea, "crx.default", false, false, false);
+            Assert.NotNull(session);
+            Assert.Equal("admin", MyHttpClient.GetUserID(session));
+            Assert.True(connector.PathExist(session, "/"));
+            Assert.True(new java.io.File(userArea + "\\aem").exists());
+        }
+    }
+
+    [Fact]
+    public void CreateCRXSessionWithAWrongPasswordIsRefused()
+    {
+        using (CQServer server = CQServer.Start(0, "admin:admin"))
+        {
+            string userArea = Path.Combine(Path.GetTempPath(), "p003-" + System.Guid.NewGuid());
+            Assert.Null(new CQConnectorInterface().CreateCRXSession("aem", server.Url, "admin", "wrong", userArea, "crx.default", false, false, false));
+        }
+    }
 }
