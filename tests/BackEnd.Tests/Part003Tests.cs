@@ -112,7 +112,8 @@ public class Part003Tests
             Assert.NotNull(session);
             Assert.Equal("admin", MyHttpClient.GetUserID(session));
             Assert.True(connector.PathExist(session, "/"));
-            Assert.True(new java.io.File(userArea + "\\aem").exists());
+            Assert.True(Directory.Exists(userArea + "\\aem"));
+            Directory.Delete(userArea + "\\aem");
         }
     }
 
@@ -123,6 +124,7 @@ public class Part003Tests
         {
             string userArea = Path.Combine(Path.GetTempPath(), "p003-" + System.Guid.NewGuid());
             Assert.Null(new CQConnectorInterface().CreateCRXSession("aem", server.Url, "admin", "wrong", userArea, "crx.default", false, false, false));
+            Directory.Delete(userArea + "\\aem");
         }
     }
 }
