@@ -7,7 +7,6 @@ using javax.jcr;
 using System.IO;
 using System.Runtime.CompilerServices;
 using IKVM.Attributes;
-using ikvm.runtime;
 
 public partial class CQConnectorInterface : java.lang.Object {
 
@@ -309,11 +308,7 @@ public partial class CQConnectorInterface : java.lang.Object {
             // Only files present on disk are queued. Missing files are recorded, relative to
             // baseFilePath when one is given.
             if (new java.io.File(file).exists()) {
-                ExecuteTask(delegate {
-                    upload(sessionId, fileNode, mainCmsObjectPath, fileToReach, baseFilePath, pathSet);
-                    return;
-                }
-            );
+                ExecuteTask(new FileUploadWrapperTask(this, fileNode, mainCmsObjectPath, fileToReach, baseFilePath, pathSet, sessionId, parentNode, cqUserId));
             } else {
                 CQConnectorUtil.WriteStringToLog("  {UploadAllNodes} File doesn't exists: ", file);
                 if (baseFilePath != null && baseFilePath.Length > 0) {

@@ -3,7 +3,6 @@ using System.IO;
 using java.util;
 using javax.jcr;
 using javax.xml.parsers;
-using org.apache.jackrabbit.webdav.client.methods;
 using org.w3c.dom;
 
 public partial class CQConnectorInterface : java.lang.Object
@@ -165,7 +164,7 @@ public partial class CQConnectorInterface : java.lang.Object
                 }
             }
 
-            ExecuteTask(new CQConnectorInterface.e(session, node, nodeName, localFilePath, dependency, mainNode==1?true:false, baseFilePath));
+            ExecuteTask(new CQConnectorInterface.UploadTask(session, node, nodeName, localFilePath, dependency, mainNode==1?true:false, baseFilePath));
         }
         catch (Exception e)
         {
