@@ -187,7 +187,7 @@ public partial class CQConnectorInterface
 			{
 				int num3 = 0;
 				int num4 = 0;
-				string text = new java.lang.StringBuilder().append((object)m_currentDir).append(newNodePath).toString();
+				string text = new java.lang.StringBuilder().append((object)m_currentDir).append(newNodePath).toString().Replace('/', '\\');
 				string text2 = null;
 				if (num == 0)
 				{
@@ -203,7 +203,7 @@ public partial class CQConnectorInterface
 							return;
 						}
 						CQConnectorUtil.WriteStringToLog("  {executeCancelCheckout} Delete local file", newNodePath);
-						CQConnectorUtil.deleteLocalFile(new java.lang.StringBuilder().append((object)m_currentDir).append(newNodePath).toString());
+						CQConnectorUtil.deleteLocalFile(new java.lang.StringBuilder().append((object)m_currentDir).append(newNodePath).toString().Replace('/', '\\'));
 						CQConnectorUtil.WriteStringToLog("  {executeCancelCheckout} Update local file", newNodePath);
 						node.setCheckedOutByCurrentUser(false);
 						downloadContent2(user, node, newNodePath, true, false);
@@ -247,7 +247,7 @@ public partial class CQConnectorInterface
 					if (num4 != 0)
 					{
 						CQConnectorUtil.WriteStringToLog("  {executeCancelCheckout} Delete local file", newNodePath);
-						CQConnectorUtil.deleteLocalFile(new java.lang.StringBuilder().append((object)m_currentDir).append(newNodePath).toString());
+						CQConnectorUtil.deleteLocalFile(new java.lang.StringBuilder().append((object)m_currentDir).append(newNodePath).toString().Replace('/', '\\'));
 						CQConnectorUtil.WriteStringToLog("  {executeCancelCheckout} Update local file", newNodePath);
 						node.setCheckedOutByCurrentUser(false);
 						downloadContent2(user, node, newNodePath, true, false);
