@@ -121,9 +121,9 @@ public partial class CQConnectorInterface:java.lang.Object
                             CQConnectorUtil.WriteStackToLog(e, nextDependentPath);
                         }
 
-                        // A dependent that was already seen, or does not exist, is skipped without
-                        // being queued.
-                        if (newNode != null && !IsnodeIsSeen(newNode.getPath()) && newNode.exists())
+                        // A dependent that was already seen is skipped; one that does not exist is
+                        // listed as missing and not queued.
+                        if (newNode != null && !IsnodeIsSeen(newNode.getPath()))
                         {
                             if (!newNode.exists())
                             {
