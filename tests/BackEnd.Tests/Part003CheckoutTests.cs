@@ -190,4 +190,23 @@ public class Part003CheckoutTests : IDisposable
         Assert.Contains(C + "::opaquelocktoken:", Tokens());
         Assert.DoesNotContain(A, Tokens());
     }
+
+    [Fact]
+    public void CheckOutThroughTheProxyTheHostSets()
+    {
+        connector.SetupProxySettings("http", "localhost", server.Port.ToString());
+        try
+        {
+            // A host name nothing resolves: only the proxy (the stand-in itself) can carry the requests.
+            session = connector.CreateCRXSession("aem", "http://cq.invalid:" + server.Port, "admin", "admin", userArea, "crx.default", false, false, false);
+            Mark(false, false, C);
+            Assert.True(connector.CQCheckoutAndDownloadAllNodes(session, false));
+            AssertLocalCopy(C, null, false);
+            Assert.Equal("admin", LockOwner(C));
+        }
+        finally
+        {
+            MyHttpClient.SetProxyInfo("", "", "0");
+        }
+    }
 }
