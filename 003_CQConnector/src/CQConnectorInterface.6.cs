@@ -296,9 +296,9 @@ public partial class CQConnectorInterface
 					java.util.Iterator iterator = fmDependents.iterator();
 					while (iterator.hasNext())
 					{
-						// Dependents are resolved against the parent folder of this node. For
-						// "/a/b/c.fm" and dependent "d.fm" the path is "/a/b/d.fm".
-						string text = newNodePath.Substring(0, newNodePath.LastIndexOf("/") + 1) + (string)iterator.next();
+						// Dependents from the dependents API are full paths; others are resolved against
+						// the parent folder of this node: for "/a/b/c.fm" and "d.fm" the path is "/a/b/d.fm".
+						string text = node.isusedApiForDependats() ? (string)iterator.next() : newNodePath.Substring(0, newNodePath.LastIndexOf("/") + 1) + (string)iterator.next();
 						CQNode cQNode = new CQNode(user, (Node)null, text, lockToken);
 						// Dependents missing from the repository are skipped and do not fail the
 						// whole cancel.

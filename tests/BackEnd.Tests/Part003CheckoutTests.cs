@@ -116,10 +116,12 @@ public class Part003CheckoutTests : IDisposable
         Assert.Equal("", LockOwner(A) + LockOwner(B));
     }
 
-    [Fact]
-    public void CancelCheckout()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void CancelCheckout(bool packageInstalled)
     {
-        Open(false);
+        Open(packageInstalled);
         Mark(false, true, A, C);
         Assert.True(connector.CQCheckoutAndDownloadAllNodes(session, true));
         File.WriteAllText(Local(A), "edited");
@@ -134,9 +136,9 @@ public class Part003CheckoutTests : IDisposable
 
         Mark(false, true, A);
         Assert.True(connector.CQCancelCheckoutAllNodes(session, true, false));
+        Assert.Equal("", LockOwner(A) + LockOwner(B));
         AssertLocalCopy(A, null, true);
         AssertLocalCopy(B, null, true);
-        Assert.Equal("", LockOwner(A) + LockOwner(B));
         Assert.DoesNotContain("opaquelocktoken", Tokens());
     }
 
