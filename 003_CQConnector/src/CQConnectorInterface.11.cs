@@ -200,10 +200,9 @@ public partial class CQConnectorInterface
                 {
                     if (isQuickOperation == 0)
                     {
-                        // The node path is stored both as the local path and the node path of the
-                        // token entry, and the token file is written straight after so the token
-                        // outlives this session.
-                        appendLockToken(nodePath, text, userID, nodePath);
+                        // The token entry keeps the node path and its local file path, and the token
+                        // file is written straight after so the token outlives this session.
+                        appendLockToken(nodePath, text, userID, CQNodeGetLocalFilePath(cmsSession, nodePath));
                         WriteTokenInfo(cmsSession, userID);
                     }
                     return true;

@@ -259,7 +259,7 @@ public partial class MyHttpClient : global::java.lang.Object
             {
                 // Parent folders are created only when the file does not exist yet. An existing
                 // file is deleted, and the FileOutputStream below recreates it.
-                file.getParentFile().mkdirs();
+                file.getAbsoluteFile().getParentFile().mkdirs();
                 file.createNewFile();
             }
             else

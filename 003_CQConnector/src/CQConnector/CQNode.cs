@@ -124,11 +124,13 @@ using System;
 		}
 
 		/// <summary>
-		/// Each call with updateDependants set queries again and appends to the same list. Repeated
-		/// calls, or a call after ensureInit has filled the list, therefore add duplicates.
+		/// The item is read first, so its own fmDependents property counts when the API finds none.
+		/// Each call with updateDependants set queries again and appends to the same list, so the
+		/// API's entries, already added by that read, come twice.
 		/// </summary>
 		public virtual global::java.util.List getFmDependents()
 		{
+			this.ensureInit();
 			if (this.updateDependants)
 			{
 				CustomPair customPair = CQConnectorInterface.CheckandGetFMDependants(this.cmsSession, this.nodePath);
