@@ -249,8 +249,7 @@ public partial class CQConnectorInterface
                             CQNodeToken.GetNodeTokenList().add(new CQNodeToken(nodePath, p_hd2d_token, userID, 0L));
                             // After a successful unlock the local copy is made read-only, so it
                             // cannot be edited without locking again.
-                            CQConnectorUtil.makeLocalFileReadOnly(new StringBuilder().append(m_currentDir).append(nodePath)
-                                .toString());
+                            CQConnectorUtil.makeLocalFileReadOnly(CQNodeGetLocalFilePath(cmsSession, nodePath));
                             CQConnectorUtil.WriteStringToLog(new StringBuilder("UnlockNode :: makeLocalFileReadOnly ").append(m_currentDir).append(nodePath).toString());
                             RemoveToken(cmsSession, userID);
                             return true;
@@ -259,8 +258,7 @@ public partial class CQConnectorInterface
                 else if (unlockNode(cmsSession, nodePath, null, isQuickOperation != 0))
                 {
                     CQConnectorUtil.WriteStringToLog(new StringBuilder("UnlockNode :: makeLocalFileReadOnly ").append(m_currentDir).append(nodePath).toString());
-                    CQConnectorUtil.makeLocalFileReadOnly(new StringBuilder().append(m_currentDir).append(nodePath)
-                        .toString());
+                    CQConnectorUtil.makeLocalFileReadOnly(CQNodeGetLocalFilePath(cmsSession, nodePath));
                     return true;
                 }
             }

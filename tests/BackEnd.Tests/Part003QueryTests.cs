@@ -93,6 +93,7 @@ public class Part003QueryTests : IDisposable
         LockAsBob(T + "/b.dita");
         Assert.True(cq.CutIsNotAllowedOnNode(s, T));
         Assert.False(cq.CRXNodeDelete(s, T, false));
+        Assert.Contains("Check permissions, and lock status.", cq.GetErrorMessage());
         Assert.False(cq.CRXNodeDelete(s, T + "/a.ditamap", true));
         Assert.True(cq.PathExist(s, T + "/a.ditamap"));
         Assert.True(cq.PathExist(s, T + "/b.dita"));
@@ -246,10 +247,12 @@ public class Part003QueryTests : IDisposable
             Assert.Matches("^" + T + "/b.dita::opaquelocktoken:[-0-9a-f]+::" + new java.io.File(local).lastModified() + "$", token);
             Assert.True(cq.UnlockNode(s, T + "/b.dita"));
             Assert.False(cq.IsNodeIsCheckedOut(s, T + "/b.dita"));
+            Assert.True(new FileInfo(local).IsReadOnly);
             Assert.Equal(0, CQConnectorInterface.getLockTokenInfo(s, "admin").size());
         }
         finally
         {
+            new FileInfo(local).IsReadOnly = false;
             File.Delete(local);
         }
     }
