@@ -16,6 +16,7 @@ public class Part003QueryTests : IDisposable
     readonly CQServer server = CQServer.Start(0, "admin:admin", "bob:pw");
     readonly string area = Path.Combine(Path.GetTempPath(), "p003q-" + Guid.NewGuid());
     readonly CQConnectorInterface cq = new CQConnectorInterface();
+    readonly string temp = Environment.GetEnvironmentVariable("TEMP");
 
     public Part003QueryTests()
     {
@@ -31,6 +32,7 @@ public class Part003QueryTests : IDisposable
     public void Dispose()
     {
         server.Dispose();
+        Environment.SetEnvironmentVariable("TEMP", temp);
         foreach (string f in Directory.GetFileSystemEntries(Path.GetTempPath(), Path.GetFileName(area) + "*"))
             if (Directory.Exists(f)) Directory.Delete(f, true); else File.Delete(f);
     }
