@@ -200,10 +200,9 @@ public partial class CQConnectorInterface
                 {
                     if (isQuickOperation == 0)
                     {
-                        // The node path is stored both as the local path and the node path of the
-                        // token entry, and the token file is written straight after so the token
-                        // outlives this session.
-                        appendLockToken(nodePath, text, userID, nodePath);
+                        // The token entry keeps the node path and its local file path, and the token
+                        // file is written straight after so the token outlives this session.
+                        appendLockToken(nodePath, text, userID, CQNodeGetLocalFilePath(cmsSession, nodePath));
                         WriteTokenInfo(cmsSession, userID);
                     }
                     return true;
@@ -250,8 +249,7 @@ public partial class CQConnectorInterface
                             CQNodeToken.GetNodeTokenList().add(new CQNodeToken(nodePath, p_hd2d_token, userID, 0L));
                             // After a successful unlock the local copy is made read-only, so it
                             // cannot be edited without locking again.
-                            CQConnectorUtil.makeLocalFileReadOnly(new StringBuilder().append(m_currentDir).append(nodePath)
-                                .toString());
+                            CQConnectorUtil.makeLocalFileReadOnly(CQNodeGetLocalFilePath(cmsSession, nodePath));
                             CQConnectorUtil.WriteStringToLog(new StringBuilder("UnlockNode :: makeLocalFileReadOnly ").append(m_currentDir).append(nodePath).toString());
                             RemoveToken(cmsSession, userID);
                             return true;
@@ -260,8 +258,7 @@ public partial class CQConnectorInterface
                 else if (unlockNode(cmsSession, nodePath, null, isQuickOperation != 0))
                 {
                     CQConnectorUtil.WriteStringToLog(new StringBuilder("UnlockNode :: makeLocalFileReadOnly ").append(m_currentDir).append(nodePath).toString());
-                    CQConnectorUtil.makeLocalFileReadOnly(new StringBuilder().append(m_currentDir).append(nodePath)
-                        .toString());
+                    CQConnectorUtil.makeLocalFileReadOnly(CQNodeGetLocalFilePath(cmsSession, nodePath));
                     return true;
                 }
             }
