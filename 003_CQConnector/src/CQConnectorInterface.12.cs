@@ -155,7 +155,7 @@ public partial class CQConnectorInterface : java.lang.Object
         internal UploadTask(string session, CQNode parentNode, string nodeName, string localFilePath, string[] dependency, bool isMainNode, string baseFilePath)
           : base("CQUploadTask")
         {
-            CQConnectorUtil.WriteStringToLog("  {CQUploadTask} parentNode  nodeName localFilePath dependency baseFilePath " + parentNode + nodeName + localFilePath + java.lang.Object.instancehelper_toString(dependency) + baseFilePath);
+            CQConnectorUtil.WriteStringToLog("  {CQUploadTask} parentNode  nodeName localFilePath dependency baseFilePath " + parentNode + nodeName + localFilePath + java.lang.String.valueOf((object)dependency) + baseFilePath);
             this.session = session;
             this.parentNode = parentNode;
             this.nodeName = nodeName;

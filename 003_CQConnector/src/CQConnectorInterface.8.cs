@@ -226,7 +226,8 @@ public partial class CQConnectorInterface : Object
 			}
 			exitExecutor();
 			CQConnectorUtil.WriteStringToLog("CHECKIN: Update Properties");
-			updateProperties(cmsSession, fileNodePath, m_propertyMap);
+			if (!m_propertyMap.isEmpty())
+				updateProperties(cmsSession, fileNodePath, m_propertyMap);
 			if (!ignoreLockTokens)
 			{
 				CQConnectorUtil.WriteStringToLog("CHECKIN: Removing tokens");

@@ -165,6 +165,7 @@ public partial class CQConnectorInterface : java.lang.Object
             }
 
             ExecuteTask(new CQConnectorInterface.UploadTask(session, node, nodeName, localFilePath, dependency, mainNode==1?true:false, baseFilePath));
+            return true;
         }
         catch (Exception e)
         {
