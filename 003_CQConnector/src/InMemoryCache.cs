@@ -38,6 +38,7 @@ public class InMemoryCache
 
     //putting content corresponding to a key ::
     // and returning null if key is not present -- either first time or expired
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
     public virtual CustomPair refer(String nodepath, String Uri)
     {
         int hashvalue = getHash(nodepath, Uri);
@@ -123,6 +124,7 @@ public class InMemoryCache
     /// Does nothing when the key is absent, for example after eviction or clearCache, so the
     /// response is dropped.
     /// </summary>
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
     public virtual void UpdateQueueObjectWithResponse(string nodepath, string Uri, bool val1, List values)
     {
         bool val = val1;
