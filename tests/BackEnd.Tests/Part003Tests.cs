@@ -2,6 +2,7 @@ using System.IO;
 using System.Reflection;
 using Xunit;
 
+[Collection("Part003")]
 public class Part003Tests
 {
     [Theory]
