@@ -1,5 +1,5 @@
-// Stand-in for the Java class library: java.util.List's remove by index, which part 003 calls on a List
-// (the token list of CQConnectorInterface.RemoveToken).
+// Stand-in for the Java class library: java.util.List.remove(int), which part 003 calls on List-typed
+// token lists (without it a boxed index would go to Collection.remove(Object) and remove nothing).
 namespace java.util
 {
 	public partial interface List
