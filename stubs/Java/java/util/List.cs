@@ -6,5 +6,8 @@ namespace java.util
 		object get(int index);
 
 		object set(int index, object element);
+
+		// Without it a boxed index would go to Collection.remove(Object) and remove nothing.
+		object remove(int index);
 	}
 }
