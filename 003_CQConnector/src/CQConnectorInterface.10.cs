@@ -407,9 +407,8 @@ public partial class CQConnectorInterface
         CQConnectorUtil.WriteStringToLog("{CQDownloadAllNodes} cmsSession " + cmsSession);
         // this will also init the m_executor and m_currentDir
         ClearOperationState(false);
-        // Read-only copies go to the view-only folder, where CQNodeGetLocalFilePathViewOnly finds them.
-        m_currentDir = CQConnectorUtil.getViewOnlyApplicationDir(cmsSession);
-        CQConnectorUtil.WriteStringToLog("{CQDownloadAllNodes} getViewOnlyApplicationDir " + m_currentDir);
+        m_currentDir = CQConnectorUtil.getWorkingApplicationDir(cmsSession);
+        CQConnectorUtil.WriteStringToLog("{CQDownloadAllNodes} getWorkingApplicationDir " + m_currentDir);
         try
         {
             string userId = MyHttpClient.GetUserID(cmsSession);

@@ -204,12 +204,10 @@ public class Part003CheckoutTests : IDisposable
         catch (WebException) { return ""; }
     }
 
-    /// <summary>The local copy: in the working folder, or in the view-only folder for a read-only download.</summary>
-    void AssertLocalCopy(string path, string content, bool readOnly, bool viewOnly = false)
+    void AssertLocalCopy(string path, string content, bool readOnly)
     {
-        string file = viewOnly ? connector.CQNodeGetLocalFilePathViewOnly(session, path) : Local(path);
-        Assert.Equal(content ?? "<topic>" + path + "</topic>", File.ReadAllText(file));
-        Assert.Equal(readOnly, new FileInfo(file).IsReadOnly);
+        Assert.Equal(content ?? "<topic>" + path + "</topic>", File.ReadAllText(Local(path)));
+        Assert.Equal(readOnly, new FileInfo(Local(path)).IsReadOnly);
     }
 
     [Theory]
@@ -243,9 +241,9 @@ public class Part003CheckoutTests : IDisposable
         Assert.True(connector.CQDownloadAllNodes(session));
 
         Assert.True(connector.IsMissingFileListEmpty());
-        AssertLocalCopy(A, null, true, true);
-        AssertLocalCopy(B, null, true, true);
-        Assert.False(File.Exists(connector.CQNodeGetLocalFilePathViewOnly(session, C)));
+        AssertLocalCopy(A, null, true);
+        AssertLocalCopy(B, null, true);
+        Assert.False(File.Exists(Local(C)));
         Assert.Equal("", LockOwner(A) + LockOwner(B));
     }
 
@@ -304,7 +302,7 @@ public class Part003CheckoutTests : IDisposable
 
         Assert.False(connector.IsMissingFileListEmpty());
         Assert.Contains("/content/dam/p/gone.dita", connector.GetMissingFileAlert());
-        AssertLocalCopy(B, null, readOnly, readOnly);
+        AssertLocalCopy(B, null, readOnly);
     }
 
     [Fact]
