@@ -306,7 +306,7 @@ public partial class CQConnectorInterface
 						{
 							continue;
 						}
-						allNodeCancelCheckout(user, cQNode, text, lockToken, num3 != 0, num != 0, lockTokenList, num2 != 0);
+						allNodeCancelCheckout(user, cQNode, cQNode.getPath(), lockToken, num3 != 0, num != 0, lockTokenList, num2 != 0);
 					}
 				}
 			}

@@ -252,6 +252,10 @@ public class Part003CheckoutTests : IDisposable
     [InlineData(true)]
     public void CancelCheckout(bool packageInstalled)
     {
+        const string G = "/content/dam/q/g.dita";
+        Send("POST", "/content/dam/q", "jcr:primaryType=sling:Folder");
+        Send("PUT", G, "<topic>" + G + "</topic>");
+        Send("POST", A + "/jcr:content", "fmDependents=b.dita&fmDependents=../q/g.dita");
         Open(packageInstalled);
         Mark(false, true, A, C);
         Assert.True(connector.CQCheckoutAndDownloadAllNodes(session, true));
@@ -267,9 +271,10 @@ public class Part003CheckoutTests : IDisposable
 
         Mark(false, true, A);
         Assert.True(connector.CQCancelCheckoutAllNodes(session, true, false));
-        Assert.Equal("", LockOwner(A) + LockOwner(B));
+        Assert.Equal("", LockOwner(A) + LockOwner(B) + LockOwner(G));
         AssertLocalCopy(A, null, true);
         AssertLocalCopy(B, null, true);
+        AssertLocalCopy(G, null, true);
         Assert.DoesNotContain("opaquelocktoken", Tokens());
     }
 
@@ -480,6 +485,20 @@ public class Part003CheckinTests : IDisposable
 
         Assert.Contains("/content/dam/d/my file.fm (invalid characters)", connector.GetMissingFileAlert());
         Assert.Null(Get("/content/dam/d/my%20file.fm"));
+    }
+
+    [Fact]
+    public void AnEntryOutsideTheWorkingFolderIsListedAndTheNextFileStored()
+    {
+        string s = SignIn("admin", "admin");
+        string outside = area + "-outside.fm";
+        File.WriteAllText(outside, "x");
+
+        Checkin(s, "admin", "v1", "/content/dam/d/a.fm", "one", "<node>" + outside + "</node><node>" + Local("admin", "/content/dam/d/a.fm") + "</node>");
+
+        Assert.Contains(outside, connector.GetMissingFileAlert());
+        Assert.Equal("", connector.GetErrorMessage());
+        Assert.Equal("one", Get("/content/dam/d/a.fm"));
     }
 
     [Fact]

@@ -684,7 +684,7 @@ using System.Collections.Generic;
 						.toString());
 				}
 			}
-			catch (java.lang.Exception)
+			catch (System.Exception)
 			{
 			}
 		}
