@@ -329,6 +329,42 @@ public partial class CQConnectorInterface : java.lang.Object
         }
     }
 
+    public virtual string CRXNodeShowChildren(string cmsSession, string nodePath)
+    {
+        CQConnectorUtil.WriteStringToLog("{CRXNodeShowChildren} nodePath " + nodePath);
+        ClearOperationState();
+        try
+        {
+            string text = MyHttpClient.GetMetaDataInfoAsString(cmsSession, nodePath + ".1.json");
+            // A missing node returns null without storing an error message.
+            if (text == null || text.Length == 0)
+            {
+                return null;
+            }
+            org.json.simple.JSONObject json = (org.json.simple.JSONObject)new org.json.simple.parser.JSONParser().parse(text);
+            Document document = DocumentBuilderFactory.newInstance().newDocumentBuilder().newDocument();
+            Element element = document.createElement("root");
+            document.appendChild(element);
+            parseJson(cmsSession, json, element, document, nodePath, MyHttpClient.GetUserID(cmsSession), null, false, false);
+            Transformer transformer = TransformerFactory.newInstance().newTransformer();
+            transformer.setOutputProperty("encoding", "utf-8");
+            transformer.setOutputProperty("omit-xml-declaration", "no");
+            transformer.setOutputProperty("indent", "yes");
+            transformer.setOutputProperty("{http://xml.apache.org/xalan}indent-amount", "2");
+            transformer.setOutputProperty("{http://xml.apache.org/xslt}indent-amount", "2");
+            java.io.File file = new java.io.File(generateUniqueXmlFileName(java.lang.System.getenv("TEMP")));
+            transformer.transform(new DOMSource(document), new StreamResult(file));
+            CQConnectorUtil.WriteStringToLog("{CRXNodeShowChildren} xmlFile " + file.toString());
+            return file.toString();
+        }
+        catch (Exception ex)
+        {
+            CQConnectorUtil.WriteStackToLog(ex, nodePath);
+            SetErrorMessage(java.lang.Throwable.instancehelper_getMessage(ex));
+            return null;
+        }
+    }
+
     public virtual string CRXNodeShowResult(string cmsSession, string nodePath, string searchString)
     {
         ClearOperationState();

@@ -611,6 +611,34 @@ public class Part003QueryTests : IDisposable
         Assert.True(cq.PathExist(s, T + "/b.dita"));
     }
 
+    [Fact]
+    public void ShowChildrenListsTheFolderWithStateSortedAndFiltered()
+    {
+        const string L = T + "/l";
+        Folder(L);
+        Put(L + "/z.dita", "<topic>z</topic>");
+        Put(L + "/b.dita", "<topic>b</topic>");
+        Folder(L + "/m");
+        string s = SignIn(false);
+        Assert.True(cq.LockNode(s, L + "/z.dita"));
+        Func<string[]> list = () => Nodes(cq.CRXNodeShowChildren(s, L)).Select(n => n.Attribute("name").Value + ":" + n.Attribute("type").Value
+            + ":" + n.Attribute("ischeckedout").Value + ":" + n.Attribute("isCheckedOutByCurrentUser").Value).ToArray();
+        try
+        {
+            Assert.Equal(new[] { "z.dita:File:True:True", "b.dita:File:False:False", "m:Folder:False:False" }, list());
+            cq.SetSortChildren(true);
+            Assert.Equal(new[] { "b.dita:File:False:False", "m:Folder:False:False", "z.dita:File:True:True" }, list());
+            cq.SetShowDamFilesOnly(true, L + "/m");
+            Assert.Equal(new[] { "m:Folder:False:False" }, list());
+        }
+        finally
+        {
+            cq.SetSortChildren(false);
+            cq.SetShowDamFilesOnly(false, null);
+        }
+        Assert.Null(cq.CRXNodeShowChildren(s, L + "/gone"));
+    }
+
     [Theory]
     [InlineData(false, "L1")]
     [InlineData(true, "fixed")]
