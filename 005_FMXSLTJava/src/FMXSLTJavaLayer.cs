@@ -56,7 +56,8 @@ public class FMXSLTJavaLayer : java.lang.Object
 	{
 		if (this.m_fmXSLTJavaHandler != null)
 		{
-			// IFMXSLTJavaHandler includes IFMEntityResolver, so the cast holds.
+			// The handler must also implement IFMEntityResolver, or this cast throws
+			// InvalidCastException.
 			return ((IFMEntityResolver)this.m_fmXSLTJavaHandler).ResolveEntity(publicId, systemId);
 		}
 		// With no handler, null is returned, and the entity is left for the parser to resolve

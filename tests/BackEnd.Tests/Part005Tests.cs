@@ -176,7 +176,7 @@ public class Part005Tests : IDisposable
 		Assert.EndsWith("<o>replaced</o>", Output);
 	}
 
-	private sealed class Host : IFMXSLTJavaHandler
+	private sealed class Host : IFMXSLTJavaHandler, IFMEntityResolver
 	{
 		public readonly List<string> Events = new List<string>();
 		public readonly Dictionary<string, string> Map = new Dictionary<string, string>();
