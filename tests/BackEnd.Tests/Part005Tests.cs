@@ -70,6 +70,9 @@ public class Part005Tests : IDisposable
 		Assert.Contains("ResolveEntity [dtd]|-//T//DTD Doc//EN|doc.dtd", host.Events);
 		Assert.Contains("ResolveEntity ||inc.xsl", host.Events);
 		Assert.Contains("Message note", host.Events);
+
+		Assert.True(Transform(Xalan, input, xsl));
+		Assert.Contains("Warning note", host.Events);
 	}
 
 	[Fact]

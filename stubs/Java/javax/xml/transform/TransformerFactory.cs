@@ -19,7 +19,7 @@ namespace javax.xml.transform
 			{
 				throw new TransformerFactoryConfigurationError("Provider " + name + " not found");
 			}
-			return new XslTransformerFactory();
+			return new XslTransformerFactory(name);
 		}
 
 		public abstract Transformer newTransformer(Source source);

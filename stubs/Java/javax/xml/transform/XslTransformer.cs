@@ -1,7 +1,8 @@
 // Stand-in for the Java class library (JAXP): the Transformer of the stand-in XSLT processor. With a
 // stylesheet it runs XslCompiledTransform; without one it copies the source, honouring the output
 // properties encoding, omit-xml-declaration, indent and the indent-amount keys. xsl:message reaches the
-// ErrorListener as a warning when the factory's message-emitter attribute asks for it, else standard error.
+// ErrorListener as a warning when the factory's message-emitter attribute asks for it, or under Xalan's class
+// name with the stylesheet as its locator (line and column unknown), else standard error.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -20,7 +21,7 @@ namespace javax.xml.transform
 		private readonly Dictionary<string, string> outputProperties = new Dictionary<string, string>();
 		private ErrorListener errorListener;
 
-		internal XslTransformer(XslTransformerFactory factory, XslCompiledTransform xslt)
+		internal XslTransformer(XslTransformerFactory factory, XslCompiledTransform xslt, string stylesheetId)
 		{
 			this.factory = factory;
 			this.xslt = xslt;
@@ -30,6 +31,10 @@ namespace javax.xml.transform
 				if (factory.MessagesAsWarnings && errorListener != null)
 				{
 					errorListener.warning(new TransformerException(e.Message));
+				}
+				else if (factory.Xalan && errorListener != null)
+				{
+					errorListener.warning(new TransformerException(e.Message, new Location(stylesheetId, -1, -1)));
 				}
 				else
 				{

@@ -20,6 +20,12 @@ namespace javax.xml.transform
 		private readonly Dictionary<string, object> attributes = new Dictionary<string, object>();
 		private ErrorListener errorListener;
 		private URIResolver uriResolver;
+		private readonly string className;
+
+		internal XslTransformerFactory(string className)
+		{
+			this.className = className;
+		}
 
 		public override void setAttribute(string name, object value)
 		{
@@ -38,7 +44,7 @@ namespace javax.xml.transform
 
 		public override Transformer newTransformer()
 		{
-			return new XslTransformer(this, null);
+			return new XslTransformer(this, null, null);
 		}
 
 		public override Transformer newTransformer(Source source)
@@ -70,7 +76,7 @@ namespace javax.xml.transform
 			{
 				throw new TransformerConfigurationException(ex);
 			}
-			return new XslTransformer(this, xslt);
+			return new XslTransformer(this, xslt, source.getSystemId());
 		}
 
 		/// <summary>The stylesheet that the first matching xml-stylesheet instruction before the document
@@ -111,6 +117,8 @@ namespace javax.xml.transform
 		}
 
 		internal ErrorListener ErrorListener => errorListener;
+
+		internal bool Xalan => className == ClassNames[0];
 
 		internal bool MessagesAsWarnings => attributes.TryGetValue(MessageEmitterAttribute, out object value) && "net.sf.saxon.serialize.MessageWarner".Equals(value);
 
