@@ -53,16 +53,16 @@ public class Part005Tests : IDisposable
 	[Fact]
 	public void TransformReadsThroughTheFilterAndTellsTheHost()
 	{
-		Write("dtd/doc.dtd", "<!ELEMENT doc (#PCDATA)><!ENTITY who 'wörld'>");
+		Write("dtd/doc.dtd", "<!ELEMENT doc (#PCDATA)><!ATTLIST doc currency CDATA 'CHF'><!ENTITY who 'wörld'>");
 		host.Map["doc.dtd"] = Path.Combine(dir, "dtd/doc.dtd");
 		string input = Write("in.xml", "<!DOCTYPE doc PUBLIC '-//T//DTD Doc//EN' 'doc.dtd'><doc>&who;</doc>");
 		Write("inc.xsl", Stylesheet + "<xsl:template name='t'>!</xsl:template></xsl:stylesheet>");
 		string xsl = Write("s.xsl", Stylesheet + "<xsl:include href='inc.xsl'/><xsl:param name='greeting'/>"
-			+ "<xsl:template match='/'><xsl:message>note</xsl:message><o><xsl:value-of select='$greeting'/>, <xsl:value-of select='doc'/><xsl:call-template name='t'/></o></xsl:template></xsl:stylesheet>");
+			+ "<xsl:template match='/'><xsl:message>note</xsl:message><o><xsl:value-of select='$greeting'/>, <xsl:value-of select='doc'/><xsl:call-template name='t'/><xsl:value-of select='doc/@currency'/></o></xsl:template></xsl:stylesheet>");
 
 		Assert.True(Transform(Saxon, input, xsl, "greeting", "Hello"));
 
-		Assert.EndsWith("<o>Hello, wörld!</o>", Output);
+		Assert.EndsWith("<o>Hello, wörld!CHF</o>", Output);
 		Assert.Contains("w\u00c3\u00b6rld", Encoding.GetEncoding(28591).GetString(File.ReadAllBytes(Path.Combine(dir, "out.xml"))));
 		Assert.Equal(new[] { "StartDTD doc|-//T//DTD Doc//EN|doc.dtd", "StartEntity who", "EndEntity who", "EndDocument" },
 			host.Events.Where(e => e.StartsWith("StartDTD") || e.Contains("Entity who") || e == "EndDocument"));

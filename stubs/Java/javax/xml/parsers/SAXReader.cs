@@ -1,6 +1,7 @@
 // Stand-in for the Java class library (JAXP): the SAX parser behind SAXParser.getXMLReader(). It reads
-// with System.Xml's XmlTextReader and sends content, DTD, entity and error events to the handlers set on
-// it; external entities go first to its EntityResolver (EntityResolver2 gets name and base as well).
+// with System.Xml's XmlTextReader under an XmlValidatingReader that validates nothing but applies the DTD's
+// attribute defaults, and sends content, DTD, entity and error events to the handlers set on it; external
+// entities go first to its EntityResolver (EntityResolver2 gets name and base as well).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -96,11 +97,14 @@ namespace javax.xml.parsers
 			org.xml.sax.ext.LexicalHandler lexical = lexicalHandler ?? new org.xml.sax.ext.DefaultHandler2();
 			using (Stream stream = SystemIds.Open(systemId))
 			{
-				XmlTextReader reader = new XmlTextReader(ids.Token(systemId), stream);
+				XmlTextReader text = new XmlTextReader(ids.Token(systemId), stream);
+				text.XmlResolver = ids;
+				text.DtdProcessing = DtdProcessing.Parse;
+				text.Normalization = true;
+				XmlValidatingReader reader = new XmlValidatingReader(text);
+				reader.ValidationType = ValidationType.None;
 				reader.XmlResolver = ids;
-				reader.DtdProcessing = DtdProcessing.Parse;
 				reader.EntityHandling = EntityHandling.ExpandCharEntities;
-				reader.Normalization = true;
 				reader.Namespaces = !features.TryGetValue("http://xml.org/sax/features/namespaces", out bool namespaces) || namespaces;
 				lineInfo = reader;
 				try
@@ -123,7 +127,7 @@ namespace javax.xml.parsers
 			}
 		}
 
-		private void Read(XmlTextReader reader, org.xml.sax.ContentHandler content, org.xml.sax.ext.LexicalHandler lexical)
+		private void Read(XmlValidatingReader reader, org.xml.sax.ContentHandler content, org.xml.sax.ext.LexicalHandler lexical)
 		{
 			Stack<List<string>> scopes = new Stack<List<string>>();
 			while (reader.Read())
