@@ -20,7 +20,7 @@ namespace java.lang
 			this.message = message;
 		}
 
-		public Throwable(global::System.Exception cause) : this(cause == null ? null : cause.ToString(), cause)
+		public Throwable(global::System.Exception cause) : this(cause == null ? null : cause is Throwable ? cause.ToString() : cause.GetType().FullName + ": " + cause.Message, cause)
 		{
 		}
 
