@@ -146,10 +146,11 @@ public class Part005Tests : IDisposable
 	}
 
 	[Theory]
-	[InlineData(Saxon, "<doc/>", "<xsl:template match='/'><xsl:bogus/></xsl:template>")]
-	[InlineData(Saxon, null, "<xsl:template match='/'><o/></xsl:template>")]
-	[InlineData("com.example.NoSuchTransformerFactory", "<doc/>", "<xsl:template match='/'><o/></xsl:template>")]
-	public void AFailureGivesFalseAMessageAndNoOutputFile(string processor, string inputText, string templates)
+	[InlineData(Saxon, "<doc/>", "<xsl:template match='/'><xsl:bogus/></xsl:template>", true)]
+	[InlineData(Saxon, null, "<xsl:template match='/'><o/></xsl:template>", false)]
+	[InlineData("com.example.NoSuchTransformerFactory", "<doc/>", "<xsl:template match='/'><o/></xsl:template>", false)]
+	[InlineData(Xalan, "<doc/>", "<xsl:template match='/'><o></xsl:template>", true)]
+	public void AFailureGivesFalseAMessageAndNoOutputFile(string processor, string inputText, string templates, bool fatal)
 	{
 		string input = inputText == null ? Path.Combine(dir, "missing.xml") : Write("in.xml", inputText);
 		string xsl = Write("s.xsl", Stylesheet + templates + "</xsl:stylesheet>");
@@ -163,6 +164,8 @@ public class Part005Tests : IDisposable
 			java.lang.System.setProperty("javax.xml.transform.TransformerFactory", Saxon);
 		}
 		Assert.Contains(host.Events, e => e.StartsWith("Message "));
+		Assert.DoesNotContain(host.Events, e => e.Contains("\n"));
+		Assert.Equal(fatal, host.Events.Any(e => e.StartsWith("FatalError ") && e.Contains("@file:") && e.Contains("/s.xsl 1:")));
 		Assert.False(File.Exists(Path.Combine(dir, "out.xml")));
 	}
 
@@ -188,7 +191,7 @@ public class Part005Tests : IDisposable
 
 		public void EndDocument() => Events.Add("EndDocument");
 
-		public void FatalError(string message, string publicId, string systemId, int line, int column) => Events.Add("FatalError " + message);
+		public void FatalError(string message, string publicId, string systemId, int line, int column) => Events.Add("FatalError " + message + " @" + systemId + " " + line + ":" + column);
 
 		public void Warning(string message, string publicId, string systemId, int line, int column) => Events.Add("Warning " + message);
 

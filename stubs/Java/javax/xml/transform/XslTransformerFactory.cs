@@ -54,7 +54,15 @@ namespace javax.xml.transform
 			try
 			{
 				string systemId = source.getSystemId();
-				XmlReaderSettings settings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Parse, XmlResolver = new SystemIds(null, null) };
+				XmlReaderSettings settings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Parse, XmlResolver = new SystemIds(null, null), CloseInput = true };
+				// Mono's XSLT loader fails while wrapping the XmlException of a stylesheet that is not well-formed,
+				// so the stylesheet is read through once first and the XmlException is raised here.
+				using (XmlReader reader = XmlReader.Create(Open(source), settings, systemId == null ? null : ids.Token(systemId)))
+				{
+					while (reader.Read())
+					{
+					}
+				}
 				using (XmlReader reader = XmlReader.Create(Open(source), settings, systemId == null ? null : ids.Token(systemId)))
 				{
 					xslt.Load(reader, new XsltSettings(true, false), ids);
