@@ -53,16 +53,16 @@ public class Part005Tests : IDisposable
 	[Fact]
 	public void TransformReadsThroughTheFilterAndTellsTheHost()
 	{
-		Write("dtd/doc.dtd", "<!ELEMENT doc (#PCDATA)><!ENTITY who 'wörld'>");
+		Write("dtd/doc.dtd", "<!ELEMENT doc (#PCDATA)><!ATTLIST doc currency CDATA 'CHF'><!ENTITY who 'wörld'>");
 		host.Map["doc.dtd"] = Path.Combine(dir, "dtd/doc.dtd");
 		string input = Write("in.xml", "<!DOCTYPE doc PUBLIC '-//T//DTD Doc//EN' 'doc.dtd'><doc>&who;</doc>");
 		Write("inc.xsl", Stylesheet + "<xsl:template name='t'>!</xsl:template></xsl:stylesheet>");
 		string xsl = Write("s.xsl", Stylesheet + "<xsl:include href='inc.xsl'/><xsl:param name='greeting'/>"
-			+ "<xsl:template match='/'><xsl:message>note</xsl:message><o><xsl:value-of select='$greeting'/>, <xsl:value-of select='doc'/><xsl:call-template name='t'/></o></xsl:template></xsl:stylesheet>");
+			+ "<xsl:template match='/'><xsl:message>note</xsl:message><o><xsl:value-of select='$greeting'/>, <xsl:value-of select='doc'/><xsl:call-template name='t'/><xsl:value-of select='doc/@currency'/></o></xsl:template></xsl:stylesheet>");
 
 		Assert.True(Transform(Saxon, input, xsl, "greeting", "Hello"));
 
-		Assert.EndsWith("<o>Hello, wörld!</o>", Output);
+		Assert.EndsWith("<o>Hello, wörld!CHF</o>", Output);
 		Assert.Contains("w\u00c3\u00b6rld", Encoding.GetEncoding(28591).GetString(File.ReadAllBytes(Path.Combine(dir, "out.xml"))));
 		Assert.Equal(new[] { "StartDTD doc|-//T//DTD Doc//EN|doc.dtd", "StartEntity who", "EndEntity who", "EndDocument" },
 			host.Events.Where(e => e.StartsWith("StartDTD") || e.Contains("Entity who") || e == "EndDocument"));
@@ -70,6 +70,9 @@ public class Part005Tests : IDisposable
 		Assert.Contains("ResolveEntity [dtd]|-//T//DTD Doc//EN|doc.dtd", host.Events);
 		Assert.Contains("ResolveEntity ||inc.xsl", host.Events);
 		Assert.Contains("Message note", host.Events);
+
+		Assert.True(Transform(Xalan, input, xsl));
+		Assert.Contains("Warning note", host.Events);
 	}
 
 	[Fact]
@@ -143,10 +146,11 @@ public class Part005Tests : IDisposable
 	}
 
 	[Theory]
-	[InlineData(Saxon, "<doc/>", "<xsl:template match='/'><xsl:bogus/></xsl:template>")]
-	[InlineData(Saxon, null, "<xsl:template match='/'><o/></xsl:template>")]
-	[InlineData("com.example.NoSuchTransformerFactory", "<doc/>", "<xsl:template match='/'><o/></xsl:template>")]
-	public void AFailureGivesFalseAMessageAndNoOutputFile(string processor, string inputText, string templates)
+	[InlineData(Saxon, "<doc/>", "<xsl:template match='/'><xsl:bogus/></xsl:template>", true)]
+	[InlineData(Saxon, null, "<xsl:template match='/'><o/></xsl:template>", false)]
+	[InlineData("com.example.NoSuchTransformerFactory", "<doc/>", "<xsl:template match='/'><o/></xsl:template>", false)]
+	[InlineData(Xalan, "<doc/>", "<xsl:template match='/'><o></xsl:template>", true)]
+	public void AFailureGivesFalseAMessageAndNoOutputFile(string processor, string inputText, string templates, bool fatal)
 	{
 		string input = inputText == null ? Path.Combine(dir, "missing.xml") : Write("in.xml", inputText);
 		string xsl = Write("s.xsl", Stylesheet + templates + "</xsl:stylesheet>");
@@ -160,6 +164,8 @@ public class Part005Tests : IDisposable
 			java.lang.System.setProperty("javax.xml.transform.TransformerFactory", Saxon);
 		}
 		Assert.Contains(host.Events, e => e.StartsWith("Message "));
+		Assert.DoesNotContain(host.Events, e => e.Contains("\n"));
+		Assert.Equal(fatal, host.Events.Any(e => e.StartsWith("FatalError ") && e.Contains("@file:") && e.Contains("/s.xsl 1:")));
 		Assert.False(File.Exists(Path.Combine(dir, "out.xml")));
 	}
 
@@ -176,7 +182,7 @@ public class Part005Tests : IDisposable
 		Assert.EndsWith("<o>replaced</o>", Output);
 	}
 
-	private sealed class Host : IFMXSLTJavaHandler
+	private sealed class Host : IFMXSLTJavaHandler, IFMEntityResolver
 	{
 		public readonly List<string> Events = new List<string>();
 		public readonly Dictionary<string, string> Map = new Dictionary<string, string>();
@@ -185,7 +191,7 @@ public class Part005Tests : IDisposable
 
 		public void EndDocument() => Events.Add("EndDocument");
 
-		public void FatalError(string message, string publicId, string systemId, int line, int column) => Events.Add("FatalError " + message);
+		public void FatalError(string message, string publicId, string systemId, int line, int column) => Events.Add("FatalError " + message + " @" + systemId + " " + line + ":" + column);
 
 		public void Warning(string message, string publicId, string systemId, int line, int column) => Events.Add("Warning " + message);
 

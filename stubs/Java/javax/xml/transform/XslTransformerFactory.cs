@@ -20,6 +20,12 @@ namespace javax.xml.transform
 		private readonly Dictionary<string, object> attributes = new Dictionary<string, object>();
 		private ErrorListener errorListener;
 		private URIResolver uriResolver;
+		private readonly string className;
+
+		internal XslTransformerFactory(string className)
+		{
+			this.className = className;
+		}
 
 		public override void setAttribute(string name, object value)
 		{
@@ -38,7 +44,7 @@ namespace javax.xml.transform
 
 		public override Transformer newTransformer()
 		{
-			return new XslTransformer(this, null);
+			return new XslTransformer(this, null, null);
 		}
 
 		public override Transformer newTransformer(Source source)
@@ -48,7 +54,15 @@ namespace javax.xml.transform
 			try
 			{
 				string systemId = source.getSystemId();
-				XmlReaderSettings settings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Parse, XmlResolver = new SystemIds(null, null) };
+				XmlReaderSettings settings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Parse, XmlResolver = new SystemIds(null, null), CloseInput = true };
+				// Mono's XSLT loader fails while wrapping the XmlException of a stylesheet that is not well-formed,
+				// so the stylesheet is read through once first and the XmlException is raised here.
+				using (XmlReader reader = XmlReader.Create(Open(source), settings, systemId == null ? null : ids.Token(systemId)))
+				{
+					while (reader.Read())
+					{
+					}
+				}
 				using (XmlReader reader = XmlReader.Create(Open(source), settings, systemId == null ? null : ids.Token(systemId)))
 				{
 					xslt.Load(reader, new XsltSettings(true, false), ids);
@@ -70,7 +84,7 @@ namespace javax.xml.transform
 			{
 				throw new TransformerConfigurationException(ex);
 			}
-			return new XslTransformer(this, xslt);
+			return new XslTransformer(this, xslt, source.getSystemId());
 		}
 
 		/// <summary>The stylesheet that the first matching xml-stylesheet instruction before the document
@@ -111,6 +125,8 @@ namespace javax.xml.transform
 		}
 
 		internal ErrorListener ErrorListener => errorListener;
+
+		internal bool Xalan => className == ClassNames[0];
 
 		internal bool MessagesAsWarnings => attributes.TryGetValue(MessageEmitterAttribute, out object value) && "net.sf.saxon.serialize.MessageWarner".Equals(value);
 
