@@ -55,17 +55,24 @@ namespace javax.xml.transform
 			{
 				string systemId = source.getSystemId();
 				XmlReaderSettings settings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Parse, XmlResolver = new SystemIds(null, null), CloseInput = true };
-				// Mono's XSLT loader fails while wrapping the XmlException of a stylesheet that is not well-formed,
-				// so the stylesheet is read through once first and the XmlException is raised here.
 				using (XmlReader reader = XmlReader.Create(Open(source), settings, systemId == null ? null : ids.Token(systemId)))
 				{
-					while (reader.Read())
+					try
 					{
+						xslt.Load(reader, new XsltSettings(true, false), ids);
 					}
-				}
-				using (XmlReader reader = XmlReader.Create(Open(source), settings, systemId == null ? null : ids.Token(systemId)))
-				{
-					xslt.Load(reader, new XsltSettings(true, false), ids);
+					catch (ArgumentNullException)
+					{
+						// Mono's XSLT loader throws this while wrapping the XmlException of a stylesheet that is not
+						// well-formed; reading the stylesheet through raises that XmlException here.
+						using (XmlReader again = XmlReader.Create(Open(source), settings, systemId == null ? null : ids.Token(systemId)))
+						{
+							while (again.Read())
+							{
+							}
+						}
+						throw;
+					}
 				}
 			}
 			catch (XsltException ex)
