@@ -314,6 +314,7 @@ public partial class CQConnectorInterface : java.lang.Object
             {
                 if (ByteCodeHelper.MapException<java.lang.Exception>(ex, ByteCodeHelper.MapFlags.Unused) == null)
                     throw;
+                CQConnectorUtil.WriteStackToLog(ex);
             }
         }
     }
@@ -389,7 +390,9 @@ public partial class CQConnectorInterface : java.lang.Object
                 if (!isMainNode)
                 {
                     string parentDirToken = "../";
-                    string relNodePath = CQConnectorUtil.getRelativePath(localFilePath, this.mainFilePath, "\\");
+                    // The main file's path is escaped the same way, so a shared folder with '%' or
+                    // '+' in its name matches.
+                    string relNodePath = CQConnectorUtil.getRelativePath(localFilePath, this.mainFilePath.Replace("%", "%25").Replace("+", "%2b"), "\\");
                     CQConnectorUtil.WriteStringToLog("{uploadAllNodes}:relNodePath " + relNodePath);
                     // A dependent with no path relative to the main file cannot be placed in the
                     // repository, so it is recorded as missing rather than uploaded.

@@ -346,9 +346,9 @@ public partial class CQConnectorInterface : java.lang.Object {
     }
   }
   /// <summary>
-  /// Returns the first element whose name sorts after nodeName, ignoring case, or null to append.
-  /// getElementsByTagName searches all descendants, not only direct children. The order stays
-  /// sorted only while every insert goes through this method.
+  /// Returns the first child element whose name sorts after nodeName, ignoring case, or null to
+  /// append. getElementsByTagName searches all descendants, so deeper elements are passed over.
+  /// The order stays sorted only while every insert goes through this method.
   /// </summary>
   private org.w3c.dom.Element findNodeToInsertBefore(org.w3c.dom.Element parentElement, string nodeName) {
     if (!m_SortChildren) {
@@ -359,7 +359,7 @@ public partial class CQConnectorInterface : java.lang.Object {
       for (int index = 0; index < childNodes.getLength(); index++) {
         org.w3c.dom.Element childElement = (org.w3c.dom.Element) childNodes.item(index);
         string childName = childElement.getAttributes().getNamedItem("name").getNodeValue();
-        if (java.lang.String.instancehelper_compareToIgnoreCase(childName, nodeName) > 0) {
+        if (childElement.getParentNode() == parentElement && java.lang.String.instancehelper_compareToIgnoreCase(childName, nodeName) > 0) {
           return childElement;
         }
       }

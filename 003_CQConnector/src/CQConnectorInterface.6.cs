@@ -259,7 +259,7 @@ public partial class CQConnectorInterface
 			catch (Exception ex)
 			{
 				CQConnectorUtil.WriteStackToLog(ex, newNodePath);
-				break;
+				throw;
 			}
 		}
 	}

@@ -262,6 +262,7 @@ public partial class CQConnectorInterface : java.lang.Object
         catch (java.lang.Exception ex)
         {
             CQConnectorUtil.WriteStackToLog((System.Exception) ex);
+            SetErrorMessage(java.lang.Throwable.instancehelper_getMessage(ex));
         }
         return false;
     }

@@ -185,13 +185,15 @@ public partial class CQConnectorInterface : Object
 			{
 				// Only the first file decides the node path used for the DAM check, the lock-token
 				// decision and the property update. A path that is empty or that leaves the
-				// working directory ("..") is recorded as missing, but processing still goes on.
+				// working directory ("..") is recorded as missing, and the root stands in for it
+				// (the pending property names are absolute), so processing still goes on.
 				fileNodePath = CQConnectorUtil.getRelativePath(((CQFileNode)files.@get(0)).getFile(), path, "\\");
 				CQConnectorUtil.WriteStringToLog("{CRXNodeCheckin} filenodepath " + fileNodePath);
 				if (fileNodePath == null || String.instancehelper_isEmpty(fileNodePath) || String.instancehelper_startsWith(fileNodePath, ".."))
 				{
 					CQConnectorUtil.WriteStringToLog("{CRXNodeCheckin} AddToMissingFile " + fileNodePath);
 					AddToMissingFile("Checkin failed (Cannot resolve node): " + fileNodePath);
+					fileNodePath = "/";
 				}
 				fileNodePath = String.instancehelper_replace(fileNodePath, '\\', '/');
 				isDamAsset = new CQNode(cmsSession, null, fileNodePath, userId).isDamAsset();

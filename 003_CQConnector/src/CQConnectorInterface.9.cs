@@ -251,13 +251,19 @@ public partial class CQConnectorInterface : java.lang.Object
             // after the executor exits, so the order of dependants in the output is the set's
             // iteration order, not the discovery order.
             ConcurrentHashSet concurrentHashSet = new ConcurrentHashSet();
-            // The executor must be started before the dependency walk and shut down afterwards.
-            // The cyclic-dependency map is cleared so the next call does not see nodes from this
-            // one as already visited.
+            // The executor must be started before the dependency walk and shut down afterwards,
+            // even when the walk throws. The cyclic-dependency map is cleared so the next call
+            // does not see nodes from this one as already visited.
             initExecutor();
-            getDependencyData(parentCQNode, cmsSession, document, num != 0, concurrentHashSet);
-            exitExecutor();
-            ClearCyclicDependancyMapDep();
+            try
+            {
+                getDependencyData(parentCQNode, cmsSession, document, num != 0, concurrentHashSet);
+            }
+            finally
+            {
+                exitExecutor();
+                ClearCyclicDependancyMapDep();
+            }
             java.util.Iterator iterator = concurrentHashSet.iterator();
             while (iterator.hasNext())
             {

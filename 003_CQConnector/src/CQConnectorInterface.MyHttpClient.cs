@@ -18,9 +18,8 @@ public partial class MyHttpClient : java.lang.Object
 {
 	/// <summary>
 	/// Posts every entry of propsMap to nodePath as form fields, sending a batch whenever the
-	/// pending list grows past MAX_PROPS and the remainder at the end. Returns true only if the
-	/// final post gets a status from 200 to 399; batch responses are logged but never change the
-	/// result.
+	/// pending list grows past MAX_PROPS and the remainder at the end. Returns true only if every
+	/// post gets a status from 200 to 399; a failed batch is logged and the rest is still posted.
 	/// </summary>
 	public static bool UpdateProperties(string cmsSession, string nodePath, ConcurrentHashMap propsMap)
 	{
@@ -29,6 +28,7 @@ public partial class MyHttpClient : java.lang.Object
 		HttpPost httpPost = null;
 		java.util.ArrayList arrayList = null;
 		java.util.Iterator iterator = null;
+		bool batchFailed = false;
 		try
 		{
 			closeableHttpClient = ((HttpRequestInfo)MyHttpClient.m_SessionHttpClientMap.get(cmsSession)).getClient();
@@ -111,11 +111,15 @@ public partial class MyHttpClient : java.lang.Object
 					// reused for the next batch.
 					EntityUtils.consume(httpResponse.getEntity());
 					CQConnectorUtil.WriteStringToLog(new StringBuilder().append("HTTP UPDATE PROPERTIES: Response status is: ").append(statusCode).toString());
-					// A failing status on an intermediate batch is only logged, and the loop goes
-					// on with the next entries.
+					// A failing status on an intermediate batch is remembered for the result, and
+					// the loop goes on with the next entries.
 					if (statusCode >= 200 && statusCode < 400)
 					{
 						CQConnectorUtil.WriteStringToLog("HTTP UPDATE PROPERTIES: Response is OK");
+					}
+					else
+					{
+						batchFailed = true;
 					}
 					// Each new batch starts again with the _charset_ field so the server decodes
 					// every post as UTF-8.
@@ -153,7 +157,7 @@ public partial class MyHttpClient : java.lang.Object
 			if (statusCode2 >= 200 && statusCode2 < 400)
 			{
 				CQConnectorUtil.WriteStringToLog("HTTP UPDATE PROPERTIES: Response is OK");
-				return true;
+				return !batchFailed;
 			}
 		}
 		catch (System.Exception exception)

@@ -160,6 +160,7 @@ public partial class CQConnectorInterface : java.lang.Object
                         AddToMissingFile(newNodesPath + " (" + CQConnectorUtil.GetNodeNameHasInvalidCharsMsg() + ")");
                         nodeInternalError();
                     }
+                    m_nodePathMap.remove(newNodesPath);
                     return false;
                 }
             }

@@ -124,9 +124,8 @@ public class CQXmlParser
                     {
                         if (childNode.getNodeType() == Node.__Fields.ELEMENT_NODE)
                         {
-                            // Unlike parseXML, "%20" is not turned into a space here, so it is
-                            // escaped to "%2520" and decodes to the literal text "%20".
-                            String dependent = childNode.getFirstChild().getNodeValue().Trim().Replace("%", "%25").Replace("+", "%2b");
+                            // As in parseXML, "%20" becomes a space before the other escapes.
+                            String dependent = childNode.getFirstChild().getNodeValue().Trim().Replace("%20", " ").Replace("%", "%25").Replace("+", "%2b");
                             dependent = java.net.URLDecoder.decode(dependent, "UTF-8");
                             File depFile = new File(dependent);
                             if (depFile.isAbsolute())

@@ -106,8 +106,8 @@ public class CheckinOrUploadTask : CQTask
                     // the escaped form.
                     relativePath = java.net.URLDecoder.decode(relativePath, "UTF-8");
                     global::CQConnectorUtil.WriteStringToLog("  {uploadAllNodesContent} Upload Content", nodePath);
-                    // A checkin failure is logged only. It sets no error message, and the closing
-                    // log line still runs.
+                    // ExecuteCheckin reports its own failures; anything else it throws is logged
+                    // here, and the closing log line still runs.
                     try
                     {
                         global::CQConnectorInterface.ExecuteCheckin(this.cmsSession, cqNode, relativePath,

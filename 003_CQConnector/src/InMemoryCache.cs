@@ -18,10 +18,10 @@ public class InMemoryCache
     private CustomPair FindLasstEntryWithArrayMethod()
     {
         // toArray copies the whole map on every call, so this costs O(n). With insertion order,
-        // the last element is the most recently inserted entry.
+        // the first element is the oldest entry, the one to evict.
         if (!doublyQueue.isEmpty() && doublyQueue.size() > 0)
         {
-            return (CustomPair)((Map.Entry)doublyQueue.entrySet().toArray()[doublyQueue.size() - 1]).getValue();
+            return (CustomPair)((Map.Entry)doublyQueue.entrySet().toArray()[0]).getValue();
         }
         return null;
     }

@@ -299,9 +299,8 @@ public partial class MyHttpClient : java.lang.Object
 			string requestUri = URIUtil.encodeQuery(targetHost.toURI() + nodeName);
 			CQConnectorUtil.WriteStringToLog("{SetNodeVersionLabelWebdav} HttpPost uri " + requestUri);
 			MyHttpClient.LabelMethod labelMethod = new MyHttpClient.LabelMethod(java.net.URI.create(requestUri));
-			// The label is placed into the XML body without escaping, so a label containing markup
-			// characters changes the document sent.
-			string requestBody = "<?xml version=\"1.0\" encoding=\"utf-8\" ?><D:label xmlns:D='DAV:'><D:set><D:label-name>" + label + "</D:label-name></D:set>" + "</D:label>";
+			// The label is escaped as XML text, so markup characters in it stay part of the label.
+			string requestBody = "<?xml version=\"1.0\" encoding=\"utf-8\" ?><D:label xmlns:D='DAV:'><D:set><D:label-name>" + System.Security.SecurityElement.Escape(label) + "</D:label-name></D:set>" + "</D:label>";
 			CQConnectorUtil.WriteStringToLog("{SetNodeVersionLabelWebdav} HttpPost requestBody" + requestBody);
 			StringEntity stringEntity = new StringEntity(requestBody, "UTF-8");
 			stringEntity.setContentType("application/xml");

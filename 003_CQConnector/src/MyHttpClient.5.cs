@@ -220,6 +220,7 @@ public partial class MyHttpClient : global::java.lang.Object
             global::org.apache.http.HttpResponse httpResponse = closeableHttpClient.execute(httpHost, (global::org.apache.http.HttpRequest) httpPost, ((MyHttpClient.HttpRequestInfo) global::MyHttpClient.m_SessionHttpClientMap.get((object) cmsSession)).getContext());
             global::CQConnectorUtil.WriteStringToLog("GetToken :: response " + httpResponse.getStatusLine().getReasonPhrase());
             global::org.apache.http.Header[] headers = httpResponse.getHeaders("Set-Cookie");
+            global::org.apache.http.util.EntityUtils.consume(httpResponse.getEntity());
             global::org.apache.http.Header[] header1 = headers;
             int length = header1.Length;
             for (int index = 0; index < length; ++index)
@@ -246,12 +247,12 @@ public partial class MyHttpClient : global::java.lang.Object
     }
 
     /// <summary>
-    /// Replaces any existing file at fileName with the full contents of instream. The stream is
-    /// closed only on success; if copying fails, neither stream is closed and the error is printed,
-    /// not rethrown.
+    /// Replaces any existing file at fileName with the full contents of instream. Both streams are
+    /// closed, also when copying fails; the error is printed, not rethrown.
     /// </summary>
     public static void WriteToFile(global::java.io.InputStream instream, string fileName)
     {
+        global::java.io.FileOutputStream fileOutputStream = null;
         try
         {
             global::java.io.File file = new global::java.io.File(fileName);
@@ -264,15 +265,19 @@ public partial class MyHttpClient : global::java.lang.Object
             }
             else
                 file.delete();
-            global::java.io.FileOutputStream fileOutputStream = new global::java.io.FileOutputStream(file);
+            fileOutputStream = new global::java.io.FileOutputStream(file);
             global::org.apache.commons.io.IOUtils.copyLarge(instream, (global::java.io.OutputStream) fileOutputStream);
-            instream.close();
             fileOutputStream.flush();
-            fileOutputStream.close();
         }
         catch (Exception exception)
         {
             global::java.lang.System.@out.println(global::java.lang.Throwable.instancehelper_getMessage(exception));
+        }
+        finally
+        {
+            instream.close();
+            if (fileOutputStream != null)
+                fileOutputStream.close();
         }
     }
 }

@@ -178,12 +178,13 @@ public partial class MyHttpClient
             FileBody cont = new FileBody(file);
             MultipartEntity entity = new MultipartEntity();
 
-            entity.addPart("comment", new StringBody(comment));
+            // The text parts are sent in UTF-8, so a path or comment outside ASCII arrives whole.
+            entity.addPart("comment", new StringBody(comment, java.nio.charset.Charset.forName("UTF-8")));
             entity.addPart("operation", new StringBody("postdita"));
             // createrev=true asks the endpoint to keep a new revision instead of only overwriting
             // the content.
             entity.addPart("createrev", new StringBody("true"));
-            entity.addPart("path", new StringBody(uri));
+            entity.addPart("path", new StringBody(uri, java.nio.charset.Charset.forName("UTF-8")));
             entity.addPart("file", cont);
            
             httppost.setEntity(entity);

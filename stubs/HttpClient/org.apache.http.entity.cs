@@ -151,20 +151,27 @@ namespace org.apache.http.entity.mime.content
 		internal abstract HttpContent ToContent();
 	}
 
-	/// <summary>Text as "text/plain; charset=US-ASCII".</summary>
+	/// <summary>Text as "text/plain" in US-ASCII, or in the charset given.</summary>
 	public class StringBody : ContentBody
 	{
 		private readonly string text;
+
+		private readonly string charset = "US-ASCII";
 
 		public StringBody(string text)
 		{
 			this.text = text;
 		}
 
+		public StringBody(string text, java.nio.charset.Charset charset) : this(text)
+		{
+			this.charset = charset.name();
+		}
+
 		internal override HttpContent ToContent()
 		{
-			ByteArrayContent content = new ByteArrayContent(Encoding.ASCII.GetBytes(text));
-			content.Headers.TryAddWithoutValidation("Content-Type", "text/plain; charset=US-ASCII");
+			ByteArrayContent content = new ByteArrayContent(Encoding.GetEncoding(charset).GetBytes(text));
+			content.Headers.TryAddWithoutValidation("Content-Type", "text/plain; charset=" + charset);
 			return content;
 		}
 	}

@@ -74,7 +74,7 @@ public class Part003Tests
     }
 
     [Fact]
-    public void InMemoryCacheEvictsTheNewestEntryWhenFull()
+    public void InMemoryCacheEvictsTheOldestEntryWhenFull()
     {
         CQConnectorUtil.SetResolveOneLevelDepOnOrOf(false);
         CQConnectorUtil.MultiLevelTTL = java.lang.Integer.valueOf(60000);
@@ -82,16 +82,16 @@ public class Part003Tests
         cache.refer("/a", "u");
         cache.refer("/b", "u");
         cache.refer("/c", "u");
-        Assert.NotNull(cache.refer("/a", "u"));
+        Assert.NotNull(cache.refer("/b", "u"));
         Assert.NotNull(cache.refer("/c", "u"));
-        Assert.Null(cache.refer("/b", "u"));
+        Assert.Null(cache.refer("/a", "u"));
     }
 
     [Fact]
     public void ParseXmlReadsFilesAndRelativeDependents()
     {
         string manifest = Path.Combine(Path.GetTempPath(), "p003-" + System.Guid.NewGuid() + ".xml");
-        File.WriteAllText(manifest, "<root><node>C:\\w\\a.ditamap<uri>topics\\b.dita</uri><uri>/abs/c.dita</uri>"
+        File.WriteAllText(manifest, "<root><node target=\"/t\">C:\\w\\a.ditamap<uri>topics\\b.dita</uri><uri>/abs/c.dita</uri>"
             + "<uri>x%20y+z.dita</uri></node><node> C:\\w\\d.xml </node></root>");
         try
         {
@@ -101,6 +101,8 @@ public class Part003Tests
             Assert.Equal("C:\\w\\a.ditamap", first.getFile());
             Assert.Equal("topics/b.dita\tx y+z.dita\t", CQConnectorUtil.ArrayListToString(first.getDependents()));
             Assert.Equal("C:\\w\\d.xml", ((CQFileNode)files.get(1)).getFile());
+            java.util.Map.Entry group = (java.util.Map.Entry)CQXmlParser.parseFolderXML(manifest).get(0);
+            Assert.Equal("x y+z.dita", ((CQFileNode)((java.util.List)group.getValue()).get(0)).getDependents().get(1));
         }
         finally
         {
@@ -425,7 +427,7 @@ public class Part003CheckinTests : IDisposable
         string a = Local("admin", "/content/dam/d/a.fm"), b = Local("admin", "/content/dam/d/img/b.png");
         File.WriteAllText(b, "png");
 
-        Checkin(s, "admin", "v2", "/content/dam/d/a.fm", "two", "<node>" + a + "<uri>img/b.png</uri></node><node>" + b + "</node>");
+        Checkin(s, "admin", "v2é", "/content/dam/d/a.fm", "two", "<node>" + a + "<uri>img/b.png</uri></node><node>" + b + "</node>");
 
         Assert.Equal("", connector.GetMissingFileAlert() + connector.GetErrorMessage());
         Assert.Equal("two", Get("/content/dam/d/a.fm"));
@@ -434,7 +436,7 @@ public class Part003CheckinTests : IDisposable
         Assert.DoesNotContain("jcr:lockOwner", Get("/content/dam/d/a.fm.json"));
         Assert.True(File.GetAttributes(a).HasFlag(FileAttributes.ReadOnly));
         Assert.Equal("png", Get("/content/dam/d/img/b.png"));
-        Assert.Contains("versionlabel=\"v2\"", Versions(s, "/content/dam/d/a.fm"));
+        Assert.Contains("versionlabel=\"v2é\"", Versions(s, "/content/dam/d/a.fm"));
     }
 
     [Fact]
@@ -463,9 +465,9 @@ public class Part003CheckinTests : IDisposable
         string s = SignIn("admin", "admin");
         Checkin(s, "admin", "v1", "/content/dam/d/a.fm", "one");
 
-        connector.addVersionLabel(s, "/content/dam/d/a.fm", "released", false);
+        connector.addVersionLabel(s, "/content/dam/d/a.fm", "r<1&2", false);
 
-        Assert.Contains("versionlabel=\"v1,released\"", Versions(s, "/content/dam/d/a.fm"));
+        Assert.Contains("versionlabel=\"v1,r&lt;1&amp;2\"", Versions(s, "/content/dam/d/a.fm"));
     }
 
     [Fact]
@@ -499,6 +501,7 @@ public class Part003CheckinTests : IDisposable
         Assert.Contains(outside, connector.GetMissingFileAlert());
         Assert.Equal("", connector.GetErrorMessage());
         Assert.Equal("one", Get("/content/dam/d/a.fm"));
+        Assert.Contains("mix:versionable", Get("/content/dam/d/a.fm.json"));
     }
 
     [Fact]
@@ -656,6 +659,56 @@ public class Part003QueryTests : IDisposable
         Assert.Equal("True", (string)nodes[0].Attribute("isLatestVersion"));
         Assert.Equal(note, (string)nodes.Last().Attribute("versionlabel"));
         Assert.Equal("", (string)nodes[1].Attribute("versionlabel"));
+    }
+
+    [Fact]
+    public void CQNodeReadsTheItemOnceAndAgainOnForceInit()
+    {
+        string s = SignIn(true);
+        Send("POST", T + "/a.ditamap", "fmPreference=p1&jcr:content/jcr:lastModified=Tue Mar 05 2019 10:15:00 GMT%2B0000");
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            CQNode file = new CQNode(s, null, T + "/a.ditamap", "admin"), folder = new CQNode(s, null, T, "admin");
+            Assert.Equal(new object[] { "p1" }, file.getFmPreference().toArray());
+            Assert.Single(file.getFmDependents().toArray(), d => (string)d == T + "/b.dita");
+            Assert.Equal(new DateTimeOffset(2019, 3, 5, 10, 15, 0, TimeSpan.Zero).ToUnixTimeMilliseconds(), file.getLastModified().getTime());
+            Assert.Equal(3, folder.getChildren().size());
+            file.forceInit();
+            folder.forceInit();
+            Assert.Equal(new object[] { "p1" }, file.getFmPreference().toArray());
+            Assert.Single(file.getFmDependents().toArray(), d => (string)d == T + "/b.dita");
+            Assert.Equal(3, folder.getChildren().size());
+            Assert.Equal("content", new CQNode(s, null, "/content", "admin").getName());
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+        }
+    }
+
+    [Fact]
+    public void SortedChildrenAreInsertedAmongTheirSiblingsOnly()
+    {
+        string s = SignIn(false);
+        var json = (org.json.simple.JSONObject)new org.json.simple.parser.JSONParser().parse(
+            "{\"a\":{\"list\":[{\"g\":{\"jcr:primaryType\":\"nt:folder\"}}]},\"b\":{\"jcr:primaryType\":\"nt:folder\"}}");
+        org.w3c.dom.Document doc = javax.xml.parsers.DocumentBuilderFactory.newInstance().newDocumentBuilder().newDocument();
+        org.w3c.dom.Element root = doc.createElement("root");
+        doc.appendChild(root);
+        cq.SetSortChildren(true);
+        try
+        {
+            typeof(CQConnectorInterface).GetMethod("parseJson", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(cq, new object[] { s, json, root, doc, T, "admin", null, false, false });
+        }
+        finally
+        {
+            cq.SetSortChildren(false);
+        }
+        org.w3c.dom.NodeList nodes = root.getElementsByTagName("node");
+        Assert.Equal("a g b", string.Join(" ", Enumerable.Range(0, nodes.getLength()).Select(i => ((org.w3c.dom.Element)nodes.item(i)).getAttribute("name"))));
     }
 
     [Fact]

@@ -2,8 +2,8 @@ using System;
 
 	/// <summary>
 	/// Wraps one repository item addressed by path. Most getters call ensureInit, which fetches the
-	/// item's JSON once on first use. getPath, getName, getUserID, getComment, getFmPreference and
-	/// getSession do not fetch, so fmPreference stays empty until some other getter has run.
+	/// item's JSON once on first use. getPath, getName, getUserID, getComment and getSession do not
+	/// fetch.
 	/// </summary>
 	public class CQNode : global::java.lang.Object
 	{
@@ -110,13 +110,9 @@ using System;
 			return this.bw;
 		}
 
-		/// <summary>
-		/// A path with its only slash at index 0, like "/a", has no slash after position 0, so the
-		/// whole path "/a" is returned as the name.
-		/// </summary>
 		public virtual string getName()
 		{
-			if (this.nodePath.LastIndexOf('/') > 0)
+			if (this.nodePath.LastIndexOf('/') >= 0)
 			{
 				return this.nodePath.Substring(this.nodePath.LastIndexOf('/') + 1);
 			}
@@ -125,8 +121,7 @@ using System;
 
 		/// <summary>
 		/// The item is read first, so its own fmDependents property counts when the API finds none.
-		/// Each call with updateDependants set queries again and appends to the same list, so the
-		/// API's entries, already added by that read, come twice.
+		/// Each call with updateDependants set queries again, and the API's entries replace the list.
 		/// </summary>
 		public virtual global::java.util.List getFmDependents()
 		{
@@ -139,6 +134,7 @@ using System;
 				if (found)
 				{
 					this.usedApiForDependats = true;
+					this.fmDependents.clear();
 					for (int i = 0; i < dependents.size(); i++)
 					{
 						this.fmDependents.add((string)dependents.get(i));
@@ -305,14 +301,14 @@ using System;
 		}
 
 		/// <summary>
-		/// lastModified is parsed with the default locale, for example "Tue Mar 05 2019 10:15:00
-		/// GMTPST". A null or unparsable value is logged, and the current time is returned instead
+		/// lastModified is parsed with English day and month names, as the server sends them, for
+		/// example "Tue Mar 05 2019 10:15:00 GMT-0800". A null or unparsable value is logged, and the current time is returned instead
 		/// of failing.
 		/// </summary>
 		public virtual global::java.util.Date getLastModified()
 		{
 			this.ensureInit();
-			global::java.text.SimpleDateFormat simpleDateFormat = new global::java.text.SimpleDateFormat("EEE MMM dd yyyy HH:mm:ss 'GMT'z", global::java.util.Locale.getDefault());
+			global::java.text.SimpleDateFormat simpleDateFormat = new global::java.text.SimpleDateFormat("EEE MMM dd yyyy HH:mm:ss 'GMT'z", global::java.util.Locale.ENGLISH);
 			try
 			{
 				global::java.util.Date result;
@@ -342,6 +338,7 @@ using System;
 
 		public virtual global::java.util.List getFmPreference()
 		{
+			this.ensureInit();
 			return this.fmPreference;
 		}
 
@@ -396,7 +393,7 @@ using System;
 		/// <summary>
 		/// The order of steps matters. bw is first set from jcr:isCheckedOut, then may be forced
 		/// true by the custom-package lock status, then is overwritten for DAM types. bx is only
-		/// ever set to true, never cleared.
+		/// ever set to true here; forceInit clears it before reading again.
 		/// </summary>
 		private void parseJson(global::org.json.simple.JSONObject jsonObject, string NODEPATH)
 		{
@@ -633,12 +630,15 @@ using System;
 		}
 
 		/// <summary>
-		/// This re-reads the item without clearing earlier results. fmPreference, children and
-		/// fmDependents keep their old entries, so a second call can add duplicates. Fields missing
-		/// from the new response keep their old values.
+		/// This re-reads the item. fmPreference, children, fmDependents and the checked-out-by-user
+		/// flag start again; other fields missing from the new response keep their old values.
 		/// </summary>
 		public virtual void forceInit()
 		{
+			this.fmPreference.clear();
+			this.children.clear();
+			this.fmDependents.clear();
+			this.bx = false;
 			this.getNodeInfo();
 		}
 

@@ -701,15 +701,12 @@ using System.Collections.Generic;
 		/// </summary>
 		private static void writeStringToFile(string fName, string data)
 		{
-			// Refreshes the date-stamped file name before each write, so entries go to the file
-			// for the current day.
-			SetCurrentDateandDate();
-			java.io.File file = logFile;
-			object obj = file;
-			// Locks on the current log File object so threads do not interleave writes;
-			// SetCurrentDateandDate may swap logFile, after which a new lock object is used.
-			lock (obj)
+			// One lock for all writers, so threads neither interleave writes nor race on the file
+			// name fields. The date-stamped file name is refreshed before each write, so entries
+			// go to the file for the current day.
+			lock (typeof(CQConnectorUtil))
 			{
+				SetCurrentDateandDate();
 				try
 				{
 					if (!logFile.exists())

@@ -1,7 +1,7 @@
 // Stand-in for the Java class library: java.text.SimpleDateFormat over .NET custom date formats in
-// the local time zone, with English names. The Java letters are translated: y M d H h m s S E a
-// as .NET has them, z/Z as an offset such as -0800 (parse also takes -08:00). parse throws
-// java.text.ParseException when the text does not match.
+// the local time zone, with English names unless a locale is given. The Java letters are
+// translated: y M d H h m s S E a as .NET has them, z/Z as an offset such as -0800 (parse also
+// takes -08:00). parse throws java.text.ParseException when the text does not match.
 using System.Globalization;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -12,6 +12,8 @@ namespace java.text
 	{
 		private readonly string pattern;
 
+		private readonly CultureInfo culture = CultureInfo.InvariantCulture;
+
 		public SimpleDateFormat(string pattern)
 		{
 			this.pattern = pattern;
@@ -19,13 +21,14 @@ namespace java.text
 
 		public SimpleDateFormat(string pattern, java.util.Locale locale) : this(pattern)
 		{
+			this.culture = locale.culture;
 		}
 
 		public override string format(java.util.Date date)
 		{
 			global::System.DateTimeOffset time = global::System.DateTimeOffset.FromUnixTimeMilliseconds(date.getTime()).ToLocalTime();
 			string offset = time.ToString("zzz", CultureInfo.InvariantCulture).Replace(":", "");
-			return time.ToString(Translate(pattern), CultureInfo.InvariantCulture).Replace("\u0001", offset);
+			return time.ToString(Translate(pattern), culture).Replace("\u0001", offset);
 		}
 
 		public override java.util.Date parse(string source)
@@ -38,7 +41,7 @@ namespace java.text
 			string text = Regex.Replace(source, "([+-])(\\d\\d)(\\d\\d)(?!\\d)", "$1$2:$3");
 			string format = Translate(pattern).Replace("\u0001", "zzz");
 			DateTimeStyles styles = format.Contains("zzz") ? DateTimeStyles.None : DateTimeStyles.AssumeLocal;
-			if (!global::System.DateTimeOffset.TryParseExact(text, format, CultureInfo.InvariantCulture, styles, out global::System.DateTimeOffset time))
+			if (!global::System.DateTimeOffset.TryParseExact(text, format, culture, styles, out global::System.DateTimeOffset time))
 			{
 				throw new ParseException("Unparseable date: \"" + source + "\"", 0);
 			}

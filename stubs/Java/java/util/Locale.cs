@@ -10,6 +10,8 @@ namespace java.util
 			this.culture = culture;
 		}
 
+		public static readonly Locale ENGLISH = new Locale(global::System.Globalization.CultureInfo.GetCultureInfo("en"));
+
 		public static Locale getDefault()
 		{
 			return new Locale(global::System.Globalization.CultureInfo.CurrentCulture);

@@ -15,6 +15,17 @@ namespace java.nio.charset
 			return new Charset(global::System.Text.Encoding.Default);
 		}
 
+		public static Charset forName(string charsetName)
+		{
+			return new Charset(global::System.Text.Encoding.GetEncoding(charsetName));
+		}
+
+		/// <summary>The canonical name, such as "UTF-8".</summary>
+		public string name()
+		{
+			return encoding.WebName.ToUpperInvariant();
+		}
+
 		public CharBuffer decode(ByteBuffer bb)
 		{
 			return new CharBuffer(encoding.GetString(bb.bytes));

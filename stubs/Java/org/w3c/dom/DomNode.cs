@@ -72,6 +72,11 @@ namespace org.w3c.dom
 			return Wrap(xml.NextSibling);
 		}
 
+		public Node getParentNode()
+		{
+			return Wrap(xml.ParentNode);
+		}
+
 		public NamedNodeMap getAttributes()
 		{
 			return xml.Attributes == null ? null : new DomNamedNodeMap(xml.Attributes);

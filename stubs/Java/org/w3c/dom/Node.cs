@@ -13,6 +13,8 @@ namespace org.w3c.dom
 
 		Node getNextSibling();
 
+		Node getParentNode();
+
 		NamedNodeMap getAttributes();
 
 		Node appendChild(Node newChild);
