@@ -44,8 +44,7 @@ public class CQConnectorTest : java.lang.Object
 			{
 				throw;
 			}
-			// This prints the stack-trace array object itself, not its formatted frames.
-			java.lang.System.@out.println(Throwable.instancehelper_getStackTrace(t));
+			Throwable.instancehelper_printStackTrace(t);
 		}
 	}
 }

@@ -248,7 +248,7 @@ public partial class MyHttpClient : global::java.lang.Object
 
     /// <summary>
     /// Replaces any existing file at fileName with the full contents of instream. Both streams are
-    /// closed, also when copying fails; the error is printed, not rethrown.
+    /// closed, also when copying fails; the error is printed and rethrown to the caller.
     /// </summary>
     public static void WriteToFile(global::java.io.InputStream instream, string fileName)
     {
@@ -272,6 +272,7 @@ public partial class MyHttpClient : global::java.lang.Object
         catch (Exception exception)
         {
             global::java.lang.System.@out.println(global::java.lang.Throwable.instancehelper_getMessage(exception));
+            throw;
         }
         finally
         {

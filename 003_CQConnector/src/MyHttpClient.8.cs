@@ -20,13 +20,18 @@ public partial class MyHttpClient : java.lang.Object
             java.io.BufferedReader reader = new java.io.BufferedReader(new java.io.InputStreamReader(inputStream));
             java.lang.StringBuilder sb = new java.lang.StringBuilder();
             string line;
-            while ((line = reader.readLine()) != null)
+            try
             {
-                sb.append(line + "\n");
+                while ((line = reader.readLine()) != null)
+                {
+                    sb.append(line + "\n");
+                }
             }
-            // The stream is closed only when reading finishes normally. If readLine throws,
-            // control skips this close.
-            inputStream.close();
+            finally
+            {
+                // The stream is closed also when readLine throws.
+                inputStream.close();
+            }
             return sb.toString();
         }
         catch (System.Exception ex) {
@@ -70,9 +75,8 @@ public partial class MyHttpClient : java.lang.Object
             string location = URIUtil.encodeQuery(new java.lang.StringBuilder(targetHost.toURI()).append(getServerRootPath(cmsSession)).append(nodeName).toString());
             CQConnectorUtil.WriteStringToLog(new java.lang.StringBuilder("{LockNodeWebdav} HttpPost uri ").append(location).toString());
             LockMethod httpLock = new LockMethod(java.net.URI.create(location));
-            // This asks for an exclusive write lock. The owner is inserted into the XML exactly as
-            // it is passed in.
-            string data = new java.lang.StringBuilder("<?xml version=\"1.0\" encoding=\"utf-8\" ?><D:lockinfo xmlns:D='DAV:'><D:lockscope><D:exclusive/></D:lockscope><D:locktype><D:write/></D:locktype><D:owner>").append(owner).append("</D:owner>").append("</D:lockinfo>").toString();
+            // This asks for an exclusive write lock. The owner is escaped as XML text.
+            string data = new java.lang.StringBuilder("<?xml version=\"1.0\" encoding=\"utf-8\" ?><D:lockinfo xmlns:D='DAV:'><D:lockscope><D:exclusive/></D:lockscope><D:locktype><D:write/></D:locktype><D:owner>").append(System.Security.SecurityElement.Escape(owner)).append("</D:owner>").append("</D:lockinfo>").toString();
             CQConnectorUtil.WriteStringToLog(new java.lang.StringBuilder("{LockNodeWebdav} HttpPost bosy ").append(data).toString());
             StringEntity entity = new StringEntity(data, "UTF-8");
             entity.setContentType("application/xml");

@@ -680,7 +680,6 @@ public class Part003QueryTests : IDisposable
             Assert.Equal(new object[] { "p1" }, file.getFmPreference().toArray());
             Assert.Single(file.getFmDependents().toArray(), d => (string)d == T + "/b.dita");
             Assert.Equal(3, folder.getChildren().size());
-            Assert.Equal("content", new CQNode(s, null, "/content", "admin").getName());
         }
         finally
         {

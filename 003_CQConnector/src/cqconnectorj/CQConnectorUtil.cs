@@ -40,6 +40,7 @@ using System.Collections.Generic;
 
 		private static string userAreaDir;
 
+		[System.ThreadStatic]
 		public static java.util.Stack dateStack;
 
 		public static bool m_enableLogging;
@@ -441,7 +442,7 @@ using System.Collections.Generic;
 
 		public static void ClearLogStack()
 		{
-			dateStack.clear();
+			dateStack?.clear();
 		}
 
 		//
@@ -596,7 +597,7 @@ using System.Collections.Generic;
 		//     Output of exception.printStackTrace()
 		public static void WriteStackToLog(string message)
 		{
-			WriteStringToLogStack(filenameToUse, message);
+			WriteStringToLogStack(message, "");
 		}
 
 		public static void WriteStringToFile(string fName, string data)
@@ -663,9 +664,9 @@ using System.Collections.Generic;
 						.append("\n")
 						.toString());
 					// The start time is pushed only for start entries and popped by the end entry,
-					// so durations come out right only when calls nest properly, even across
-					// threads.
-					dateStack.push(localTime);
+					// on a stack of the thread's own, so durations come out right when each
+					// thread's calls nest properly.
+					(dateStack ?? (dateStack = new java.util.Stack())).push(localTime);
 				}
 				else
 				{
@@ -755,10 +756,6 @@ using System.Collections.Generic;
 			return stringWriter.toString();
 		}
 
-		/// <summary>
-		/// The first argument is written as the message text; WriteStackToLog(string) passes the
-		/// log file name here, not the message.
-		/// </summary>
 		public static void WriteStringToLogStack(string message, string nodePath)
 		{
 			WriteStringToLogImpl(message, nodePath, end: false, always: true);

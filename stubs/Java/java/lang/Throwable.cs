@@ -45,17 +45,6 @@ namespace java.lang
 			return toString();
 		}
 
-		public virtual StackTraceElement[] getStackTrace()
-		{
-			return Frames(this);
-		}
-
-		private static StackTraceElement[] Frames(global::System.Exception ex)
-		{
-			global::System.Diagnostics.StackFrame[] frames = new global::System.Diagnostics.StackTrace(ex, true).GetFrames() ?? new global::System.Diagnostics.StackFrame[0];
-			return global::System.Array.ConvertAll(frames, f => new StackTraceElement(f));
-		}
-
 		private static string StackText(global::System.Exception ex)
 		{
 			string text = ex is Throwable t ? t.toString() + global::System.Environment.NewLine + ex.StackTrace : ex.ToString();
@@ -67,14 +56,15 @@ namespace java.lang
 			return ex is Throwable t ? t.getMessage() : ex.Message;
 		}
 
+		/// <summary>Prints the stack trace to the standard error stream, as Java does.</summary>
+		public static void instancehelper_printStackTrace(global::System.Exception ex)
+		{
+			global::System.Console.Error.WriteLine(StackText(ex));
+		}
+
 		public static void instancehelper_printStackTrace(global::System.Exception ex, java.io.PrintWriter s)
 		{
 			s.println(StackText(ex));
-		}
-
-		public static StackTraceElement[] instancehelper_getStackTrace(global::System.Exception ex)
-		{
-			return ex is Throwable t ? t.getStackTrace() : Frames(ex);
 		}
 
 		protected Throwable(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) : base(info, context)
