@@ -14,13 +14,12 @@ public class FMTransformerEventHandler : java.lang.Object, javax.xml.transform.E
 	{
 		// Picks the longest of three candidate messages: the exception's own message, its wrapped
 		// exception's message, and its cause's message. A null or missing message counts as empty,
-		// so the result is never null unless the exception's own message is null and nothing else
-		// is longer.
+		// so the result is never null.
 		string text = "";
 		string text2 = "";
 		string text3 = "";
 		string result = "";
-		text3 = java.lang.Throwable.instancehelper_getMessage(e);
+		text3 = java.lang.Throwable.instancehelper_getMessage(e) ?? "";
 		if (e.getException() != null && java.lang.Throwable.instancehelper_getMessage(e.getException()) != null)
 		{
 			text = java.lang.Throwable.instancehelper_getMessage(e.getException());

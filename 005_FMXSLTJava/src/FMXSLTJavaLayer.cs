@@ -157,13 +157,12 @@ public class FMXSLTJavaLayer : java.lang.Object
 		{
 			// Entries are given with ';' and converted to the platform separator.
 			classPath = classPath.Replace(";", java.lang.System.getProperty("path.separator"));
-			// The existing java.class.path and then CLASSPATH are appended with no separator
-			// between them. The new entries must therefore already end in a separator for the
-			// joined path to split correctly.
+			// The existing java.class.path is appended with no separator, so the new entries must
+			// already end in one; CLASSPATH follows after a separator.
 			classPath += java.lang.System.getProperty("java.class.path");
             string value = java.lang.System.getenv("CLASSPATH");
 		    if (value != null) {
-		        classPath += value;
+		        classPath += java.lang.System.getProperty("path.separator") + value;
 		    }
 			java.lang.System.setProperty("java.class.path", classPath);
 		}

@@ -89,9 +89,17 @@ public class Part005Tests : IDisposable
 	[Fact]
 	public void SetClassPathPutsTheEntriesBeforeTheClassPath()
 	{
-		string before = java.lang.System.getProperty("java.class.path");
-		layer.SetClassPath("a.jar;b.jar;");
-		Assert.StartsWith("a.jar:b.jar:" + before, java.lang.System.getProperty("java.class.path"));
+		string before = java.lang.System.getProperty("java.class.path"), classPath = Environment.GetEnvironmentVariable("CLASSPATH");
+		Environment.SetEnvironmentVariable("CLASSPATH", "c.jar");
+		try
+		{
+			layer.SetClassPath("a.jar;b.jar;");
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("CLASSPATH", classPath);
+		}
+		Assert.Equal("a.jar:b.jar:" + before + ":c.jar", java.lang.System.getProperty("java.class.path"));
 	}
 
 	[Fact]
