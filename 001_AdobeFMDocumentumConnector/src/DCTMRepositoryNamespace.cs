@@ -25,8 +25,9 @@ namespace Adobe.FM.Documentum.Connector
 
         public DCTMRepositoryNamespace()
         {
-            // Each new instance adds another handler and nothing removes them, so several handlers
-            // can answer the same resolve.
+            // The handler is static, so it is taken off before it is added: however many instances
+            // are made, it is registered once.
+            AppDomain.CurrentDomain.AssemblyResolve -= new ResolveEventHandler(AssemblyResolver);
             AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(AssemblyResolver);
         }
 
@@ -137,9 +138,12 @@ namespace Adobe.FM.Documentum.Connector
                 string[] path = args.Name.Split(',');
                 string tempPath = sm_strDFSSDKPath;
                 tempPath += (sm_strDFSSDKPath.EndsWith("\\") ? "lib\\dotnet\\" : "\\lib\\dotnet\\") + path[0]+ ".dll";
-                // LoadFrom throws if the file does not exist. A null return, when no SDK path is
-                // set, lets normal resolution continue.
-                assembly = System.Reflection.Assembly.LoadFrom(tempPath);
+                // An assembly that is not in the SDK folder, like any resolve with no SDK path set,
+                // returns null, so normal resolution continues.
+                if (System.IO.File.Exists(tempPath))
+                {
+                    assembly = System.Reflection.Assembly.LoadFrom(tempPath);
+                }
             }
             return assembly;
         }

@@ -75,14 +75,21 @@ public class Part001Tests
         try
         {
             Assert.Equal(Path.GetFullPath(strTarget), Assembly.Load("P001Resolved").Location);
+            // A name that is not in the SDK folder is left to the next handler.
+            AppDomain.CurrentDomain.AssemblyResolve += Fallback;
+            Assert.Same(typeof(Part001Tests).Assembly, Assembly.Load("P001Elsewhere"));
         }
         finally
         {
+            AppDomain.CurrentDomain.AssemblyResolve -= Fallback;
             new DCTMRepositoryNamespace().Init(null);
             File.Delete(strTarget);
             Directory.Delete(strSdk);
         }
     }
+
+    private static Assembly Fallback(object sender, ResolveEventArgs args) =>
+        args.Name.StartsWith("P001Elsewhere") ? typeof(Part001Tests).Assembly : null;
 
     private class TestObject : IDCTMObject { }
 }
