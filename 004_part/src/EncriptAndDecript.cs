@@ -42,9 +42,11 @@ public class EncriptAndDecript
 		return obj;
 	}
 
+	// Each cipher byte becomes the one ISO-8859-1 character of that value, so the string gives
+	// the same bytes back for decrypt.
 	public static string getEncryptStringValue(string input)
 	{
-		return global::java.lang.String.newhelper(encrypt(input));
+		return global::java.lang.String.newhelper(encrypt(input), "ISO-8859-1");
 	}
 
 	public static string decrypt(byte[] encryptionBytes)

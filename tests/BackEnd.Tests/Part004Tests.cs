@@ -11,6 +11,7 @@ public class Part004Tests
 	public void EncryptThenDecryptGivesTheTextBack(string text)
 	{
 		Assert.Equal(text, EncriptAndDecript.decrypt(EncriptAndDecript.encrypt(text)));
+		Assert.Equal(text, EncriptAndDecript.decrypt(System.Text.Encoding.GetEncoding("ISO-8859-1").GetBytes(EncriptAndDecript.getEncryptStringValue(text))));
 	}
 
 	[Fact]

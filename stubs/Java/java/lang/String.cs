@@ -11,6 +11,11 @@ namespace java.lang
 			return global::System.Text.Encoding.Default.GetString(bytes);
 		}
 
+		public static string newhelper(byte[] bytes, string charsetName)
+		{
+			return global::System.Text.Encoding.GetEncoding(charsetName).GetString(bytes);
+		}
+
 		public static string valueOf(object obj)
 		{
 			return obj == null ? "null" : obj is bool b ? valueOf(b) : obj.ToString();
