@@ -11,7 +11,7 @@ public class EncriptAndDecript
 	static string transformation = "DESede/CBC/PKCS5Padding";
 	static Key key = null;
 	static Cipher cipher = null;
-	static EncriptAndDecript obj = new EncriptAndDecript();
+	static EncriptAndDecript instance = new EncriptAndDecript();
 
 	private EncriptAndDecript()
 	{
@@ -39,7 +39,7 @@ public class EncriptAndDecript
 
 	public static EncriptAndDecript getInstance()
 	{
-		return obj;
+		return instance;
 	}
 
 	// Each cipher byte becomes the one ISO-8859-1 character of that value, so the string gives
@@ -58,7 +58,6 @@ public class EncriptAndDecript
 		}
 		cipher.init(Cipher.DECRYPT_MODE, key, new IvParameterSpec(encryptionBytes, 0, ivLength));
 		byte[] recoveredBytes = cipher.doFinal(encryptionBytes, ivLength, encryptionBytes.Length - ivLength);
-		string recovered = global::java.lang.String.newhelper(recoveredBytes);
-		return recovered;
+		return global::java.lang.String.newhelper(recoveredBytes);
 	}
 }
