@@ -63,7 +63,7 @@ namespace Adobe.FM.Documentum.Connector
             return objDCTMRepository;
         }
 
-        private void SetupDCTMRepContext(String strRepositoryName, String strUserName, String strPassword, IDCTMRepositoryPreference dctmRepPreference)
+        private void SetupDCTMRepContext(String strRepositoryName, String strUserLoginName, String strPassword, IDCTMRepositoryPreference dctmRepPreference)
         {
             // A single service context is created once and reused for later sign-ins on this
             // instance, with MTOM content transfer.
@@ -81,12 +81,12 @@ namespace Adobe.FM.Documentum.Connector
             // then fails the sign-in. A matching name still adds another identity.
             if(objRepositoryIdentity!=null)
             {
-            	if( ! strUserName.Equals(objRepositoryIdentity.UserName) )
+            	if( ! strUserLoginName.Equals(objRepositoryIdentity.UserName) )
             	{
 	            	throw new DCTMException(DCTM_ERROR.FAILURE, "");
             	}
             }
-            m_objIServiceContext.AddIdentity(new RepositoryIdentity(strRepositoryName, strUserName, strPassword, null));
+            m_objIServiceContext.AddIdentity(new RepositoryIdentity(strRepositoryName, strUserLoginName, strPassword, null));
             
             //Set the locale in service context
             String locale="";
@@ -135,14 +135,14 @@ namespace Adobe.FM.Documentum.Connector
             {
                 // The simple name is the part of the assembly display name before the first comma,
                 // e.g. "Foo, Version=…" loads lib\dotnet\Foo.dll under the SDK path.
-                string[] path = args.Name.Split(',');
-                string tempPath = sm_strDFSSDKPath;
-                tempPath += (sm_strDFSSDKPath.EndsWith("\\") ? "lib\\dotnet\\" : "\\lib\\dotnet\\") + path[0]+ ".dll";
+                string[] nameParts = args.Name.Split(',');
+                string assemblyPath = sm_strDFSSDKPath;
+                assemblyPath += (sm_strDFSSDKPath.EndsWith("\\") ? "lib\\dotnet\\" : "\\lib\\dotnet\\") + nameParts[0]+ ".dll";
                 // An assembly that is not in the SDK folder, like any resolve with no SDK path set,
                 // returns null, so normal resolution continues.
-                if (System.IO.File.Exists(tempPath))
+                if (System.IO.File.Exists(assemblyPath))
                 {
-                    assembly = System.Reflection.Assembly.LoadFrom(tempPath);
+                    assembly = System.Reflection.Assembly.LoadFrom(assemblyPath);
                 }
             }
             return assembly;
