@@ -378,7 +378,7 @@ namespace org.apache.jackrabbit.core.query.lucene
 		}
 
 		/// <summary>
-		/// Worked mapping of descriptor to delegate: receiver, Query, Sort, J (a Java long) for
+		/// How the descriptor maps to the delegate: receiver, Query, Sort, J (a Java long) for
 		/// resultFetchHint, Name, and MultiColumnQueryHits as the last type argument for the return
 		/// value.
 		/// </summary>
