@@ -9,8 +9,8 @@ namespace Adobe.FM.SharePoint.Connector
     internal class SPListAttribute :ISPListAttribute
     {
         private string m_strName;
-        private SP_OBJECT_ATTRIBUTE m_strTitle;
-        private SP_LIST_FIELD_TYPE m_objAttributeType;
+        private SP_OBJECT_ATTRIBUTE m_kTitle;
+        private SP_LIST_FIELD_TYPE m_kAttributeType;
         private ISPSearchConditions m_objSPSearchConditions;
         private bool m_bIsReadOnly;
         private ISPAttributeChoices m_objSPAttributeChoices;
@@ -40,14 +40,14 @@ namespace Adobe.FM.SharePoint.Connector
 
             public SP_LIST_FIELD_TYPE Type
             {
-                get { return m_objAttributeType; }
-                set { m_objAttributeType = value; }
+                get { return m_kAttributeType; }
+                set { m_kAttributeType = value; }
             }
 
             public SP_OBJECT_ATTRIBUTE Title
             {
-                get { return m_strTitle; }
-                set { m_strTitle = value; }
+                get { return m_kTitle; }
+                set { m_kTitle = value; }
             }
 
             public bool ReadOnly
@@ -90,7 +90,7 @@ namespace Adobe.FM.SharePoint.Connector
                                         new SPSearchConditions();
                         // A type with no case here gets an empty collection, and that empty result
                         // is cached too.
-                        switch(m_objAttributeType)
+                        switch(m_kAttributeType)
                         {
                             case SP_LIST_FIELD_TYPE.COMPUTED:
                             case SP_LIST_FIELD_TYPE.FILE:
