@@ -109,57 +109,44 @@ namespace Adobe.FM.SharePoint.Connector
                                     // BEGINS_WITH is given string.Empty as its second argument,
                                     // unlike the other operators, which take a constant from
                                     // SPConstants.
-                                    SPSearchCondition objISPSearchCondition = new SPSearchCondition(SP_SEARCH_CONDITION.BEGINS_WITH, string.Empty);
-                                    objISPSearchConditions.Add(objISPSearchCondition);
+                                    objISPSearchConditions.Add(new SPSearchCondition(SP_SEARCH_CONDITION.BEGINS_WITH, string.Empty));
                                 }
-                                SPSearchCondition objISPSearchConditionContains = new SPSearchCondition(SP_SEARCH_CONDITION.CONTAINS, SPConstants.SearchOpContains);
-                                objISPSearchConditions.Add(objISPSearchConditionContains);
+                                objISPSearchConditions.Add(new SPSearchCondition(SP_SEARCH_CONDITION.CONTAINS, SPConstants.SearchOpContains));
                                 if (this.Title != SP_OBJECT_ATTRIBUTE.FMDEPENDENCY)
                                 {
-                                    SPSearchCondition objISPSearchConditionEqual = new SPSearchCondition(SP_SEARCH_CONDITION.EQUALS, SPConstants.SearchOpEqual);
-                                    objISPSearchConditions.Add(objISPSearchConditionEqual);
+                                    objISPSearchConditions.Add(new SPSearchCondition(SP_SEARCH_CONDITION.EQUALS, SPConstants.SearchOpEqual));
 
-                                    SPSearchCondition objISPSearchConditionNotEqual = new SPSearchCondition(SP_SEARCH_CONDITION.DOES_NOT_EQUAL, SPConstants.SearchOpNotEqual);
-                                    objISPSearchConditions.Add(objISPSearchConditionNotEqual);
+                                    objISPSearchConditions.Add(new SPSearchCondition(SP_SEARCH_CONDITION.DOES_NOT_EQUAL, SPConstants.SearchOpNotEqual));
                                 }
                                 break;
                             // Dates offer ordering plus equality, but no not-equal.
                             case SP_LIST_FIELD_TYPE.DATETIME:
-                                    SPSearchCondition objISPSearchConditionDTEtEarlierThan = new SPSearchCondition(SP_SEARCH_CONDITION.EARLIER_THAN, SPConstants.SearchOpEarlierThan);
-                                    objISPSearchConditions.Add(objISPSearchConditionDTEtEarlierThan);
+                                    objISPSearchConditions.Add(new SPSearchCondition(SP_SEARCH_CONDITION.EARLIER_THAN, SPConstants.SearchOpEarlierThan));
 
-                                    SPSearchCondition objISPSearchConditionDTEtLaterThan = new SPSearchCondition(SP_SEARCH_CONDITION.LATER_THAN, SPConstants.SearchOpLaterThan);
-                                    objISPSearchConditions.Add(objISPSearchConditionDTEtLaterThan);
+                                    objISPSearchConditions.Add(new SPSearchCondition(SP_SEARCH_CONDITION.LATER_THAN, SPConstants.SearchOpLaterThan));
 
-                                    SPSearchCondition objISPSearchConditionDTEtEqual = new SPSearchCondition(SP_SEARCH_CONDITION.EQUALS, SPConstants.SearchOpEqual);
-                                    objISPSearchConditions.Add(objISPSearchConditionDTEtEqual);
+                                    objISPSearchConditions.Add(new SPSearchCondition(SP_SEARCH_CONDITION.EQUALS, SPConstants.SearchOpEqual));
                                     break;
                             // Numeric types offer both equality and ordering operators.
                             case SP_LIST_FIELD_TYPE.COUNTER:
                             case SP_LIST_FIELD_TYPE.INTEGER:
                             case SP_LIST_FIELD_TYPE.NUMBER:
                             case SP_LIST_FIELD_TYPE.CURRENCY:
-                                        SPSearchCondition objISPSearchConditionEquals = new SPSearchCondition(SP_SEARCH_CONDITION.EQUALS, SPConstants.SearchOpEqual);
-                                        objISPSearchConditions.Add(objISPSearchConditionEquals);
+                                        objISPSearchConditions.Add(new SPSearchCondition(SP_SEARCH_CONDITION.EQUALS, SPConstants.SearchOpEqual));
 
-                                        SPSearchCondition objISPSearchConditionNotEquals = new SPSearchCondition(SP_SEARCH_CONDITION.DOES_NOT_EQUAL, SPConstants.SearchOpNotEqual);
-                                        objISPSearchConditions.Add(objISPSearchConditionNotEquals);
+                                        objISPSearchConditions.Add(new SPSearchCondition(SP_SEARCH_CONDITION.DOES_NOT_EQUAL, SPConstants.SearchOpNotEqual));
 
-                                        SPSearchCondition objISPSearchConditionGreaterThan = new SPSearchCondition(SP_SEARCH_CONDITION.GREATER_THAN, SPConstants.SearchOpGreaterThan);
-                                        objISPSearchConditions.Add(objISPSearchConditionGreaterThan);
+                                        objISPSearchConditions.Add(new SPSearchCondition(SP_SEARCH_CONDITION.GREATER_THAN, SPConstants.SearchOpGreaterThan));
 
-                                        SPSearchCondition objISPSearchConditionLessThan = new SPSearchCondition(SP_SEARCH_CONDITION.LESS_THAN, SPConstants.SearchOpLessThan);
-                                        objISPSearchConditions.Add(objISPSearchConditionLessThan);
+                                        objISPSearchConditions.Add(new SPSearchCondition(SP_SEARCH_CONDITION.LESS_THAN, SPConstants.SearchOpLessThan));
                                         break;
                             // These types offer only equality and inequality.
                             case SP_LIST_FIELD_TYPE.BOOLEAN:
                             case SP_LIST_FIELD_TYPE.CALCULATED:
                             case SP_LIST_FIELD_TYPE.CONTENTTYPEID:
-                                        SPSearchCondition objISPSearchConditionBoolEquals = new SPSearchCondition(SP_SEARCH_CONDITION.EQUALS, SPConstants.SearchOpEqual);
-                                        objISPSearchConditions.Add(objISPSearchConditionBoolEquals);
+                                        objISPSearchConditions.Add(new SPSearchCondition(SP_SEARCH_CONDITION.EQUALS, SPConstants.SearchOpEqual));
 
-                                        SPSearchCondition objISPSearchConditionBoolNotEquals = new SPSearchCondition(SP_SEARCH_CONDITION.DOES_NOT_EQUAL, SPConstants.SearchOpNotEqual);
-                                        objISPSearchConditions.Add(objISPSearchConditionBoolNotEquals);
+                                        objISPSearchConditions.Add(new SPSearchCondition(SP_SEARCH_CONDITION.DOES_NOT_EQUAL, SPConstants.SearchOpNotEqual));
                                         break;
                             default:
                                         break;
