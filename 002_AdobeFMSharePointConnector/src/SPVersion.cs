@@ -57,8 +57,7 @@ namespace Adobe.FM.SharePoint.Connector
                 // Only the part before the first dot is used; "3.7" gives "4.0" and "12" gives
                 // "13.0". Convert.ToInt32 turns a null part into 0 but throws FormatException when
                 // it is not a whole number, so an empty CurrentVersion throws here.
-                string NextMajorVersion = CurrentVersion;
-                var strArray = NextMajorVersion.Split('.');
+                var strArray = CurrentVersion.Split('.');
                 var iMajorVersion = Convert.ToInt32(strArray[0]);
                 var iNextMajorVersion = iMajorVersion + 1;
                 return iNextMajorVersion.ToString("F1", CultureInfo.InvariantCulture);
@@ -69,23 +68,20 @@ namespace Adobe.FM.SharePoint.Connector
         {
             get
             {
-                string strNextMinorVersion = null;
                 string strCurrentVersionNumber = CurrentVersion;
                 var strArray = strCurrentVersionNumber.Split('.');
 
                 // The last dot-separated part is incremented; "3.7" gives "3.8" and "1.2.9" gives
                 // "1.2.10". The major part is left as written.
-                var MinorVersion = Convert.ToInt32(strArray[strArray.Length - 1]);
-                var iNextMinorVersion = MinorVersion + 1;
+                var iMinorVersion = Convert.ToInt32(strArray[strArray.Length - 1]);
+                var iNextMinorVersion = iMinorVersion + 1;
 
                 // With no dot, pos is -1, so Remove(0) empties the string and the result is just
                 // the incremented number; "5" gives "6".
                 int pos = strCurrentVersionNumber.LastIndexOf('.');
                 strCurrentVersionNumber = strCurrentVersionNumber.Remove(pos + 1);
 
-                strNextMinorVersion = strCurrentVersionNumber.Insert(pos + 1, iNextMinorVersion.ToString());
-
-                return strNextMinorVersion;
+                return strCurrentVersionNumber.Insert(pos + 1, iNextMinorVersion.ToString());
             }
         }
 
