@@ -23,7 +23,6 @@ namespace Adobe.FM.SharePoint.Connector
         {
             m_bUploadDependents = false;
             m_strFilePath = string.Empty;
-            m_bUploadDependents = false;
         }
         #endregion
 
