@@ -16,6 +16,6 @@ namespace Adobe.FM.SharePoint.Connector
         // local dependency file and the list field that keeps the dependency list
         public static String DependencyAttrName = "checkoutWithDependents";
         public static String DependencyFieldName = "FMDependencyFile";
-        public static String DependencyDelimitar = "|";
+        public static String DependencyDelimiter = "|";
     }
 }

@@ -88,7 +88,7 @@ namespace Adobe.FM.SharePoint.Connector
             {
                 if (!string.IsNullOrEmpty(nodes[i]))
                 {
-                    strDepFileList += SPUtility.WinRelPathToServerRelPath(nodes[i]) + SPConstants.DependencyDelimitar;
+                    strDepFileList += SPUtility.WinRelPathToServerRelPath(nodes[i]) + SPConstants.DependencyDelimiter;
                 }
             }
 
@@ -176,7 +176,7 @@ namespace Adobe.FM.SharePoint.Connector
             {
                 if (!string.IsNullOrEmpty(nodes[i]))
                 {
-                    strDepFileList += SPUtility.WinRelPathToServerRelPath(nodes[i]) + SPConstants.DependencyDelimitar;
+                    strDepFileList += SPUtility.WinRelPathToServerRelPath(nodes[i]) + SPConstants.DependencyDelimiter;
                 }
             }
             SPUtility.WriteDepFileListToCachedMetaData(localFileFullPath, strDepFileList);
