@@ -113,13 +113,13 @@ namespace Adobe.FM.SharePoint.Connector
                 // Any SOAP or other failure is swallowed and reported only as a false return.
                 try
                 {
-                    SPFprpc aobjFPRPCService = new SPFprpc(
+                    SPFprpc objFPRPCService = new SPFprpc(
                         Repository.UserName,
                         Repository.Password,
                         Repository.SPHost,
                         Repository.Domain,
                         Repository.UserDisplayName);
-                    aobjFPRPCService.SetDocumentMetaInfo(serverFileName, docInfo);
+                    objFPRPCService.SetDocumentMetaInfo(serverFileName, docInfo);
                     return true;
                 }
                 catch (System.Web.Services.Protocols.SoapException)
