@@ -80,11 +80,10 @@ namespace Adobe.FM.SharePoint.Connector
         public bool WriteDepFileToServer(SPRepository Repository, string serverFileName, bool WriteEmptyDependency)
         {
             string strDepFileList = string.Empty;
-            int i = 0;
             // Entries blanked by DeleteCurrentFileFromDepList are skipped. Each kept path is
             // converted to server form and followed by the delimiter, so a non-empty list always
             // ends with it.
-            for (; i < this.m_nCount; i++)
+            for (int i = 0; i < this.m_nCount; i++)
             {
                 if (!string.IsNullOrEmpty(nodes[i]))
                 {
