@@ -80,15 +80,14 @@ namespace Adobe.FM.SharePoint.Connector
         public bool WriteDepFileToServer(SPRepository Repository, string serverFileName, bool WriteEmptyDependency)
         {
             string strDepFileList = string.Empty;
-            int i = 0;
             // Entries blanked by DeleteCurrentFileFromDepList are skipped. Each kept path is
             // converted to server form and followed by the delimiter, so a non-empty list always
             // ends with it.
-            for (; i < this.m_nCount; i++)
+            for (int i = 0; i < this.m_nCount; i++)
             {
                 if (!string.IsNullOrEmpty(nodes[i]))
                 {
-                    strDepFileList += SPUtility.WinRelPathToServerRelPath(nodes[i]) + SPConstants.DependencyDelimitar;
+                    strDepFileList += SPUtility.WinRelPathToServerRelPath(nodes[i]) + SPConstants.DependencyDelimiter;
                 }
             }
 
@@ -113,13 +112,13 @@ namespace Adobe.FM.SharePoint.Connector
                 // Any SOAP or other failure is swallowed and reported only as a false return.
                 try
                 {
-                    SPFprpc aobjFPRPCService = new SPFprpc(
+                    SPFprpc objFPRPCService = new SPFprpc(
                         Repository.UserName,
                         Repository.Password,
                         Repository.SPHost,
                         Repository.Domain,
                         Repository.UserDisplayName);
-                    aobjFPRPCService.SetDocumentMetaInfo(serverFileName, docInfo);
+                    objFPRPCService.SetDocumentMetaInfo(serverFileName, docInfo);
                     return true;
                 }
                 catch (System.Web.Services.Protocols.SoapException)
@@ -176,7 +175,7 @@ namespace Adobe.FM.SharePoint.Connector
             {
                 if (!string.IsNullOrEmpty(nodes[i]))
                 {
-                    strDepFileList += SPUtility.WinRelPathToServerRelPath(nodes[i]) + SPConstants.DependencyDelimitar;
+                    strDepFileList += SPUtility.WinRelPathToServerRelPath(nodes[i]) + SPConstants.DependencyDelimiter;
                 }
             }
             SPUtility.WriteDepFileListToCachedMetaData(localFileFullPath, strDepFileList);
