@@ -17,7 +17,7 @@ namespace sharpen.renamed {
         }
         return source;
       } catch (javax.xml.transform.TransformerConfigurationException e) {
-        FMXSLTJavaLayer.GetInstance().Message(java.lang.Throwable.instancehelper_getMessage((System.Exception) e));
+        FMXSLTJavaLayer.GetInstance().Message(java.lang.Throwable.instancehelper_getMessage(e));
         return null;
       }
     }

@@ -42,7 +42,7 @@ namespace sharpen.renamed {
         m_xmlFilter = FMXMLFilterImpl.GetInstance();
         m_xmlFilter.setParent(m_xmlReader);
       } catch (javax.xml.parsers.ParserConfigurationException e) {
-        FMXSLTJavaLayer.GetInstance().Message(java.lang.Throwable.instancehelper_getMessage((System.Exception) e));
+        FMXSLTJavaLayer.GetInstance().Message(java.lang.Throwable.instancehelper_getMessage(e));
       } catch (org.xml.sax.SAXException e) {
         FMXSLTJavaLayer.GetInstance().Message(e.getMessage());
       }
@@ -60,9 +60,9 @@ namespace sharpen.renamed {
         m_xmlReader.setProperty(LEXICAL_HANDLER_PROPERTY, m_xmlFilter);
         m_xmlFilter.setProperty(LEXICAL_HANDLER_PROPERTY, m_xmlFilter);
       } catch (org.xml.sax.SAXNotRecognizedException e) {
-        FMXSLTJavaLayer.GetInstance().Message(((org.xml.sax.SAXException) e).getMessage());
+        FMXSLTJavaLayer.GetInstance().Message(e.getMessage());
       } catch (org.xml.sax.SAXNotSupportedException e) {
-        FMXSLTJavaLayer.GetInstance().Message(((org.xml.sax.SAXException) e).getMessage());
+        FMXSLTJavaLayer.GetInstance().Message(e.getMessage());
       }
     }
     private javax.xml.transform.TransformerFactory createTransformerFactory(string tFactoryClass) {
@@ -92,7 +92,7 @@ namespace sharpen.renamed {
       return transformerFactory;
     }
     private javax.xml.transform.Source getStylesheetSource(string inputFilePath, string xslFilePath) {
-      object source = null;
+      javax.xml.transform.Source source = null;
       // An empty or null stylesheet path falls back to the stylesheet the input file links to.
       if (xslFilePath == null || java.lang.String.instancehelper_isEmpty(xslFilePath)) {
         source = this.getAssociatedStyleSheet(inputFilePath);
@@ -100,10 +100,10 @@ namespace sharpen.renamed {
         try {
           source = new javax.xml.transform.stream.StreamSource(new java.io.File(xslFilePath).toURI().toURL().toExternalForm());
         } catch (java.net.MalformedURLException e) {
-          FMXSLTJavaLayer.GetInstance().Message(java.lang.Throwable.instancehelper_getMessage((System.Exception) e));
+          FMXSLTJavaLayer.GetInstance().Message(java.lang.Throwable.instancehelper_getMessage(e));
         }
       }
-      return (javax.xml.transform.Source) source;
+      return source;
     }
     private bool transform(javax.xml.transform.Source inputSource, javax.xml.transform.Source xslSource, javax.xml.transform.Result outputResult, string[] stylesheetParams) {
       if (this.m_tFactory == null) {
@@ -114,7 +114,7 @@ namespace sharpen.renamed {
       try {
         transformer = this.m_tFactory.newTransformer(xslSource);
       } catch (javax.xml.transform.TransformerConfigurationException e) {
-        FMXSLTJavaLayer.GetInstance().Message(java.lang.Throwable.instancehelper_getMessage((System.Exception) e));
+        FMXSLTJavaLayer.GetInstance().Message(java.lang.Throwable.instancehelper_getMessage(e));
         return false;
       }
       // A new error listener is made for each transformer, so events from one run are kept apart
@@ -125,14 +125,14 @@ namespace sharpen.renamed {
       try {
         transformer.transform(inputSource, outputResult);
       } catch (javax.xml.transform.TransformerException e) {
-        FMXSLTJavaLayer.GetInstance().Message(java.lang.Throwable.instancehelper_getMessage((System.Exception) e));
+        FMXSLTJavaLayer.GetInstance().Message(java.lang.Throwable.instancehelper_getMessage(e));
         return false;
       }
       return true;
     }
     private void setStylesheetParams(javax.xml.transform.Transformer transformer, string[] stylesheetParams) {
       if (stylesheetParams != null) {
-        for (int i = 0; i < ((System.Array) stylesheetParams).Length; i += 2) {
+        for (int i = 0; i < stylesheetParams.Length; i += 2) {
           // Parameters come in name/value pairs, and a pair is skipped if either half is empty. An
           // odd-length array throws on the last name because stylesheetParams[i + 1] is out of
           // range.
@@ -172,19 +172,19 @@ namespace sharpen.renamed {
             transformStatus = this.transform(new javax.xml.transform.sax.SAXSource(this.GetXMLFilter(), new org.xml.sax.InputSource(inputFile.toURI().toURL().toExternalForm())), xslSource, new javax.xml.transform.stream.StreamResult(fileWriter), stylesheetParams);
           }
         } catch (java.net.MalformedURLException e) {
-          FMXSLTJavaLayer.GetInstance().Message(java.lang.Throwable.instancehelper_getMessage((System.Exception) e));
+          FMXSLTJavaLayer.GetInstance().Message(java.lang.Throwable.instancehelper_getMessage(e));
           transformStatus = false;
         } catch (java.io.UnsupportedEncodingException e) {
-          FMXSLTJavaLayer.GetInstance().Message(java.lang.Throwable.instancehelper_getMessage((System.Exception) e));
+          FMXSLTJavaLayer.GetInstance().Message(java.lang.Throwable.instancehelper_getMessage(e));
           transformStatus = false;
         } catch (java.io.FileNotFoundException e) {
-          FMXSLTJavaLayer.GetInstance().Message(java.lang.Throwable.instancehelper_getMessage((System.Exception) e));
+          FMXSLTJavaLayer.GetInstance().Message(java.lang.Throwable.instancehelper_getMessage(e));
           transformStatus = false;
         } catch (java.lang.NoClassDefFoundError e) {
-          FMXSLTJavaLayer.GetInstance().Message(java.lang.Throwable.instancehelper_getMessage((System.Exception) e));
+          FMXSLTJavaLayer.GetInstance().Message(java.lang.Throwable.instancehelper_getMessage(e));
           transformStatus = false;
         } catch (java.lang.Exception e) {
-          FMXSLTJavaLayer.GetInstance().Message(java.lang.Throwable.instancehelper_getMessage((System.Exception) e));
+          FMXSLTJavaLayer.GetInstance().Message(java.lang.Throwable.instancehelper_getMessage(e));
           transformStatus = false;
         } catch (System.Exception e) {
           FMXSLTJavaLayer.GetInstance().Message(java.lang.Throwable.instancehelper_getMessage(e));
@@ -195,7 +195,7 @@ namespace sharpen.renamed {
               fileWriter.close();
             }
           } catch (java.io.IOException e) {
-            FMXSLTJavaLayer.GetInstance().Message(java.lang.Throwable.instancehelper_getMessage((System.Exception) e));
+            FMXSLTJavaLayer.GetInstance().Message(java.lang.Throwable.instancehelper_getMessage(e));
             transformStatus = false;
           }
           // Any failure, including a failed close, deletes the output file, so a partial result is
@@ -214,9 +214,9 @@ namespace sharpen.renamed {
         m_xmlReader.setProperty("http://xml.org/sax/properties/lexical-handler", m_xmlFilter);
         m_xmlFilter.setProperty("http://xml.org/sax/properties/lexical-handler", m_xmlFilter);
       } catch (org.xml.sax.SAXNotRecognizedException e) {
-        FMXSLTJavaLayer.GetInstance().Message(((org.xml.sax.SAXException) e).getMessage());
+        FMXSLTJavaLayer.GetInstance().Message(e.getMessage());
       } catch (org.xml.sax.SAXNotSupportedException e) {
-        FMXSLTJavaLayer.GetInstance().Message(((org.xml.sax.SAXException) e).getMessage());
+        FMXSLTJavaLayer.GetInstance().Message(e.getMessage());
       }
     }
     
