@@ -211,8 +211,8 @@ namespace sharpen.renamed {
     }
     private void initLexicalHandler() {
       try {
-        m_xmlReader.setProperty("http://xml.org/sax/properties/lexical-handler", m_xmlFilter);
-        m_xmlFilter.setProperty("http://xml.org/sax/properties/lexical-handler", m_xmlFilter);
+        m_xmlReader.setProperty(LEXICAL_HANDLER_PROPERTY, m_xmlFilter);
+        m_xmlFilter.setProperty(LEXICAL_HANDLER_PROPERTY, m_xmlFilter);
       } catch (org.xml.sax.SAXNotRecognizedException e) {
         FMXSLTJavaLayer.GetInstance().Message(e.getMessage());
       } catch (org.xml.sax.SAXNotSupportedException e) {
