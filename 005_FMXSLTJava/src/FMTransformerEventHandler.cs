@@ -15,32 +15,32 @@ public class FMTransformerEventHandler : java.lang.Object, javax.xml.transform.E
 		// Picks the longest of three candidate messages: the exception's own message, its wrapped
 		// exception's message, and its cause's message. A null or missing message counts as empty,
 		// so the result is never null.
-		string text = "";
-		string text2 = "";
-		string text3 = "";
+		string wrappedMessage = "";
+		string causeMessage = "";
+		string ownMessage = "";
 		string result = "";
-		text3 = java.lang.Throwable.instancehelper_getMessage(e) ?? "";
+		ownMessage = java.lang.Throwable.instancehelper_getMessage(e) ?? "";
 		if (e.getException() != null && java.lang.Throwable.instancehelper_getMessage(e.getException()) != null)
 		{
-			text = java.lang.Throwable.instancehelper_getMessage(e.getException());
+			wrappedMessage = java.lang.Throwable.instancehelper_getMessage(e.getException());
 		}
 		if (e.getCause() != null && java.lang.Throwable.instancehelper_getMessage(e.getCause()) != null)
 		{
-			text2 = java.lang.Throwable.instancehelper_getMessage(e.getCause());
+			causeMessage = java.lang.Throwable.instancehelper_getMessage(e.getCause());
 		}
 		// Ties go to the exception's own message first, then the wrapped exception's. For example,
 		// lengths 12, 40 and 40 return the wrapped exception's message.
-		if (java.lang.String.instancehelper_length(text3) >= java.lang.String.instancehelper_length(text) && java.lang.String.instancehelper_length(text3) >= java.lang.String.instancehelper_length(text2))
+		if (java.lang.String.instancehelper_length(ownMessage) >= java.lang.String.instancehelper_length(wrappedMessage) && java.lang.String.instancehelper_length(ownMessage) >= java.lang.String.instancehelper_length(causeMessage))
 		{
-			result = text3;
+			result = ownMessage;
 		}
-		else if (java.lang.String.instancehelper_length(text) >= java.lang.String.instancehelper_length(text3) && java.lang.String.instancehelper_length(text) >= java.lang.String.instancehelper_length(text2))
+		else if (java.lang.String.instancehelper_length(wrappedMessage) >= java.lang.String.instancehelper_length(ownMessage) && java.lang.String.instancehelper_length(wrappedMessage) >= java.lang.String.instancehelper_length(causeMessage))
 		{
-			result = text;
+			result = wrappedMessage;
 		}
 		else
 		{
-			result = text2;
+			result = causeMessage;
 		}
 		return result;
 	}
