@@ -29,10 +29,9 @@ public class FMSAXEventHandler : org.xml.sax.ext.DefaultHandler2
 			{
 				// The host returns a file path, and InputSource needs a system ID, so the path is
 				// turned into an absolute file URL.
-				org.xml.sax.InputSource result2 =
+				result =
 					new org.xml.sax.InputSource(new java.io.File(
 						text).toURI().toURL().toExternalForm());
-				result = result2;
 			}
 			catch (java.net.MalformedURLException)
 			{
@@ -62,10 +61,9 @@ public class FMSAXEventHandler : org.xml.sax.ext.DefaultHandler2
 			org.xml.sax.InputSource result;
 			try
 			{
-				org.xml.sax.InputSource result2 =
+				result =
 					new org.xml.sax.InputSource(new java.io.File(
 						text).toURI().toURL().toExternalForm());
-				result = result2;
 			}
 			catch (java.net.MalformedURLException)
 			{

@@ -30,12 +30,11 @@ public class FMURIResolver : java.lang.Object, javax.xml.transform.URIResolver
 			{
 				// The source is read through the invoker's XML filter so that resolved documents
 				// pass through the same parsing chain.
-				javax.xml.transform.sax.SAXSource result2 =
+				result =
 					new javax.xml.transform.sax.SAXSource(
 					FMJAXPInvoker.GetInstance().GetXMLFilter(),
 					new org.xml.sax.InputSource(new java.io.File(
 					text).toURI().toURL().toExternalForm()));
-				result = result2;
 			}
 			catch (java.net.MalformedURLException ex)
 			{
