@@ -21,8 +21,8 @@ public class FMSAXEventHandler : org.xml.sax.ext.DefaultHandler2
 	})]
 	public override org.xml.sax.InputSource resolveEntity(string publicId, string systemId)
 	{
-		string text = FMXSLTJavaLayer.GetInstance().ResolveEntity(publicId, systemId);
-		if (text != null && !java.lang.String.instancehelper_isEmpty(text))
+		string localPath = FMXSLTJavaLayer.GetInstance().ResolveEntity(publicId, systemId);
+		if (localPath != null && !java.lang.String.instancehelper_isEmpty(localPath))
 		{
 			org.xml.sax.InputSource result;
 			try
@@ -31,7 +31,7 @@ public class FMSAXEventHandler : org.xml.sax.ext.DefaultHandler2
 				// turned into an absolute file URL.
 				result =
 					new org.xml.sax.InputSource(new java.io.File(
-						text).toURI().toURL().toExternalForm());
+						localPath).toURI().toURL().toExternalForm());
 			}
 			catch (java.net.MalformedURLException)
 			{
@@ -55,15 +55,15 @@ public class FMSAXEventHandler : org.xml.sax.ext.DefaultHandler2
 	})]
 	public override org.xml.sax.InputSource resolveEntity(string name, string publicId, string baseURI, string systemId)
 	{
-		string text = FMXSLTJavaLayer.GetInstance().ResolveEntity(name, publicId, baseURI, systemId);
-		if (text != null && !java.lang.String.instancehelper_isEmpty(text))
+		string localPath = FMXSLTJavaLayer.GetInstance().ResolveEntity(name, publicId, baseURI, systemId);
+		if (localPath != null && !java.lang.String.instancehelper_isEmpty(localPath))
 		{
 			org.xml.sax.InputSource result;
 			try
 			{
 				result =
 					new org.xml.sax.InputSource(new java.io.File(
-						text).toURI().toURL().toExternalForm());
+						localPath).toURI().toURL().toExternalForm());
 			}
 			catch (java.net.MalformedURLException)
 			{

@@ -20,10 +20,10 @@ public class FMURIResolver : java.lang.Object, javax.xml.transform.URIResolver
 		string @base)
 	{
 		// The name and public ID are passed as null because only a base and href are known here.
-		string text = FMXSLTJavaLayer.GetInstance().ResolveEntity(null,
+		string localPath = FMXSLTJavaLayer.GetInstance().ResolveEntity(null,
 			null, @base, href);
 		// Returning null makes the processor use its default resolution of href.
-		if (text != null && !java.lang.String.instancehelper_isEmpty(text))
+		if (localPath != null && !java.lang.String.instancehelper_isEmpty(localPath))
 		{
 			javax.xml.transform.sax.SAXSource result;
 			try
@@ -34,7 +34,7 @@ public class FMURIResolver : java.lang.Object, javax.xml.transform.URIResolver
 					new javax.xml.transform.sax.SAXSource(
 					FMJAXPInvoker.GetInstance().GetXMLFilter(),
 					new org.xml.sax.InputSource(new java.io.File(
-					text).toURI().toURL().toExternalForm()));
+					localPath).toURI().toURL().toExternalForm()));
 			}
 			catch (java.net.MalformedURLException ex)
 			{

@@ -118,14 +118,14 @@ namespace FMXSLTJava
 		{
 			// The host returns a local file path; null or empty means no mapping, and null tells
 			// the parser to resolve the entity itself.
-			string text = global::FMXSLTJavaLayer.GetInstance().ResolveEntity(publicId, systemId);
-			if (text != null && text.Length != 0)
+			string localPath = global::FMXSLTJavaLayer.GetInstance().ResolveEntity(publicId, systemId);
+			if (localPath != null && localPath.Length != 0)
 			{
 				try
 				{
 					// The path is turned into a file URL so the parser opens the local file
 					// through the InputSource system id.
-					return new org.xml.sax.InputSource(new java.io.File(text).toURI().toURL().toExternalForm());
+					return new org.xml.sax.InputSource(new java.io.File(localPath).toURI().toURL().toExternalForm());
 				}
 				catch (global::java.net.MalformedURLException)
 				{
@@ -145,12 +145,12 @@ namespace FMXSLTJava
 		{
 			// Same mapping as the two-argument form, but the host also receives the entity name
 			// and base URI.
-			string text = global::FMXSLTJavaLayer.GetInstance().ResolveEntity(name, publicId, baseURI, systemId);
-			if (text != null && text.Length != 0)
+			string localPath = global::FMXSLTJavaLayer.GetInstance().ResolveEntity(name, publicId, baseURI, systemId);
+			if (localPath != null && localPath.Length != 0)
 			{
 				try
 				{
-					return new org.xml.sax.InputSource(new java.io.File(text).toURI().toURL().toExternalForm());
+					return new org.xml.sax.InputSource(new java.io.File(localPath).toURI().toURL().toExternalForm());
 				}
 				catch (global::java.net.MalformedURLException)
 				{
