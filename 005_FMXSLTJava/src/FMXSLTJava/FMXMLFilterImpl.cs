@@ -228,7 +228,7 @@ namespace FMXSLTJava
 		// host.
 		[LineNumberTable(167)]
 		[Throws(new string[] { "org.xml.sax.SAXException" })]
-		public virtual void comment(char[] arg0, int arg1, int arg2)
+		public virtual void comment(char[] ch, int start, int length)
 		{
 		}
 
@@ -246,7 +246,7 @@ namespace FMXSLTJava
 
 		[LineNumberTable(182)]
 		[Throws(new string[] { "org.xml.sax.SAXException", "java.io.IOException" })]
-		public virtual org.xml.sax.InputSource getExternalSubset(string arg0, string arg1)
+		public virtual org.xml.sax.InputSource getExternalSubset(string name, string baseURI)
 		{
 			// Null means no external subset is supplied for documents without a DOCTYPE.
 			return null;
