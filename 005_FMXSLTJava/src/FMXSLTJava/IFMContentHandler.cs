@@ -13,7 +13,7 @@ namespace FMXSLTJava
 		/// <summary>
 		/// Receives the system id, or the public id if the system id is empty, or null.
 		/// </summary>
-		void StartDocument(string str);
+		void StartDocument(string documentId);
 		
 		void EndDocument();
 	}

@@ -13,15 +13,15 @@ namespace FMXSLTJava
 		/// <summary>
 		/// Returns a local file path, or null or empty to leave resolution to the parser.
 		/// </summary>
-		string ResolveEntity(string str1, string str2, string str3, string str4);
+		string ResolveEntity(string name, string publicId, string baseURI, string systemId);
 		
-		string ResolveEntity(string str1, string str2);
+		string ResolveEntity(string publicId, string systemId);
 		
-		void StartEntity(string str);
+		void StartEntity(string name);
 		
-		void EndEntity(string str);
+		void EndEntity(string name);
 		
-		void StartDTD(string str1, string str2, string str3);
+		void StartDTD(string name, string publicId, string systemId);
 		
 		void EndDTD();
 	}

@@ -13,16 +13,16 @@ namespace FMXSLTJava
 		/// <summary>
 		/// Message, public id, system id, line and column from the parse exception.
 		/// </summary>
-		void FatalError(string str1, string str2, string str3, int i1, int i2);
+		void FatalError(string message, string publicId, string systemId, int lineNumber, int columnNumber);
 		
-		void Warning(string str1, string str2, string str3, int i1, int i2);
+		void Warning(string message, string publicId, string systemId, int lineNumber, int columnNumber);
 		
-		void Error(string str1, string str2, string str3, int i1, int i2);
+		void Error(string message, string publicId, string systemId, int lineNumber, int columnNumber);
 		
 		/// <summary>
 		/// Receives the text of SAXExceptions thrown by the downstream handler.
 		/// </summary>
-		void Message(string str);
+		void Message(string message);
 	}
 }
 

@@ -7,11 +7,11 @@ namespace FMXSLTJava
 	/// </summary>
 	public interface IFMXSLTJavaHandler : IFMContentHandler, IFMErrorHandler
 	{
-		void StartEntity(string str);
+		void StartEntity(string name);
 
-		void EndEntity(string str);
+		void EndEntity(string name);
 
-		void StartDTD(string str1, string str2, string str3);
+		void StartDTD(string name, string publicId, string systemId);
 
 		void EndDTD();
 	}
