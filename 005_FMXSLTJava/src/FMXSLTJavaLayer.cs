@@ -160,10 +160,11 @@ public class FMXSLTJavaLayer : java.lang.Object
 			// The existing java.class.path is appended with no separator, so the new entries must
 			// already end in one; CLASSPATH follows after a separator.
 			classPath += java.lang.System.getProperty("java.class.path");
-            string value = java.lang.System.getenv("CLASSPATH");
-		    if (value != null) {
-		        classPath += java.lang.System.getProperty("path.separator") + value;
-		    }
+			string envClassPath = java.lang.System.getenv("CLASSPATH");
+			if (envClassPath != null)
+			{
+				classPath += java.lang.System.getProperty("path.separator") + envClassPath;
+			}
 			java.lang.System.setProperty("java.class.path", classPath);
 		}
 	}
