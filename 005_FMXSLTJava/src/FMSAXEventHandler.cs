@@ -21,18 +21,17 @@ public class FMSAXEventHandler : org.xml.sax.ext.DefaultHandler2
 	})]
 	public override org.xml.sax.InputSource resolveEntity(string publicId, string systemId)
 	{
-		string text = FMXSLTJavaLayer.GetInstance().ResolveEntity(publicId, systemId);
-		if (text != null && !java.lang.String.instancehelper_isEmpty(text))
+		string localPath = FMXSLTJavaLayer.GetInstance().ResolveEntity(publicId, systemId);
+		if (localPath != null && !java.lang.String.instancehelper_isEmpty(localPath))
 		{
 			org.xml.sax.InputSource result;
 			try
 			{
 				// The host returns a file path, and InputSource needs a system ID, so the path is
 				// turned into an absolute file URL.
-				org.xml.sax.InputSource result2 =
+				result =
 					new org.xml.sax.InputSource(new java.io.File(
-						text).toURI().toURL().toExternalForm());
-				result = result2;
+						localPath).toURI().toURL().toExternalForm());
 			}
 			catch (java.net.MalformedURLException)
 			{
@@ -56,16 +55,15 @@ public class FMSAXEventHandler : org.xml.sax.ext.DefaultHandler2
 	})]
 	public override org.xml.sax.InputSource resolveEntity(string name, string publicId, string baseURI, string systemId)
 	{
-		string text = FMXSLTJavaLayer.GetInstance().ResolveEntity(name, publicId, baseURI, systemId);
-		if (text != null && !java.lang.String.instancehelper_isEmpty(text))
+		string localPath = FMXSLTJavaLayer.GetInstance().ResolveEntity(name, publicId, baseURI, systemId);
+		if (localPath != null && !java.lang.String.instancehelper_isEmpty(localPath))
 		{
 			org.xml.sax.InputSource result;
 			try
 			{
-				org.xml.sax.InputSource result2 =
+				result =
 					new org.xml.sax.InputSource(new java.io.File(
-						text).toURI().toURL().toExternalForm());
-				result = result2;
+						localPath).toURI().toURL().toExternalForm());
 			}
 			catch (java.net.MalformedURLException)
 			{
