@@ -9,9 +9,9 @@ using System;
 	{
 		private global::javax.jcr.Node node;
 
-		private bool bw;
+		private bool checkedOut;
 
-		private bool bx;
+		private bool checkedOutByCurrentUser;
 
 		private bool init;
 
@@ -62,8 +62,8 @@ using System;
 			this.nodePath = nodePath;
 			this.userId = userId;
 			this.updateDependants = true;
-			this.bx = false;
-			this.bw = false;
+			this.checkedOutByCurrentUser = false;
+			this.checkedOut = false;
 			this.lockOwner = null;
 			this.usedApiForDependats = false;
 			this.fmDependents = new global::java.util.ArrayList();
@@ -96,7 +96,7 @@ using System;
 		public virtual bool isCheckedOutByCurrentUser()
 		{
 			this.ensureInit();
-			return this.bx;
+			return this.checkedOutByCurrentUser;
 		}
 
 		public virtual string getPath()
@@ -107,7 +107,7 @@ using System;
 		public virtual bool isCheckedOut()
 		{
 			this.ensureInit();
-			return this.bw;
+			return this.checkedOut;
 		}
 
 		public virtual string getName()
@@ -243,12 +243,12 @@ using System;
 
 		public virtual void setCheckOut(bool value)
 		{
-			this.bw = value;
+			this.checkedOut = value;
 		}
 
 		public virtual void setCheckedOutByCurrentUser(bool value)
 		{
-			this.bx = value;
+			this.checkedOutByCurrentUser = value;
 		}
 
 		public virtual bool isLockable()
@@ -280,8 +280,8 @@ using System;
 			this.updateDependants = fetchDependants.booleanValue();
 			this.nodePath = nodePath;
 			this.userId = userId;
-			this.bx = false;
-			this.bw = false;
+			this.checkedOutByCurrentUser = false;
+			this.checkedOut = false;
 			this.lockOwner = null;
 			this.usedApiForDependats = false;
 			this.fmDependents = new global::java.util.ArrayList();
@@ -391,17 +391,17 @@ using System;
 		}
 
 		/// <summary>
-		/// The order of steps matters. bw is first set from jcr:isCheckedOut, then may be forced
-		/// true by the custom-package lock status, then is overwritten for DAM types. bx is only
+		/// The order of steps matters. checkedOut is first set from jcr:isCheckedOut, then may be forced
+		/// true by the custom-package lock status, then is overwritten for DAM types. checkedOutByCurrentUser is only
 		/// ever set to true here; forceInit clears it before reading again.
 		/// </summary>
 		private void parseJson(global::org.json.simple.JSONObject jsonObject, string NODEPATH)
 		{
 			this.lockOwner = this.getStringProperty(jsonObject, "jcr:lockOwner");
 			string primaryType = this.getStringProperty(jsonObject, "jcr:primaryType");
-			string checkedOut = this.getStringProperty(jsonObject, "jcr:isCheckedOut");
+			string checkedOutText = this.getStringProperty(jsonObject, "jcr:isCheckedOut");
 			// A missing or non-"true" jcr:isCheckedOut counts as not checked out.
-			this.bw = ((checkedOut != null) ? checkedOut.Equals("true", StringComparison.OrdinalIgnoreCase) : false);
+			this.checkedOut = ((checkedOutText != null) ? checkedOutText.Equals("true", StringComparison.OrdinalIgnoreCase) : false);
 			this.nodeType = this.getStringProperty(jsonObject, CQConnectorInterface.JCR_PRIMARY_TYPE);
 			this.setCreated(this.getStringProperty(jsonObject, CQConnectorInterface.JCR_CREATED));
 			string resourceType = this.getStringProperty(jsonObject, CQConnectorInterface.SLING_REOURCE_TYPE);
@@ -517,13 +517,13 @@ using System;
 					status = array[1];
 					if (status.Equals(CQConnectorUtil.FILELOCKEDSTRING))
 					{
-						this.bw = true;
+						this.checkedOut = true;
 						this.lockOwner = owner;
 					}
 				}
 			}
 			// For DAM types, checked-out state depends on lockOwner alone: any owner means checked
-			// out, and no owner clears bw. isStringDamType would throw if jcr:primaryType were
+			// out, and no owner clears checkedOut. isStringDamType would throw if jcr:primaryType were
 			// missing, since primaryType would be null.
 			if (this.isStringDamType(primaryType))
 			{
@@ -531,18 +531,18 @@ using System;
 				{
 					if (this.lockOwner.Equals(this.userId))
 					{
-						this.bx = true;
+						this.checkedOutByCurrentUser = true;
 					}
-					this.bw = true;
+					this.checkedOut = true;
 				}
 				else
 				{
-					this.bw = false;
+					this.checkedOut = false;
 				}
 			}
-			else if (this.bw && this.lockOwner != null && this.lockOwner.Equals(this.userId))
+			else if (this.checkedOut && this.lockOwner != null && this.lockOwner.Equals(this.userId))
 			{
-				this.bx = true;
+				this.checkedOutByCurrentUser = true;
 			}
 			// Every nested JSON object except jcr:content is treated as a child name. Scalar
 			// properties are skipped.
@@ -638,7 +638,7 @@ using System;
 			this.fmPreference.clear();
 			this.children.clear();
 			this.fmDependents.clear();
-			this.bx = false;
+			this.checkedOutByCurrentUser = false;
 			this.getNodeInfo();
 		}
 
