@@ -272,7 +272,7 @@ public partial class CQConnectorInterface : java.lang.Object
                     int dotIndex = this.dependent.LastIndexOf(".");
                     string fileType = this.dependent.Substring(dotIndex + 1, this.dependent.Length - dotIndex - 1);
                     // A file type is reported only for nodes that exist. A missing node gets an
-                    // empty type, just as its server path gets the aa() value.
+                    // empty type, just as its server path gets the missing-file message.
                     if (curdependentnode.exists())
                     {
                         element.setAttribute("filetype", fileType);

@@ -234,9 +234,9 @@ public partial class MyHttpClient
 				{
 					Gson gson = new Gson();
 					string searchResultsJson = EntityUtils.toString(entity, "UTF-8");
-					// The type token from h carries the generic element type that Gson needs to
+					// The SearchResultsTypeToken carries the generic element type that Gson needs to
 					// build the list.
-					java.lang.reflect.Type searchResultsType = new h().getType();
+					java.lang.reflect.Type searchResultsType = new SearchResultsTypeToken().getType();
 					searchResults = (List)gson.fromJson(searchResultsJson, searchResultsType);
 					// Gson returns null for an empty body or the JSON literal null; callers always
 					// get a list, never null.
@@ -302,7 +302,7 @@ public partial class MyHttpClient
 				{
 					Gson gson = new Gson();
 					string underReviewJson = EntityUtils.toString(entity, "UTF-8");
-					java.lang.reflect.Type underReviewType = new i().getType();
+					java.lang.reflect.Type underReviewType = new ReviewStatusTypeToken().getType();
 					underReview = (List)gson.fromJson(underReviewJson, underReviewType);
 					// Only the first element is read, matching the single topic sent. An empty or
 					// null array throws here and the method returns 0, the same value as "not
