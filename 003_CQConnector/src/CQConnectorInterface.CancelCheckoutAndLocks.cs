@@ -10,8 +10,8 @@ public partial class CQConnectorInterface
 		{
 			// The input is treated as a URI. When it cannot be parsed or resolved, the raw string
 			// is recorded instead so that the entry is not lost.
-			java.io.File file2 = new java.io.File(new java.net.URI(file));
-			m_executor.AddToMissingFileList(file2.getCanonicalPath() + "\n", nodeLocalPath);
+			java.io.File missingFile = new java.io.File(new java.net.URI(file));
+			m_executor.AddToMissingFileList(missingFile.getCanonicalPath() + "\n", nodeLocalPath);
 		}
 		catch (Exception)
 		{
@@ -20,7 +20,7 @@ public partial class CQConnectorInterface
 		}
 	}
 
-	private static void enableLocking2(string user, string newNodePath)
+	private static void enableLocking2(string cmsSession, string newNodePath)
 	{
 		java.util.ArrayList arrayList = new java.util.ArrayList();
 		arrayList.add(MIX_VERSIONABLE);
@@ -31,7 +31,7 @@ public partial class CQConnectorInterface
 		m_propertyMap.put(newNodePath + "/jcr:mixinTypes", arrayList);
 	}
 
-	private static void setFMDependentProperty(string user, CQNode node, string newNodePath, string[] dependency, bool isdebug)
+	private static void setFMDependentProperty(string cmsSession, CQNode node, string newNodePath, string[] dependency, bool isdebug)
 	{
 		try
 		{
@@ -44,19 +44,19 @@ public partial class CQConnectorInterface
 			}
 			// Dependents build up under "<path>/jcr:content/<FM_DEPENDENTS>" in the pending
 			// property map. Repeat calls append to the list and never replace it.
-			string text = newNodePath + "/" + JCR_CONTENT + "/" + FM_DEPENDENTS;
-			CQConnectorUtil.WriteStringToLog("{setFMDependentProperty}  key " + text);
+			string key = newNodePath + "/" + JCR_CONTENT + "/" + FM_DEPENDENTS;
+			CQConnectorUtil.WriteStringToLog("{setFMDependentProperty}  key " + key);
 			if (dependency == null || dependency.Length <= 0)
 			{
 				return;
 			}
 			for (int i = 0; i < dependency.Length; i++)
 			{
-				if (!m_propertyMap.containsKey(text))
+				if (!m_propertyMap.containsKey(key))
 				{
-					m_propertyMap.put(text, new java.util.ArrayList());
+					m_propertyMap.put(key, new java.util.ArrayList());
 				}
-				java.util.ArrayList arrayList = (java.util.ArrayList)m_propertyMap.@get(text);
+				java.util.ArrayList arrayList = (java.util.ArrayList)m_propertyMap.@get(key);
 				arrayList.add(dependency[i]);
 				CQConnectorUtil.WriteStringToLog("{setFMDependentProperty}  list " + CQConnectorUtil.ArrayListToString(arrayList));
 			}
@@ -88,7 +88,7 @@ public partial class CQConnectorInterface
 		m_executor.AddTaskMessage(errMsg, nodeLocalPath);
 	}
 
-	private static string getTokenInfoFromList(string user, string path, java.util.List lockList)
+	private static string getTokenInfoFromList(string cmsSession, string path, java.util.List lockList)
 	{
 		if (lockList == null)
 		{
@@ -98,27 +98,27 @@ public partial class CQConnectorInterface
 		{
 			// Each entry reads "path::token" or "path::token::creationTime". An entry with no "::"
 			// makes IndexOf return -1 and Substring throw, so every entry must carry one.
-			string text = (string)lockList.@get(i);
-			int num = text.IndexOf("::");
-			string path2 = text.Substring(0, num);
-			if (path2.Equals(path))
+			string entry = (string)lockList.@get(i);
+			int pathEnd = entry.IndexOf("::");
+			string entryPath = entry.Substring(0, pathEnd);
+			if (entryPath.Equals(path))
 			{
 				// Only the first entry whose path equals the requested path counts. The token runs
 				// to the last "::", so a token that itself holds "::" stays whole when a time
 				// follows it.
-				text = text.Substring(num + 2);
-				int num2 = text.LastIndexOf("::");
-				if (num2 != -1)
+				entry = entry.Substring(pathEnd + 2);
+				int tokenEnd = entry.LastIndexOf("::");
+				if (tokenEnd != -1)
 				{
-					return text.Substring(0, num2);
+					return entry.Substring(0, tokenEnd);
 				}
-				return text;
+				return entry;
 			}
 		}
 		return null;
 	}
 
-	private long getCreationTimeInfo(string user, string path, java.util.List lockList)
+	private long getCreationTimeInfo(string cmsSession, string path, java.util.List lockList)
 	{
 		if (lockList == null)
 		{
@@ -126,18 +126,18 @@ public partial class CQConnectorInterface
 		}
 		for (int i = 0; i < lockList.size(); i++)
 		{
-			string text = (string)lockList.@get(i);
-			int num = text.IndexOf("::");
-			string path2 = text.Substring(0, num);
-			if (path2.Equals(path))
+			string entry = (string)lockList.@get(i);
+			int pathEnd = entry.IndexOf("::");
+			string entryPath = entry.Substring(0, pathEnd);
+			if (entryPath.Equals(path))
 			{
-				text = text.Substring(num + 2);
-				int num2 = text.LastIndexOf("::");
-				if (num2 != -1)
+				entry = entry.Substring(pathEnd + 2);
+				int tokenEnd = entry.LastIndexOf("::");
+				if (tokenEnd != -1)
 				{
 					// The part after the last "::" must parse as a long or Parse throws. For
 					// "a/b::tok::1700" this returns 1700, and for "a/b::tok" it returns 0.
-					return long.Parse(text.Substring(num2 + 2));
+					return long.Parse(entry.Substring(tokenEnd + 2));
 				}
 				return 0L;
 			}
@@ -145,13 +145,12 @@ public partial class CQConnectorInterface
 		return 0L;
 	}
 
-	private static bool unlockNode(string user, string nodePath, string lockToken, bool forceDeleteNode)
+	private static bool unlockNode(string cmsSession, string nodePath, string lockToken, bool ignoreLockTokens)
 	{
 		// A forced unlock ignores the token. Without force, a null or empty token returns false
 		// before any request is sent.
-		int num = ((forceDeleteNode != false) ? 1 : 0);
 		CQConnectorUtil.WriteStringToLog("  {unlockNode} nodePath lockToken" + nodePath + lockToken);
-		if (num == 0)
+		if (!ignoreLockTokens)
 		{
 			if (lockToken == null || lockToken.Length == 0)
 			{
@@ -163,8 +162,8 @@ public partial class CQConnectorInterface
 		{
 			CQConnectorUtil.WriteStringToLog("Unlocking without using token", nodePath);
 		}
-		int num2 = (MyHttpClient.UnlockNode(user, nodePath, lockToken, num != 0) ? 1 : 0);
-		if (num2 != 0)
+		bool unlocked = MyHttpClient.UnlockNode(cmsSession, nodePath, lockToken, ignoreLockTokens);
+		if (unlocked)
 		{
 			CQConnectorUtil.WriteStringToLog("Unlocking Success", nodePath);
 		}
@@ -172,28 +171,26 @@ public partial class CQConnectorInterface
 		{
 			CQConnectorUtil.WriteStringToLog("Unlocking Failure", nodePath);
 		}
-		return num2 != 0;
+		return unlocked;
 	}
 
-	private void executeCancelCheckout(string user, CQNode node, string newNodePath, bool isDeleted, string lockToken, java.util.List lockTokenList, bool skipCreationTime)
+	private void executeCancelCheckout(string cmsSession, CQNode node, string newNodePath, bool revertUnchangedFiles, string userId, java.util.List lockTokenList, bool ignoreLockTokens)
 	{
-		int num = (skipCreationTime ? 1 : 0);
-		int num2 = ((isDeleted != false) ? 1 : 0);
 		// The loop never runs twice. Every path through it ends in return or break, so it acts as
 		// a single try block.
 		while (true)
 		{
 			try
 			{
-				int num3 = 0;
-				int num4 = 0;
-				string text = new java.lang.StringBuilder().append((object)m_currentDir).append(newNodePath).toString().Replace('/', '\\');
-				string text2 = null;
-				if (num == 0)
+				bool keepLocalChanges = false;
+				bool unlocked = false;
+				string localFilePath = new java.lang.StringBuilder().append((object)m_currentDir).append(newNodePath).toString().Replace('/', '\\');
+				string token = null;
+				if (!ignoreLockTokens)
 				{
-					text2 = getTokenInfoFromList(user, newNodePath, lockTokenList);
-					CQConnectorUtil.WriteStringToLog("  {executeCancelCheckout} Get token = " + text2, newNodePath);
-					if (text2 == null)
+					token = getTokenInfoFromList(cmsSession, newNodePath, lockTokenList);
+					CQConnectorUtil.WriteStringToLog("  {executeCancelCheckout} Get token = " + token, newNodePath);
+					if (token == null)
 					{
 						CQConnectorUtil.WriteStringToLog("  {executeCancelCheckout} !!! No Lock Token Supplied !!! ", newNodePath);
 						// With no token, the code only resets the local copy when the lock/unlock
@@ -206,51 +203,51 @@ public partial class CQConnectorInterface
 						CQConnectorUtil.deleteLocalFile(new java.lang.StringBuilder().append((object)m_currentDir).append(newNodePath).toString().Replace('/', '\\'));
 						CQConnectorUtil.WriteStringToLog("  {executeCancelCheckout} Update local file", newNodePath);
 						node.setCheckedOutByCurrentUser(false);
-						downloadContent2(user, node, newNodePath, true, false);
+						downloadContent2(cmsSession, node, newNodePath, true, false);
 						return;
 					}
 				}
-				if (num2 != 0)
+				if (revertUnchangedFiles)
 				{
-					java.io.File file = new java.io.File(text);
+					java.io.File file = new java.io.File(localFilePath);
 					// A lock entry with no time gives 0. That makes any existing local file count
 					// as newer, so unlocking is skipped.
-					long num5 = getCreationTimeInfo(user, newNodePath, lockTokenList);
-					long num6 = (file.exists() ? file.lastModified() : 0);
-					// When a deleted entry's local file changed after the recorded creation time,
-					// the lock and the local copy are left alone, which keeps the newer local
+					long creationTime = getCreationTimeInfo(cmsSession, newNodePath, lockTokenList);
+					long lastModified = (file.exists() ? file.lastModified() : 0);
+					// When the local file changed after the recorded creation time, the lock and
+					// the local copy are left alone, which keeps the newer local
 					// edits.
-					if (num5 < num6)
+					if (creationTime < lastModified)
 					{
-						num3 = 1;
+						keepLocalChanges = true;
 					}
 				}
-				if (num3 == 0)
+				if (!keepLocalChanges)
 				{
 					CQConnectorUtil.WriteStringToLog("  {executeCancelCheckout} Is checked out by current user?", newNodePath);
 					if (node.isCheckedOutByCurrentUser())
 					{
 						CQConnectorUtil.WriteStringToLog("  {executeCancelCheckout} Trying to unlock", newNodePath);
-						// When creation time is skipped, no token is looked up, so text2 is null
+						// When lock tokens are ignored, no token is looked up, so token is null
 						// and the unlock must go through without a token.
-						if (unlockNode(user, node.getPath(), text2, num != 0))
+						if (unlockNode(cmsSession, node.getPath(), token, ignoreLockTokens))
 						{
-							if (num == 0)
+							if (!ignoreLockTokens)
 							{
 								// The released token is recorded only when a token was actually
 								// used.
-								CQNodeToken.GetNodeTokenList().add(new CQNodeToken(newNodePath, text2, lockToken, 0L));
+								CQNodeToken.GetNodeTokenList().add(new CQNodeToken(newNodePath, token, userId, 0L));
 							}
-							num4 = 1;
+							unlocked = true;
 						}
 					}
-					if (num4 != 0)
+					if (unlocked)
 					{
 						CQConnectorUtil.WriteStringToLog("  {executeCancelCheckout} Delete local file", newNodePath);
 						CQConnectorUtil.deleteLocalFile(new java.lang.StringBuilder().append((object)m_currentDir).append(newNodePath).toString().Replace('/', '\\'));
 						CQConnectorUtil.WriteStringToLog("  {executeCancelCheckout} Update local file", newNodePath);
 						node.setCheckedOutByCurrentUser(false);
-						downloadContent2(user, node, newNodePath, true, false);
+						downloadContent2(cmsSession, node, newNodePath, true, false);
 						break;
 					}
 				}
@@ -264,11 +261,8 @@ public partial class CQConnectorInterface
 		}
 	}
 
-	private bool allNodeCancelCheckout(string user, CQNode node, string newNodePath, string lockToken, bool isLocked, bool isDeleted, java.util.List lockTokenList, bool skipCreationTime)
+	private bool allNodeCancelCheckout(string cmsSession, CQNode node, string newNodePath, string userId, bool withDependents, bool revertUnchangedFiles, java.util.List lockTokenList, bool ignoreLockTokens)
 	{
-		int num = (isDeleted ? 1 : 0);
-		int num2 = (skipCreationTime ? 1 : 0);
-		int num3 = (isLocked ? 1 : 0);
 		try
 		{
 			// Each path is claimed under the lock before any work is done. This stops cyclic or
@@ -285,10 +279,10 @@ public partial class CQConnectorInterface
 				dumpNodeMap();
 				CQConnectorUtil.WriteStringToLog("  {allNodeCancelCheckout} Cache not hit. Adding...", newNodePath);
 			}
-			executeCancelCheckout(user, node, newNodePath, num != 0, lockToken, lockTokenList, num2 != 0);
-			// Dependents are followed only for locked entries, and each dependent is processed
+			executeCancelCheckout(cmsSession, node, newNodePath, revertUnchangedFiles, userId, lockTokenList, ignoreLockTokens);
+			// Dependents are followed only when asked for, and each dependent is processed
 			// with the same flags.
-			if (num3 != 0)
+			if (withDependents)
 			{
 				java.util.List fmDependents = node.getFmDependents();
 				if (fmDependents != null && fmDependents.size() != 0)
@@ -298,15 +292,15 @@ public partial class CQConnectorInterface
 					{
 						// Dependents from the dependents API are full paths; others are resolved against
 						// the parent folder of this node: for "/a/b/c.fm" and "d.fm" the path is "/a/b/d.fm".
-						string text = node.isusedApiForDependats() ? (string)iterator.next() : newNodePath.Substring(0, newNodePath.LastIndexOf("/") + 1) + (string)iterator.next();
-						CQNode cQNode = new CQNode(user, (Node)null, text, lockToken);
+						string dependentPath = node.isusedApiForDependats() ? (string)iterator.next() : newNodePath.Substring(0, newNodePath.LastIndexOf("/") + 1) + (string)iterator.next();
+						CQNode dependentNode = new CQNode(cmsSession, (Node)null, dependentPath, userId);
 						// Dependents missing from the repository are skipped and do not fail the
 						// whole cancel.
-						if (!cQNode.exists())
+						if (!dependentNode.exists())
 						{
 							continue;
 						}
-						allNodeCancelCheckout(user, cQNode, cQNode.getPath(), lockToken, num3 != 0, num != 0, lockTokenList, num2 != 0);
+						allNodeCancelCheckout(cmsSession, dependentNode, dependentNode.getPath(), userId, withDependents, revertUnchangedFiles, lockTokenList, ignoreLockTokens);
 					}
 				}
 			}
@@ -320,12 +314,12 @@ public partial class CQConnectorInterface
 		return true;
 	}
 
-	private static bool enableLocking(string user, string newNodePath)
+	private static bool enableLocking(string cmsSession, string newNodePath)
 	{
 		try
 		{
 			CQConnectorUtil.WriteStringToLog("enableLocking :: Update mixing");
-			if (MyHttpClient.UpdateMixinProperties(user, newNodePath))
+			if (MyHttpClient.UpdateMixinProperties(cmsSession, newNodePath))
 			{
 				return true;
 			}
@@ -343,15 +337,13 @@ public partial class CQConnectorInterface
 		return new java.lang.StringBuilder().append((object)CQConnectorUtil.getWorkingApplicationDir(cmsSession)).append(nodePath).toString().Replace('/', '\\');
 	}
 
-	private static string lockNode(string user, string nodePath, string lockToken, bool skipLocking, bool tryToSteal)
+	private static string lockNode(string cmsSession, string nodePath, string owner, bool skipLocking, bool ignoreLockTokens)
 	{
-		int num = (skipLocking ? 1 : 0);
-		int num2 = (tryToSteal ? 1 : 0);
-		if (num != 0)
+		if (skipLocking)
 		{
 			return null;
 		}
-		return lockNode(user, nodePath, lockToken, num2 != 0);
+		return lockNode(cmsSession, nodePath, owner, ignoreLockTokens);
 	}
 
 	private static void setListOfMissingFile(string file)
@@ -359,15 +351,13 @@ public partial class CQConnectorInterface
 		m_executor.AddToMissingFileList(file);
 	}
 
-	private void appendLockToken(string newNodePath, string fromNodePath, string token, string lockToken)
+	private void appendLockToken(string nodePath, string lockToken, string userId, string filePath)
 	{
-		CQNodeToken.GetNodeTokenList().add(new CQNodeToken(newNodePath, fromNodePath, token, lockToken));
+		CQNodeToken.GetNodeTokenList().add(new CQNodeToken(nodePath, lockToken, userId, filePath));
 	}
 
-	private string RemoveReadOnlyLock(string user, CQNode node, string newNodePath, bool isDeleted, bool skipRelease)
+	private string RemoveReadOnlyLock(string cmsSession, CQNode node, string newNodePath, bool isDeleted, bool skipRelease)
 	{
-		int num = ((skipRelease != false) ? 1 : 0);
-		int num2 = (isDeleted ? 1 : 0);
 		string path = new java.lang.StringBuilder().append((object)m_currentDir).append(newNodePath).toString().Replace('/', '\\');
 		CQConnectorUtil.WriteStringToLog("{RemoveReadOnlyLock} newFilePath" + path);
 		java.io.File file = new java.io.File(path);
@@ -376,19 +366,19 @@ public partial class CQConnectorInterface
 			CQConnectorUtil.WriteStringToLog("{RemoveReadOnlyLock} no object return");
 			return null;
 		}
-		int num3 = 0;
+		bool readOnly = false;
 		// The local file is made read-only when the release is skipped, when the entry is deleted,
 		// or when someone else has it checked out. Otherwise it is made writable.
-		if (num != 0 || num2 != 0 || (node.isCheckedOut() && !node.isCheckedOutByCurrentUser()))
+		if (skipRelease || isDeleted || (node.isCheckedOut() && !node.isCheckedOutByCurrentUser()))
 		{
 			CQConnectorUtil.WriteStringToLog(" RemoveReadOnlyLock readOnly = true");
-			num3 = 1;
+			readOnly = true;
 		}
 		if (file.exists())
 		{
 			CQConnectorUtil.WriteStringToLog(" RemoveReadOnlyLock file.exists");
-			file.setWritable(num3 == 0);
-			CQConnectorUtil.WriteStringToLog(new java.lang.StringBuilder(" RemoveReadOnlyLock file.setWritable to ").append(num3 == 0).toString());
+			file.setWritable(!readOnly);
+			CQConnectorUtil.WriteStringToLog(new java.lang.StringBuilder(" RemoveReadOnlyLock file.setWritable to ").append(!readOnly).toString());
 			CQConnectorUtil.WriteStringToLog(" RemoveReadOnlyLock" + path);
 			// The path is returned whether or not the file exists, and null is returned only when
 			// the node is missing.
@@ -411,11 +401,10 @@ public partial class CQConnectorInterface
 				return;
 			}
 			// The set is copied to an array first so that logging works on a fixed snapshot.
-			string[] array = (string[])currentMap.toArray(new string[currentMap.size()]);
-			string[] array2 = array;
-			foreach (string text in array2)
+			string[] paths = (string[])currentMap.toArray(new string[currentMap.size()]);
+			foreach (string path in paths)
 			{
-				CQConnectorUtil.WriteStringToLog(new java.lang.StringBuilder("printStringMap: ").append(text).append(" ").toString());
+				CQConnectorUtil.WriteStringToLog(new java.lang.StringBuilder("printStringMap: ").append(path).append(" ").toString());
 			}
 			return;
 		}

@@ -19,8 +19,6 @@ public partial class CQConnectorInterface:java.lang.Object
     [MethodImpl(MethodImplOptions.NoInlining)]
     private string downloadNodeAndDependents(string cmsSession, CQNode root, string path, bool hasContent)
     {
-        int hasContent_ = hasContent ? 1 : 0;
-
         string result = "";
 
         try
@@ -56,7 +54,7 @@ public partial class CQConnectorInterface:java.lang.Object
                 CQNode currentNode = (CQNode)nodeQueue.remove();
 
                 // Download content for current node
-                string node_filepath = downloadNodeAndDependentsImpl(cmsSession, currentNode, currentNode.getPath(), hasContent_ != 0);
+                string node_filepath = downloadNodeAndDependentsImpl(cmsSession, currentNode, currentNode.getPath(), hasContent);
                 // Only the first node dequeued, the root, supplies the return value; dependents
                 // are downloaded but their paths are not returned.
                 if (nIndex == 0)
@@ -221,17 +219,16 @@ public partial class CQConnectorInterface:java.lang.Object
         java.util.HashMap sessionMap = CQConnectorUtil.m_sessionIgnoreLockTokensMap;
         if (sessionMap.containsKey(cmsSession))
         {
-            bool value = ((java.lang.Boolean)sessionMap.get(cmsSession)).booleanValue();
-            return value;
+            return ((java.lang.Boolean)sessionMap.get(cmsSession)).booleanValue();
         }
         // Only a positive answer is cached per session, so a false result is asked for again on
         // the next call.
-        int result = MyHttpClient.IsVersionAPIPackageInstalled(cmsSession, path) ? 1 : 0;
-        if (result != 0)
+        bool result = MyHttpClient.IsVersionAPIPackageInstalled(cmsSession, path);
+        if (result)
         {
-            sessionMap.put(cmsSession, java.lang.Boolean.valueOf(result != 0));
+            sessionMap.put(cmsSession, java.lang.Boolean.valueOf(result));
         }
-        return result != 0;
+        return result;
     }
 
     /// <summary>
@@ -242,18 +239,13 @@ public partial class CQConnectorInterface:java.lang.Object
     /// <param name="path"></param> path of file which is to be downloaded
     /// <param name="isReadOnly"></param>
     /// <param name="userId"></param>
-    /// <param name="shouldIgnoreLockTokens"></param> it stores whether locktokens info or not
-    /// <param name="isrevertUncheckedOut"></param>
+    /// <param name="checkoutWithDependents"></param>
+    /// <param name="ignoreLockTokens"></param> it stores whether locktokens info or not
     /// <param name="hasContent"></param> if it is root node, it should have some content associated to it
     /// <returns></returns>
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private string checkoutFiles(string cmsSession, CQNode root, string path, bool isReadOnly, String userId, bool shouldIgnoreLockTokens, bool isrevertUncheckedOut, bool hasContent)
+    private string checkoutFiles(string cmsSession, CQNode root, string path, bool isReadOnly, String userId, bool checkoutWithDependents, bool ignoreLockTokens, bool hasContent)
     {
-        int shouldIgnoreLockTokens_ = shouldIgnoreLockTokens ? 1 : 0;
-        int hasContent_ = hasContent ? 1 : 0;
-        int isReadOnly_ = isReadOnly ? 1 : 0;
-        int isrevertUncheckedOut_ = isrevertUncheckedOut ? 1 : 0;
-
         // A path handled earlier in this run is not downloaded again; its local path is rebuilt
         // from m_currentDir with backslashes.
         if (fileAlreadyProcessed(path))
@@ -270,14 +262,14 @@ public partial class CQConnectorInterface:java.lang.Object
 
         CQConnectorUtil.WriteStringToLog("UNMARKED ENTRIES: new size is: " + m_newNodePathSet.size(), path);
 
-        int isDamAsset_ = (root.isDamAsset()) ? 1 : 0;
+        bool isDamAsset = root.isDamAsset();
 
         String filepath;
         // With content the file is fetched; without it only the local path is looked up and its
         // read-only flag is changed.
-        if (hasContent_ != 0)
+        if (hasContent)
         {
-            filepath = downloadContent2(cmsSession, root, path, false,isReadOnly_!=0);
+            filepath = downloadContent2(cmsSession, root, path, false, isReadOnly);
             CQConnectorUtil.WriteStringToLog("{checkoutFiles} have to download the content" + filepath);
         }
         else
@@ -286,12 +278,12 @@ public partial class CQConnectorInterface:java.lang.Object
             filepath = CQNodeGetLocalFilePath(cmsSession, path);
             CQConnectorUtil.WriteStringToLog("{checkoutFiles} local file path" + filepath);
             CQConnectorUtil.WriteStringToLog("checkoutFiles: RemoveReadOnlyLock ", path);
-            RemoveReadOnlyLock(cmsSession, root, path, false, isReadOnly_!=0);
+            RemoveReadOnlyLock(cmsSession, root, path, false, isReadOnly);
         }
 
         // The checkout task gets the local path from either branch, which can be null when
         // downloadContent2 refuses the path.
-        CQCheckoutTask task = new CQCheckoutTask(this, cmsSession, root, isDamAsset_ != 0, filepath, isReadOnly_ != 0, true, shouldIgnoreLockTokens_ != 0, isrevertUncheckedOut_ != 0);
+        CQCheckoutTask task = new CQCheckoutTask(this, cmsSession, root, isDamAsset, filepath, isReadOnly, true, checkoutWithDependents, ignoreLockTokens);
 
         ExecuteTask(task);
 
@@ -360,9 +352,6 @@ public partial class CQConnectorInterface:java.lang.Object
     [MethodImpl(MethodImplOptions.NoInlining)]
     private string downloadContent2(string cmsSession, CQNode root, string path, bool hasContent, bool curDirIsViewOnly)
     {
-        int hasContent_ = hasContent ? 1 : 0;
-        int curDirIsViewOnly_ = curDirIsViewOnly ? 1 : 0;
-
         string newFilePath = (m_currentDir + path).Replace('/', '\\');
         CQConnectorUtil.WriteStringToLog(" downloadContent2 newFilePath" + newFilePath);
         // Paths that resolve outside m_currentDir, for example through "..", are not written.
@@ -376,13 +365,13 @@ public partial class CQConnectorInterface:java.lang.Object
         {
             return null;
         }
-        int isReadOnly = 0;
+        bool isReadOnly = false;
         // The file is read-only when the folder is view-only, or when content is requested and the
         // node is not checked out by the current user.
-        if ((curDirIsViewOnly_ != 0) || (((hasContent_ != 0) && (root.isCheckedOutByCurrentUser()) == false)))
+        if (curDirIsViewOnly || (hasContent && root.isCheckedOutByCurrentUser() == false))
         {
             CQConnectorUtil.WriteStringToLog(" downloadContent2 curDirIsViewOnly isReadOnly == true");
-            isReadOnly = 1;
+            isReadOnly = true;
         }
         if (file.exists())
         {
@@ -390,21 +379,21 @@ public partial class CQConnectorInterface:java.lang.Object
             // overwritten; only its writable flag is set.
             if (root.isCheckedOutByCurrentUser() == true)
             {
-                file.setWritable(isReadOnly == 0 ? true : false);
-                CQConnectorUtil.WriteStringToLog(" downloadContent2 file.setWritable " + (isReadOnly == 0));
+                file.setWritable(!isReadOnly);
+                CQConnectorUtil.WriteStringToLog(" downloadContent2 file.setWritable " + (!isReadOnly));
                 return newFilePath;
             }
             // A local copy at least as new as the repository copy is reused instead of downloaded
             // again.
             if (root.getLastModified().getTime() <= file.lastModified())
             {
-                CQConnectorUtil.WriteStringToLog(" downloadContent2 file.setWritable " + root.getLastModified().getTime() + file.lastModified() + " " + (isReadOnly == 0));
-                file.setWritable(isReadOnly == 0 ? true : false);
+                CQConnectorUtil.WriteStringToLog(" downloadContent2 file.setWritable " + root.getLastModified().getTime() + file.lastModified() + " " + (!isReadOnly));
+                file.setWritable(!isReadOnly);
                 return newFilePath;
             }
         }
         CQConnectorUtil.WriteStringToLog("  {downloadContent} Get content", path);
-        ExecuteTask(new CQDownloadTask(cmsSession,path,newFilePath, isReadOnly!=0));
+        ExecuteTask(new CQDownloadTask(cmsSession, path, newFilePath, isReadOnly));
         CQConnectorUtil.WriteStringToLog("  {downloadContent} Get content", path, true);
 
         return newFilePath;

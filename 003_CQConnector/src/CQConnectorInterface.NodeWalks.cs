@@ -67,10 +67,8 @@ public partial class CQConnectorInterface
         }
     }
 
-    private void addVersionLabelOnAllNodes(String cmsSession, String versionLabel, bool recursive)
+    private void addVersionLabelOnAllNodes(String cmsSession, String versionLabel, bool ignoreLockTokens)
     {
-        int iRecursive = (recursive == true) ? 1 : 0;
-
         initExecutor();
 
         Iterator it = m_newNodePathSet.iterator();
@@ -79,7 +77,7 @@ public partial class CQConnectorInterface
         {
             String path = (String)it.next();
 
-            ExecuteTask(new CQConnectorInterface.AddVersionLabelTask(this, path, cmsSession, versionLabel, iRecursive != 0));
+            ExecuteTask(new CQConnectorInterface.AddVersionLabelTask(this, path, cmsSession, versionLabel, ignoreLockTokens));
         }
 
         exitExecutor();
@@ -132,7 +130,7 @@ public partial class CQConnectorInterface
             CQConnectorUtil.WriteStringToLog("{ShowResult} Execute Query", nodePath, true);
             if (searchResult.Length != 0)
             {
-                return (checkSearchResultHasCheckedOutNodes(cmsSession, searchResult) ? true : false);
+                return checkSearchResultHasCheckedOutNodes(cmsSession, searchResult);
             }
         }
         catch (Exception e)
@@ -143,9 +141,8 @@ public partial class CQConnectorInterface
         return false;
     }
 
-    private void removeFilesFromCQ(String CMSsession, CQNode folder, bool deleteDependents, AtomicBoolean ok)
+    private void removeFilesFromCQ(String cmsSession, CQNode folder, bool deleteDependents, AtomicBoolean ok)
     {
-        int iDeleteDependents = (deleteDependents == true) ? 1 : 0;
         if (!ok.get())
         {
             return;            // short circuit if error has occurred
@@ -175,7 +172,7 @@ public partial class CQConnectorInterface
         }
 
         //check for dependent on node delete
-        if (iDeleteDependents != 0)
+        if (deleteDependents)
         {
             List dependentList = folder.getFmDependents();
             Iterator pathIt = dependentList.iterator();
@@ -192,7 +189,7 @@ public partial class CQConnectorInterface
                 String relativePath = relativizeNodePath(folderPath.Substring(0, folderPath.LastIndexOf("/") + 1), dependentPath);
                 if (relativePath != null)
                 {
-                    ExecuteTask(new CQConnectorInterface.DeleteDependentTask(this, relativePath, CMSsession, folder, iDeleteDependents != 0, ok));
+                    ExecuteTask(new CQConnectorInterface.DeleteDependentTask(this, relativePath, cmsSession, folder, deleteDependents, ok));
                 }
             }
         }
@@ -242,10 +239,10 @@ public partial class CQConnectorInterface
                 Object version = versions.next();
                 JSONObject jsonVersionObj = (JSONObject)version; //parent object
                 String path = (string)((HashMap)jsonVersionObj).get("jcr:path");
-                CQNode versionHistroyNode = new CQNode(cmsSession, null, path, currentUser);
-                if (versionHistroyNode.exists())
+                CQNode versionHistoryNode = new CQNode(cmsSession, null, path, currentUser);
+                if (versionHistoryNode.exists())
                 {
-                    return versionHistroyNode;
+                    return versionHistoryNode;
                 }
             }
         }
@@ -322,10 +319,8 @@ public partial class CQConnectorInterface
         }
     }
 
-    private void getDependencyData(CQNode node, string nodeRelativePath, Document doc, bool deleteDependents, ConcurrentHashSet duplicateFileNodes)
+    private void getDependencyData(CQNode node, string cmsSession, Document doc, bool recursive, ConcurrentHashSet elements)
     {
-        int iDeleteDependents = (deleteDependents == true) ? 1 : 0;
-
         String path = node.getPath();
         if (m_nodePathMapCheckCylicDependancyDep.containsKey(path))
         {
@@ -343,8 +338,8 @@ public partial class CQConnectorInterface
             Iterator pathsIterator = dependentsOfnodeList.iterator();
             while (pathsIterator.hasNext())
             {
-                string dependnetPath = (string)pathsIterator.next();
-                ExecuteTask(new CQConnectorInterface.DependencyTask(this, dependnetPath, path, nodeRelativePath, node, doc, duplicateFileNodes, iDeleteDependents != 0));
+                string dependentPath = (string)pathsIterator.next();
+                ExecuteTask(new CQConnectorInterface.DependencyTask(this, dependentPath, path, cmsSession, node, doc, elements, recursive));
             }
         }
         catch (Exception e)

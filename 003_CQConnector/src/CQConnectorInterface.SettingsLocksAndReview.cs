@@ -401,13 +401,9 @@ public partial class CQConnectorInterface
         }
 
         internal static string AccessCheckoutFiles(CQConnectorInterface connector, string cmsSession, CQNode node, string nodePath,
-                          bool dynamicRules, string option, bool added, bool quickOperation, bool recursive)
+                          bool isReadOnly, string userId, bool checkoutWithDependents, bool ignoreLockTokens, bool hasContent)
         {
-            var isDynamicRules = dynamicRules ? 1 : 0;
-            var isAdded = added ? 1 : 0;
-            var isQuickOperation = quickOperation ? 1 : 0;
-            var isRecursive = recursive ? 1 : 0;
-            return connector.checkoutFiles(cmsSession, node, nodePath, isDynamicRules != 0, option, isAdded != 0, isQuickOperation != 0, isRecursive != 0);
+            return connector.checkoutFiles(cmsSession, node, nodePath, isReadOnly, userId, checkoutWithDependents, ignoreLockTokens, hasContent);
         }
 
         internal static CQExecutorService AccessExecutor()
@@ -416,20 +412,15 @@ public partial class CQConnectorInterface
         }
 
         internal static bool AccessAllNodeCancelCheckout(CQConnectorInterface connector, string cmsSession, CQNode node, string nodePath,
-                        string option, bool dynamicRules, bool creating, List nodes, bool recursive)
+                        string userId, bool withDependents, bool revertUnchangedFiles, List lockTokenList, bool ignoreLockTokens)
         {
-            var isDynamicRules = dynamicRules ? 1 : 0;
-            var creatingNode = creating ? 1 : 0;
-            var isRecursive = recursive ? 1 : 0;
-            return connector.allNodeCancelCheckout(cmsSession, node, nodePath, option, isDynamicRules != 0, creatingNode != 0, nodes, isRecursive != 0);
+            return connector.allNodeCancelCheckout(cmsSession, node, nodePath, userId, withDependents, revertUnchangedFiles, lockTokenList, ignoreLockTokens);
         }
 
         internal static bool AccessNodeTryCheckout(CQConnectorInterface connector, string cmsSession, CQNode node, string nodePath,
-                        bool creating, string firstOption, string secondOption, bool quickOperation)
+                        bool curDirIsViewOnly, string userId, string localFilePath, bool ignoreLockTokens)
         {
-            var creatingNode = creating ? 1 : 0;
-            var isQuickOperation = quickOperation ? 1 : 0;
-            return connector.NodeTryCheckout(cmsSession, node, nodePath, creatingNode != 0, firstOption, secondOption, isQuickOperation != 0);
+            return connector.NodeTryCheckout(cmsSession, node, nodePath, curDirIsViewOnly, userId, localFilePath, ignoreLockTokens);
         }
 
         internal static void AccessSetUploadMainNodePath(string nodePath)
@@ -437,18 +428,16 @@ public partial class CQConnectorInterface
             m_uploadMainNodePath = nodePath;
         }
 
-        internal static void AccessExecuteUploadTask(string cmsSession, CQNode node, string nodePath, string localPath,
-                        string userID, string[] files, bool dynamicRules, string option)
+        internal static void AccessExecuteUploadTask(string cmsSession, CQNode parentNode, string newNodePath, string nodeName,
+                        string localFilePath, string[] dependency, bool isMainNode, string baseFilePath)
         {
-            var isDynamicRules = dynamicRules ? 1 : 0;
-            executeUploadTask(cmsSession, node, nodePath, localPath, userID, files, isDynamicRules != 0, option);
+            executeUploadTask(cmsSession, parentNode, newNodePath, nodeName, localFilePath, dependency, isMainNode, baseFilePath);
         }
 
-        internal static void AccessRemoveFilesFromCQ(CQConnectorInterface connector, string cmsSession, CQNode node, bool recursive,
+        internal static void AccessRemoveFilesFromCQ(CQConnectorInterface connector, string cmsSession, CQNode node, bool deleteDependents,
                         AtomicBoolean result)
         {
-            var isRecursive = recursive ? 1 : 0;
-            connector.removeFilesFromCQ(cmsSession, node, isRecursive != 0, result);
+            connector.removeFilesFromCQ(cmsSession, node, deleteDependents, result);
         }
 
         internal static string AccessRelativizeNodePath(string basePath, string nodePath)
@@ -471,10 +460,9 @@ public partial class CQConnectorInterface
             return m_nodePathMapCheckCylicDependancyDep;
         }
 
-        internal static void AccessGetDependencyData(CQConnectorInterface connector, CQNode node, string nodePath, Document document,
-                        bool recurseDep, ConcurrentHashSet nodePathSet)
+        internal static void AccessGetDependencyData(CQConnectorInterface connector, CQNode node, string cmsSession, Document document,
+                        bool recursive, ConcurrentHashSet elements)
         {
-            var isRecurseDep = recurseDep ? 1 : 0;
-            connector.getDependencyData(node, nodePath, document, isRecurseDep != 0, nodePathSet);
+            connector.getDependencyData(node, cmsSession, document, recursive, elements);
         }
 }

@@ -45,21 +45,21 @@ public partial class CQConnectorInterface : java.lang.Object
 
         private string versionLabel;
 
-        private bool moveLabel;
+        private bool ignoreLockTokens;
 
-        internal AddVersionLabelTask(CQConnectorInterface owner, string path, string cmsSession, string label, bool move)
+        internal AddVersionLabelTask(CQConnectorInterface owner, string path, string cmsSession, string label, bool ignoreLockTokens)
           : base("AddVersionLabelTask")
         {
             outer = owner;
             session = cmsSession;
             versionLabel = label;
-            moveLabel = move;
+            this.ignoreLockTokens = ignoreLockTokens;
             nodePath = path;
         }
 
         public override void RunInternal()
         {
-            outer.addVersionLabel(session, nodePath, versionLabel, moveLabel);
+            outer.addVersionLabel(session, nodePath, versionLabel, ignoreLockTokens);
         }
     }
 
