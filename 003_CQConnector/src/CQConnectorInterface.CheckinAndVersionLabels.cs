@@ -287,9 +287,9 @@ public partial class CQConnectorInterface : java.lang.Object
                 org.w3c.dom.Node item = elementsByTagName.item(i);
                 for (org.w3c.dom.Node node = item.getFirstChild(); node != null; node = node.getNextSibling())
                 {
-                    // Node type 1 is ELEMENT_NODE; text and comment children between elements are
+                    // Text and comment children between elements are
                     // skipped.
-                    if (node.getNodeType() == 1)
+                    if (node.getNodeType() == org.w3c.dom.Node.__Fields.ELEMENT_NODE)
                     {
                         org.w3c.dom.Element element2 = (org.w3c.dom.Element) node;
                         string attribute = element2.getAttribute("mimetypes");
@@ -326,7 +326,7 @@ public partial class CQConnectorInterface : java.lang.Object
                 org.w3c.dom.Node item = elementsByTagName.item(i);
                 for (org.w3c.dom.Node node = item.getFirstChild(); node != null; node = node.getNextSibling())
                 {
-                    if (node.getNodeType() == 1)
+                    if (node.getNodeType() == org.w3c.dom.Node.__Fields.ELEMENT_NODE)
                     {
                         org.w3c.dom.Element element = (org.w3c.dom.Element) node;
                         string key = element.getAttribute("label");
@@ -370,7 +370,7 @@ public partial class CQConnectorInterface : java.lang.Object
             for (int i = 0; i < elementsByTagName.getLength(); i++)
             {
                 org.w3c.dom.Node item = elementsByTagName.item(i);
-                if (item.getNodeType() == 1)
+                if (item.getNodeType() == org.w3c.dom.Node.__Fields.ELEMENT_NODE)
                 {
                     org.w3c.dom.Element element = (org.w3c.dom.Element) item;
                     string[] array = java.lang.String.instancehelper_split(element.getAttribute("mimetypes"), ",");

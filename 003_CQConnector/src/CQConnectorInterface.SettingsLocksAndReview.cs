@@ -34,16 +34,14 @@ public partial class CQConnectorInterface
 
         public virtual void SetShowDamFilesOnly(bool value, string folders)
         {
-            var enabled = value ? 1 : 0;
-            m_ShowDamFilesOnly = enabled != 0;
+            m_ShowDamFilesOnly = value;
             // An empty or null folder list leaves m_DamFolders null rather than an empty array.
             m_DamFolders = folders != null && !folders.isEmpty() ? folders.split(",") : null;
         }
 
         public virtual void SetSortChildren(bool value)
         {
-            var enabled = value ? 1 : 0;
-            m_SortChildren = enabled != 0;
+            m_SortChildren = value;
         }
 
         public virtual void SetAllowedChar(int iAllowedChar, string allowedChars)
@@ -56,12 +54,12 @@ public partial class CQConnectorInterface
         {
             // True when the executor reports an internal error code of zero, false for any other
             // code.
-            return (m_executor.GetInternalError() != 0 ? 0 : 1) != 0;
+            return m_executor.GetInternalError() == 0;
         }
 
         public virtual bool GetNodeInternalErrorStatus(string localFilePath)
         {
-            return (m_executor.GetInternalError(localFilePath) != 0 ? 0 : 1) != 0;
+            return m_executor.GetInternalError(localFilePath) == 0;
         }
 
         public virtual void SetNodeIsLockedMsg(string msg)
@@ -71,8 +69,7 @@ public partial class CQConnectorInterface
 
         public virtual void SetLogging(bool value)
         {
-            var enabled = value ? 1 : 0;
-            CQConnectorUtil.m_enableLogging = enabled != 0;
+            CQConnectorUtil.m_enableLogging = value;
         }
 
         public virtual void SetMaxThreads(int value)
@@ -97,25 +94,20 @@ public partial class CQConnectorInterface
                 // The set is copied into an array first; the log loop and the return value both
                 // use that copy.
                 nodePaths = (string[]) m_newNodePathSet.toArray(new string[m_newNodePathSet.size()]);
-                var paths = nodePaths;
-                var count = paths.Length;
-                for (var index = 0; index < count; index++)
+                foreach (var path in nodePaths)
                 {
-                    var path = paths[index];
                     CQConnectorUtil.WriteStringToLog(new StringBuilder("GetNewNodeSetAsStringList: ").append(path)
                         .append(" ").toString());
                 }
 
-                var thisArray = nodePaths;
-                return thisArray;
+                return nodePaths;
             }
             catch (System.Exception ex)
             {
-                var error = ex;
-                CQConnectorUtil.WriteStackToLog(error);
+                CQConnectorUtil.WriteStackToLog(ex);
                 // On failure the error is recorded and whatever was assigned before the exception
                 // is returned, which can be null.
-                SetErrorMessage(error.getMessage());
+                SetErrorMessage(ex.getMessage());
             }
 
             return nodePaths;
@@ -139,11 +131,11 @@ public partial class CQConnectorInterface
                 {
                     // The dependent path is resolved against the folder of nodePath, the part up
                     // to and including the last '/'.
-                    var p_IsModFileToCMS = relativizeNodePath(nodePath.substring(0,
+                    var dependentPath = relativizeNodePath(nodePath.substring(0,
                                                                nodePath.lastIndexOf("/") + 1), dependent);
                     // Only the first matching dependent that is absent on the server is returned;
                     // matching dependents that exist are skipped.
-                    if (!MyHttpClient.PathExists(cmsSession, p_IsModFileToCMS)) return p_IsModFileToCMS;
+                    if (!MyHttpClient.PathExists(cmsSession, dependentPath)) return dependentPath;
                 }
             }
 
@@ -179,8 +171,7 @@ public partial class CQConnectorInterface
 
         public virtual void SetExplicitLockUnlockMenus(bool value)
         {
-            var enabled = value ? 1 : 0;
-            CQConnectorUtil.m_enableExplicitLockUnlockMenus = enabled != 0;
+            CQConnectorUtil.m_enableExplicitLockUnlockMenus = value;
         }
 
         public virtual bool LockNode(string cmsSession, string nodePath)
@@ -192,17 +183,17 @@ public partial class CQConnectorInterface
                 var userID = MyHttpClient.GetUserID(cmsSession);
                 // A quick operation bypasses the local lock-token list: the token is neither
                 // stored after locking nor looked up before unlocking.
-                var isQuickOperation = CQShouldIgnoreLockTokens(cmsSession, nodePath) ? 1 : 0;
-                var text = lockNode(cmsSession, nodePath, userID, isQuickOperation != 0);
+                var isQuickOperation = CQShouldIgnoreLockTokens(cmsSession, nodePath);
+                var lockToken = lockNode(cmsSession, nodePath, userID, isQuickOperation);
                 CQConnectorUtil.WriteStringToLog(new StringBuilder().append("LockNode :: lockToken ")
-                .append(text).toString());
-                if (text != null)
+                .append(lockToken).toString());
+                if (lockToken != null)
                 {
-                    if (isQuickOperation == 0)
+                    if (!isQuickOperation)
                     {
                         // The token entry keeps the node path and its local file path, and the token
                         // file is written straight after so the token outlives this session.
-                        appendLockToken(nodePath, text, userID, CQNodeGetLocalFilePath(cmsSession, nodePath));
+                        appendLockToken(nodePath, lockToken, userID, CQNodeGetLocalFilePath(cmsSession, nodePath));
                         WriteTokenInfo(cmsSession, userID);
                     }
                     return true;
@@ -210,9 +201,8 @@ public partial class CQConnectorInterface
             }
             catch (System.Exception ex)
             {
-                var error = ex;
-                CQConnectorUtil.WriteStackToLog(error, nodePath);
-                SetErrorMessage(error.getMessage());
+                CQConnectorUtil.WriteStackToLog(ex, nodePath);
+                SetErrorMessage(ex.getMessage());
             }
             return false;
         }
@@ -225,28 +215,25 @@ public partial class CQConnectorInterface
                 CQConnectorUtil.WriteStringToLog(new StringBuilder().append("UnlockNode :: nodePath ")
                 .append(nodePath).toString());
                 var userID = MyHttpClient.GetUserID(cmsSession);
-                var isQuickOperation = CQShouldIgnoreLockTokens(cmsSession, nodePath) ? 1 : 0;
+                var isQuickOperation = CQShouldIgnoreLockTokens(cmsSession, nodePath);
                 // An empty list stands in for the token list on quick operations, so the logging
                 // below works the same on both paths.
-                var list = isQuickOperation != 0 ? new ArrayList() : getLockTokenInfo(cmsSession, userID);
+                var list = isQuickOperation ? new ArrayList() : getLockTokenInfo(cmsSession, userID);
                 CQConnectorUtil.WriteStringToLog(new StringBuilder().append("UnlockNode :: tokens ")
                 .append(CQConnectorUtil.ListToString((List) list)).toString());
-                if (isQuickOperation == 0)
+                if (!isQuickOperation)
                 {
                     
-                        var unlockNodeInfo = cmsSession;
-                        var fileInManifest = nodePath;
-                        var tokens = (List) list;
-                        var p_hd2d_token = getTokenInfoFromList(unlockNodeInfo, fileInManifest, tokens);
-                        CQConnectorUtil.WriteStringToLog(new StringBuilder("UnlockNode :: getTokenInfoFromList ").append(p_hd2d_token).toString());
+                        var lockToken = getTokenInfoFromList(cmsSession, nodePath, (List) list);
+                        CQConnectorUtil.WriteStringToLog(new StringBuilder("UnlockNode :: getTokenInfoFromList ").append(lockToken).toString());
                         // Without a stored token for this node the unlock is not attempted and the
                         // method returns false.
-                        if (p_hd2d_token != null
-                            && unlockNode(cmsSession, nodePath, p_hd2d_token, isQuickOperation != 0))
+                        if (lockToken != null
+                            && unlockNode(cmsSession, nodePath, lockToken, isQuickOperation))
                         {
                             // The released token is recorded with a zero value before the token
                             // file is rewritten by RemoveToken.
-                            CQNodeToken.GetNodeTokenList().add(new CQNodeToken(nodePath, p_hd2d_token, userID, 0L));
+                            CQNodeToken.GetNodeTokenList().add(new CQNodeToken(nodePath, lockToken, userID, 0L));
                             // After a successful unlock the local copy is made read-only, so it
                             // cannot be edited without locking again.
                             CQConnectorUtil.makeLocalFileReadOnly(CQNodeGetLocalFilePath(cmsSession, nodePath));
@@ -255,7 +242,7 @@ public partial class CQConnectorInterface
                             return true;
                         }
                 }
-                else if (unlockNode(cmsSession, nodePath, null, isQuickOperation != 0))
+                else if (unlockNode(cmsSession, nodePath, null, isQuickOperation))
                 {
                     CQConnectorUtil.WriteStringToLog(new StringBuilder("UnlockNode :: makeLocalFileReadOnly ").append(m_currentDir).append(nodePath).toString());
                     CQConnectorUtil.makeLocalFileReadOnly(CQNodeGetLocalFilePath(cmsSession, nodePath));
@@ -264,9 +251,8 @@ public partial class CQConnectorInterface
             }
             catch (System.Exception ex)
             {
-                var error = ex;
-                CQConnectorUtil.WriteStackToLog(error, nodePath);
-                SetErrorMessage(error.getMessage());
+                CQConnectorUtil.WriteStackToLog(ex, nodePath);
+                SetErrorMessage(ex.getMessage());
             }
 
             return false;
@@ -334,21 +320,21 @@ public partial class CQConnectorInterface
 
         private static int versionCompare(string version1, string version2)
         {
-            var array = version1.split("\\.");
-            var array2 = version2.split("\\.");
+            var parts1 = version1.split("\\.");
+            var parts2 = version2.split("\\.");
             var p = 0;
-            while (p < array.Length && p < array2.Length && array[p].equals(array2[p])) p++;
-            if (p < array.Length && p < array2.Length)
+            while (p < parts1.Length && p < parts2.Length && parts1[p].equals(parts2[p])) p++;
+            if (p < parts1.Length && p < parts2.Length)
             {
                 // Components are compared as integers, so "1.10" ranks above "1.9"; a non-numeric
                 // component at this position makes Integer.valueOf throw.
-                var integer = Integer.valueOf(array[p]).compareTo(Integer.valueOf(array2[p]));
-                return Integer.signum(integer);
+                var comparison = Integer.valueOf(parts1[p]).compareTo(Integer.valueOf(parts2[p]));
+                return Integer.signum(comparison);
             }
             // When one version is a prefix of the other, the longer one ranks higher, so "1.2.1"
             // is above "1.2" and "1.2" is above "1.2.0"... Only equal-length fully matching
             // versions give 0.
-            return Integer.signum(array.Length - array2.Length);
+            return Integer.signum(parts1.Length - parts2.Length);
         }
 
         public virtual string GetCQApplicationDataDir()
@@ -395,8 +381,7 @@ public partial class CQConnectorInterface
             }
             catch (System.Exception ex)
             {
-                var error = ex;
-                CQConnectorUtil.WriteStackToLog(error);
+                CQConnectorUtil.WriteStackToLog(ex);
             }
         }
 

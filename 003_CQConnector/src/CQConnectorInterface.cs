@@ -98,7 +98,6 @@ public partial class CQConnectorInterface : java.lang.Object
 
     public static String EnsureExist(String cmsSession, bool isDAM, string path)
     {
-        int dam = isDAM ? 1 : 0;
         String returnPath = null;
 
         if (MyHttpClient.PathExists(cmsSession, path))
@@ -107,10 +106,10 @@ public partial class CQConnectorInterface : java.lang.Object
         }
         else if (path.IndexOf("/") != -1)
         {
-            String pp = EnsureExist(cmsSession, dam == 1 ? true : false, path.Substring(0, path.LastIndexOf('/')));
+            String pp = EnsureExist(cmsSession, isDAM, path.Substring(0, path.LastIndexOf('/')));
             if (pp != null)
             {
-                if (MyHttpClient.CreateFolder(cmsSession, pp, path.Substring(path.LastIndexOf('/') + 1), dam==1?true:false))
+                if (MyHttpClient.CreateFolder(cmsSession, pp, path.Substring(path.LastIndexOf('/') + 1), isDAM))
                 {
                     returnPath = path;
                 }
@@ -126,7 +125,6 @@ public partial class CQConnectorInterface : java.lang.Object
 
     public static bool uploadSingleNode(String session, CQNode node, String localFilePath, String nodeName, String[] dependency, String userId, bool isMainNode, String baseFilePath)
     {
-        int mainNode = isMainNode ? 1 : 0;
         try
         {
             CQConnectorUtil.WriteStringToLog("  {uploadSingleNode} Adding" + localFilePath + " dependency " + dependency);
@@ -165,7 +163,7 @@ public partial class CQConnectorInterface : java.lang.Object
                 }
             }
 
-            ExecuteTask(new CQConnectorInterface.UploadTask(session, node, nodeName, localFilePath, dependency, mainNode==1?true:false, baseFilePath));
+            ExecuteTask(new CQConnectorInterface.UploadTask(session, node, nodeName, localFilePath, dependency, isMainNode, baseFilePath));
             return true;
         }
         catch (Exception e)
@@ -186,8 +184,7 @@ public partial class CQConnectorInterface : java.lang.Object
 
     public static bool ExecuteCheckin(String cmsSession, CQNode node, String localFilePath, String nodePath, String versionLabel, String[] dependency, java.util.List lockTokenInfos, bool ignoreLockTokens)
     {
-        int i = ignoreLockTokens ? 1 : 0;
-        int success = 0;
+        bool success = false;
         try
         {
             CQConnectorUtil.WriteStringToLog("ExecuteCheckin: cmsSession node nodePath versionLabel dependency lockTokenInfos" + cmsSession + node.getPath() + versionLabel + dependency + CQConnectorUtil.ListToString(lockTokenInfos));
@@ -195,14 +192,14 @@ public partial class CQConnectorInterface : java.lang.Object
             if (file.exists())
             {
                 CQConnectorUtil.WriteStringToLog("CHECKIN: Uploading file", localFilePath);
-                success = updateContentOfNode(cmsSession, node, localFilePath, nodePath, versionLabel, dependency, lockTokenInfos, i == 1 ? true : false) ? 1 : 0;
+                success = updateContentOfNode(cmsSession, node, localFilePath, nodePath, versionLabel, dependency, lockTokenInfos, ignoreLockTokens);
             }
             else
             {
                 SetErrorMessage("Cannot Checkin File: " + localFilePath + " (File is missing from the disk)");
             }
 
-            if (success == 1)
+            if (success)
             {
                 // make file read only
                 CQConnectorUtil.makeLocalFileReadOnly(localFilePath);
@@ -217,7 +214,7 @@ public partial class CQConnectorInterface : java.lang.Object
             SetErrorMessage(e.Message);
         }
 
-        return success == 1;
+        return success;
     }
 
     public static void SetErrorMessage(String errMsg)
@@ -227,8 +224,7 @@ public partial class CQConnectorInterface : java.lang.Object
 
     public virtual void addVersionLabel(String cmsSession, String nodePath, String versionLabel, bool ignoreLockTokens)
     {
-        int i = ignoreLockTokens ? 1 : 0;
-        if (i == 0)
+        if (!ignoreLockTokens)
             addVersionLabelWebdav(cmsSession, nodePath, versionLabel);
         else
             addVersionLabelHttp(cmsSession, nodePath, versionLabel);

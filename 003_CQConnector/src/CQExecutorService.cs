@@ -165,9 +165,7 @@ public class CQExecutorService : Object, ExecutorService
     [LineNumberTable(new byte[] { 159, 115, 66, 107 })]
     public virtual void SetTaskStatus(bool status)
     {
-        // Converts to an int flag and back, so the stored value always equals status.
-        int flag1 = status ? 1 : 0;
-        taskStatus.SetStatus(flag1 != 0);
+        taskStatus.SetStatus(status);
     }
 
     [LineNumberTable(new byte[] { 63, 107 })]

@@ -16,18 +16,15 @@ public class CQFileCache : java.lang.Object
 
     public virtual void setVisited(bool visited)
     {
-        int num = (visited ? 1 : 0);
-        this.visited = num != 0;
+        this.visited = visited;
     }
 
     public CQFileCache(string cmsSession, string filePath, bool readOnly, bool deps)
     {
-        int num = (readOnly ? 1 : 0);
-        int num2 = (deps ? 1 : 0);
         this.cmsSession = cmsSession;
         this.filePath = filePath;
-        this.readOnly = num != 0;
-        this.deps = num2 != 0;
+        this.readOnly = readOnly;
+        this.deps = deps;
         // Every new entry starts unvisited. readOnly can change later, but deps and the path are
         // fixed at construction.
         setVisited(false);
@@ -55,8 +52,7 @@ public class CQFileCache : java.lang.Object
 
     public virtual void setReadOnly(bool value)
     {
-        int num = (value ? 1 : 0);
-        readOnly = num != 0;
+        readOnly = value;
     }
 
     public virtual bool isVisited()

@@ -68,8 +68,7 @@ public abstract class CQTask : Object, Runnable
             {
                 throw;
             }
-            var e = java_ex;
-            CQConnectorUtil.WriteStackToLog(e, new StringBuilder().append("!!! Task Failed !!! Task name is: ").append(this.taskName).toString());
+            CQConnectorUtil.WriteStackToLog(java_ex, new StringBuilder().append("!!! Task Failed !!! Task name is: ").append(this.taskName).toString());
         }
         finally
         {

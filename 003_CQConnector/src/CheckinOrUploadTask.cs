@@ -25,30 +25,28 @@ public class CheckinOrUploadTask : CQTask
     public CheckinOrUploadTask(string cmsSession, CQFileNode file, string versionLabel, string userId, string curDirPath, bool isDAM, java.util.List lockTokenInfos, bool ignoreLockTokens) : 
         base("CheckinOrUploadTask")
     {
-        int num = (isDAM ? 1 : 0);
-        int num2 = (ignoreLockTokens ? 1 : 0);
         this.cmsSession = cmsSession;
         this.fileNode = file;
         this.versionLabel = versionLabel;
         this.userId = userId;
         this.curDirPath = curDirPath;
-        this.isDAM = num != 0;
+        this.isDAM = isDAM;
         this.lockTokenInfos = lockTokenInfos;
-        this.ignoreLockTokens = num2 != 0;
+        this.ignoreLockTokens = ignoreLockTokens;
     }
 
     public override void RunInternal()
     {
-        string relativePath = null;
+        string localFilePath = null;
         try
         {
             // Escapes "%" before "+" so the "%25" added here is not escaped again. The "+" pattern
             // is a regex, so it needs the backslash. Example: "a+b%.txt" becomes "a%2bb%25.txt".
-            relativePath = java.lang.String.instancehelper_replaceAll(
+            localFilePath = java.lang.String.instancehelper_replaceAll(
                 java.lang.String.instancehelper_replaceAll(this.fileNode.getFile(), "%", "%25"), "\\+",
                 "%2b");
-            global::CQConnectorUtil.WriteStringToLog("localFilePath: " + relativePath);
-            string nodePath = global::CQConnectorUtil.getRelativePath(relativePath,
+            global::CQConnectorUtil.WriteStringToLog("localFilePath: " + localFilePath);
+            string nodePath = global::CQConnectorUtil.getRelativePath(localFilePath,
                 this.curDirPath, "\\");
             global::CQConnectorUtil.WriteStringToLog("CHECKIN getRelativePath: " + nodePath);
             // A path starting with ".." lies outside curDirPath and cannot map to a repository
@@ -58,7 +56,7 @@ public class CheckinOrUploadTask : CQTask
             {
                 global::CQConnectorUtil.WriteStringToLog("CHECKIN nodePath empty: ");
                 global::CQConnectorInterface.AddToMissingFile("Checkin failed (Cannot resolve node): " +
-                                                relativePath);
+                                                localFilePath);
                 return;
             }
 
@@ -85,10 +83,10 @@ public class CheckinOrUploadTask : CQTask
                     CQNode parentNode = new CQNode(this.cmsSession, null, parentPath, this.userId);
                     string nodeName = java.lang.String.instancehelper_substring(nodePath,
                         java.lang.String.instancehelper_lastIndexOf(nodePath, 47) + 1);
-                    global::CQConnectorUtil.WriteStringToLog("  {uploadAllNodesContent} upload single file", relativePath);
-                    global::CQConnectorInterface.uploadSingleNode(this.cmsSession, parentNode, relativePath,
+                    global::CQConnectorUtil.WriteStringToLog("  {uploadAllNodesContent} upload single file", localFilePath);
+                    global::CQConnectorInterface.uploadSingleNode(this.cmsSession, parentNode, localFilePath,
                         nodeName, null, this.userId, false, null);
-                    global::CQConnectorUtil.WriteStringToLog("  {uploadAllNodesContent} upload single file", relativePath, true);
+                    global::CQConnectorUtil.WriteStringToLog("  {uploadAllNodesContent} upload single file", localFilePath, true);
                 }
             }
             else
@@ -104,13 +102,13 @@ public class CheckinOrUploadTask : CQTask
                             new string[this.fileNode.getDependents().size()]);
                     // Only the checkin branch decodes the escaped path. The upload branch passes
                     // the escaped form.
-                    relativePath = java.net.URLDecoder.decode(relativePath, "UTF-8");
+                    localFilePath = java.net.URLDecoder.decode(localFilePath, "UTF-8");
                     global::CQConnectorUtil.WriteStringToLog("  {uploadAllNodesContent} Upload Content", nodePath);
                     // ExecuteCheckin reports its own failures; anything else it throws is logged
                     // here, and the closing log line still runs.
                     try
                     {
-                        global::CQConnectorInterface.ExecuteCheckin(this.cmsSession, cqNode, relativePath,
+                        global::CQConnectorInterface.ExecuteCheckin(this.cmsSession, cqNode, localFilePath,
                             cqNode.getPath(), this.versionLabel, dependents, this.lockTokenInfos,
                             this.ignoreLockTokens);
                     }
@@ -122,27 +120,27 @@ public class CheckinOrUploadTask : CQTask
                 }
                 else if (cqNode.isCheckedOut())
                 {
-                    global::CQConnectorUtil.WriteStringToLog(" user is not the owner add to missing file", relativePath);
+                    global::CQConnectorUtil.WriteStringToLog(" user is not the owner add to missing file", localFilePath);
                     // Conflicting or stale checkouts are reported as missing only when checkin
                     // with dependents is enabled. Otherwise they are only logged.
                     if (global::CQConnectorUtil.GetCheckInWithDep())
                     {
-                        global::CQConnectorInterface.AddToMissingFile(relativePath);
+                        global::CQConnectorInterface.AddToMissingFile(localFilePath);
                     }
                 }
                 else if (!cqNode.isCheckedOut())
                 {
-                    global::CQConnectorUtil.WriteStringToLog("File is not checked out anymore", relativePath);
+                    global::CQConnectorUtil.WriteStringToLog("File is not checked out anymore", localFilePath);
                     if (global::CQConnectorUtil.GetCheckInWithDep())
                     {
-                        global::CQConnectorInterface.AddToMissingFile(relativePath);
+                        global::CQConnectorInterface.AddToMissingFile(localFilePath);
                     }
                 }
             }
         }
         catch (java.lang.StringIndexOutOfBoundsException)
         {
-            global::CQConnectorInterface.SetErrorMessage(java.lang.String.valueOf((object)relativePath) + " cannot be resolved.");
+            global::CQConnectorInterface.SetErrorMessage(java.lang.String.valueOf((object)localFilePath) + " cannot be resolved.");
         }
         catch (Exception ex2)
         {

@@ -15,7 +15,7 @@ public class InMemoryCache
         return hashvalue;
     }
 
-    private CustomPair FindLasstEntryWithArrayMethod()
+    private CustomPair FindOldestEntry()
     {
         // toArray copies the whole map on every call, so this costs O(n). With insertion order,
         // the first element is the oldest entry, the one to evict.
@@ -50,7 +50,7 @@ public class InMemoryCache
             // Makes room before the insert below, so the map never grows past CACHE_SIZE.
             if (!doublyQueue.isEmpty() && doublyQueue.size() > 0 && doublyQueue.size() == CACHE_SIZE)
             {
-                customPair = FindLasstEntryWithArrayMethod();
+                customPair = FindOldestEntry();
 
                 if (customPair != null)
                 {
@@ -125,14 +125,13 @@ public class InMemoryCache
     /// response is dropped.
     /// </summary>
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-    public virtual void UpdateQueueObjectWithResponse(string nodepath, string Uri, bool val1, List values)
+    public virtual void UpdateQueueObjectWithResponse(string nodepath, string Uri, bool key, List values)
     {
-        bool val = val1;
         int hashvalue = getHash(nodepath, Uri);
         if (hashSet.contains(java.lang.Integer.valueOf(hashvalue)))
         {
             CustomPair customPair = (CustomPair)doublyQueue.get(java.lang.Integer.valueOf(hashvalue));
-            customPair.key = val;
+            customPair.key = key;
             customPair.value = values;
 
             doublyQueue.put(java.lang.Integer.valueOf(hashvalue), customPair);
