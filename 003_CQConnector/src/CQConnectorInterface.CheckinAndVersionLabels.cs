@@ -13,9 +13,9 @@ public partial class CQConnectorInterface : java.lang.Object
             CQConnectorUtil.WriteStringToLog((string) new java.lang.StringBuilder("{downloadNodeAndDependentsImpl}downloading file").append(nodePath).toString());
             CQConnectorUtil.WriteStringToLog((string) new java.lang.StringBuilder("{downloadNodeAndDependentsImpl}downloading file").append(nodePath).toString());
             // Returns null after recording the error message when the download throws.
-            string str = downloadContent2(cmsSession, node, nodePath, true, addVersionSuffix);
-            CQConnectorUtil.WriteStringToLog((string) new java.lang.StringBuilder("{downloadNodeAndDependentsImpl}nodeDownloadedFilePath").append(str).toString());
-            return str;
+            string downloadedFilePath = downloadContent2(cmsSession, node, nodePath, true, addVersionSuffix);
+            CQConnectorUtil.WriteStringToLog((string) new java.lang.StringBuilder("{downloadNodeAndDependentsImpl}nodeDownloadedFilePath").append(downloadedFilePath).toString());
+            return downloadedFilePath;
         }
         catch (java.lang.Exception ex)
         {
@@ -32,44 +32,44 @@ public partial class CQConnectorInterface : java.lang.Object
 
     private static string relativizeNodePath(string basePath, string nodePath)
     {
-        string nodePath2;
+        string resolvedPath;
         try
         {
             // Resolving against a file URL applies standard relative-reference rules, so "../b"
             // against "/x/y/a" becomes "/x/b".
-            java.net.URL url = new java.net.URL(new java.lang.StringBuilder().append("file://").append(basePath).toString());
-            java.net.URL url2 = new java.net.URL(url, nodePath);
-            nodePath2 = url2.getPath();
+            java.net.URL baseUrl = new java.net.URL(new java.lang.StringBuilder().append("file://").append(basePath).toString());
+            java.net.URL resolvedUrl = new java.net.URL(baseUrl, nodePath);
+            resolvedPath = resolvedUrl.getPath();
             // A result still containing ".." means the relative path climbed above what the URL
             // could resolve, so it is treated as unusable and null is returned.
-            if (nodePath2.Contains(".."))
+            if (resolvedPath.Contains(".."))
             {
                 CQConnectorUtil.WriteStringToLog((string) new java.lang.StringBuilder().append("Could not relativize: ").append(nodePath).toString(), basePath);
-                nodePath2 = (string) null;
+                resolvedPath = (string) null;
             }
         }
         catch (java.lang.Exception throwable)
         {
             CQConnectorUtil.WriteStackToLog(throwable, new java.lang.StringBuilder().append("Could not relativize: ").append(nodePath).append(" for: ").append(basePath).toString());
-            nodePath2 = (string) null;
+            resolvedPath = (string) null;
         }
-        return nodePath2;
+        return resolvedPath;
     }
 
     private static bool updateContentOfNode(string cmsSession, CQNode dependentsNode, string nodePath, string tmpFilePath, string updatedFilePath, string[] dependents, java.util.List toBeProcessedNodes, bool ignoreLocks)
     {
         try
         {
-            string text = dependentsNode.getUserID();
-            string text2 = (string) null;
+            string userId = dependentsNode.getUserID();
+            string lockToken = (string) null;
             // With locks honoured a token must exist unless the lock/unlock menu is disabled, in
             // which case the check-in proceeds without one.
             if (!ignoreLocks)
             {
                 CQConnectorUtil.WriteStringToLog("  {updateContentOfNode} Get Token Info", tmpFilePath);
-                text2 = getTokenInfoFromList(cmsSession, tmpFilePath, toBeProcessedNodes);
+                lockToken = getTokenInfoFromList(cmsSession, tmpFilePath, toBeProcessedNodes);
                 CQConnectorUtil.WriteStringToLog("  {updateContentOfNode} Get Token Info", tmpFilePath, true);
-                if (text2 == null && !CQConnectorUtil.IsLockUnLockMenuDisabled())
+                if (lockToken == null && !CQConnectorUtil.IsLockUnLockMenuDisabled())
                 {
                     CQConnectorUtil.AlwaysWriteStringToLog("!!! Could not acquire token !!!", tmpFilePath);
                     return false;
@@ -85,11 +85,11 @@ public partial class CQConnectorInterface : java.lang.Object
             CQConnectorUtil.WriteStringToLog("  {updateContentOfNode} Set FM_DEPENDENTS Property", tmpFilePath, true);
             // The token is recorded only after a successful unlock and only when locks are
             // honoured; a failed unlock aborts unless the lock/unlock menu is disabled.
-            if (unlockNode(cmsSession, tmpFilePath, text2, ignoreLocks))
+            if (unlockNode(cmsSession, tmpFilePath, lockToken, ignoreLocks))
             {
                 if (!ignoreLocks)
                 {
-                    CQNodeToken.GetNodeTokenList().add((object) new CQNodeToken(tmpFilePath, text2, text, nodePath));
+                    CQNodeToken.GetNodeTokenList().add((object) new CQNodeToken(tmpFilePath, lockToken, userId, nodePath));
                 }
             }
             else if (!CQConnectorUtil.IsLockUnLockMenuDisabled())
@@ -124,22 +124,21 @@ public partial class CQConnectorInterface : java.lang.Object
                 string anyVersionNodePath = MyHttpClient.GetAnyVersionNodePath(cmsSession, nodePath);
                 if (anyVersionNodePath != null)
                 {
-                    CQNode cQNode = new CQNode(cmsSession, (javax.jcr.Node) null, anyVersionNodePath, userID);
+                    CQNode versionHistoryNode = new CQNode(cmsSession, (javax.jcr.Node) null, anyVersionNodePath, userID);
                     // Walks up one path segment at a time until reaching the version-history node
                     // or a path that does not exist.
-                    while (cQNode.exists() && !cQNode.getNodeType().Equals((object) NT_VERSIONHISTORY))
+                    while (versionHistoryNode.exists() && !versionHistoryNode.getNodeType().Equals((object) NT_VERSIONHISTORY))
                     {
-                        cQNode = new CQNode(cmsSession, (javax.jcr.Node) null, cQNode.getPath().Substring(0, cQNode.getPath().LastIndexOf('/')), userID);
+                        versionHistoryNode = new CQNode(cmsSession, (javax.jcr.Node) null, versionHistoryNode.getPath().Substring(0, versionHistoryNode.getPath().LastIndexOf('/')), userID);
                     }
-                    CQNode cQNode2 = cQNode;
                     // Labelling is done only when a version history with children is found;
                     // otherwise the method ends silently with no label and no error.
-                    if (cQNode2.exists() && !cQNode2.getChildren().isEmpty())
+                    if (versionHistoryNode.exists() && !versionHistoryNode.getChildren().isEmpty())
                     {
                         CQConnectorUtil.WriteStringToLog("  {addVersionLabel} Add Version Label", nodePath);
                         // Matches the node's base version UUID against the history's children to
                         // find which version node gets the label.
-                        string baseVersionNode = getBaseVersionNode(cmsSession, cQNode2, node.getBaseVersion());
+                        string baseVersionNode = getBaseVersionNode(cmsSession, versionHistoryNode, node.getBaseVersion());
                         if (baseVersionNode != null)
                         {
                             MyHttpClient.SetNodeVersionLabelWebdav(cmsSession, baseVersionNode, versionLabel);
@@ -190,14 +189,14 @@ public partial class CQConnectorInterface : java.lang.Object
             java.util.Iterator iterator = vhNode.getChildren().iterator();
             while (iterator.hasNext())
             {
-                string text = (string) iterator.next();
+                string childName = (string) iterator.next();
                 // The labels child is not a version node, so it is skipped during the UUID match.
-                if (!text.Equals((object) JCR_VERSION_LABELS))
+                if (!childName.Equals((object) JCR_VERSION_LABELS))
                 {
-                    CQNode cQNode = new CQNode(cmsSession, (javax.jcr.Node) null, new java.lang.StringBuilder().append(vhNode.getPath()).append("/").append(text).toString(), userID);
-                    if (cQNode.exists() && cQNode.getUUID().Equals((object) baseversion))
+                    CQNode versionNode = new CQNode(cmsSession, (javax.jcr.Node) null, new java.lang.StringBuilder().append(vhNode.getPath()).append("/").append(childName).toString(), userID);
+                    if (versionNode.exists() && versionNode.getUUID().Equals((object) baseversion))
                     {
-                        return cQNode.getPath();
+                        return versionNode.getPath();
                     }
                 }
             }

@@ -14,133 +14,132 @@ public partial class CQConnectorInterface : java.lang.Object
         try
         {
             string userId = MyHttpClient.GetUserID(cmsSession);
-            CQNode cQNode = new CQNode(cmsSession, null, nodePath, userId);
-            if (!cQNode.exists())
+            CQNode node = new CQNode(cmsSession, null, nodePath, userId);
+            if (!node.exists())
             {
                 return null;
             }
-            DocumentBuilderFactory instance = DocumentBuilderFactory.newInstance();
-            DocumentBuilder documentBuilder = instance.newDocumentBuilder();
+            DocumentBuilderFactory documentBuilderFactory = DocumentBuilderFactory.newInstance();
+            DocumentBuilder documentBuilder = documentBuilderFactory.newDocumentBuilder();
             Document document = documentBuilder.newDocument();
-            Element element = document.createElement("root");
-            document.appendChild(element);
+            Element rootElement = document.createElement("root");
+            document.appendChild(rootElement);
             CQConnectorUtil.WriteStringToLog("{ShowVersion} Get Node Name", nodePath);
-            string name = cQNode.getName();
+            string name = node.getName();
             CQConnectorUtil.WriteStringToLog("{ShowVersion} Get Node Name", nodePath, true);
             CQConnectorUtil.WriteStringToLog("{ShowVersion} Get Node Path", nodePath);
-            string path = cQNode.getPath();
+            string path = node.getPath();
             CQConnectorUtil.WriteStringToLog("{ShowVersion} Get Node Path", nodePath, true);
             // With no dot in the name, LastIndexOf gives -1, so filetype becomes the whole name.
             // For "report.final.docx" it is "docx".
             int startIndex = name.LastIndexOf(".");
-            string text = name.Substring(startIndex + 1);
+            string fileType = name.Substring(startIndex + 1);
             // The return value is discarded; only the call itself is kept.
-            cQNode.getBaseVersion();
-            Element element2 = document.createElement("node");
-            element2.setAttribute("isLatestVersion", "True");
-            element2.setAttribute("serverpath", path);
-            element2.setAttribute("name", name);
-            if (cQNode.isCheckedOut())
+            node.getBaseVersion();
+            Element nodeElement = document.createElement("node");
+            nodeElement.setAttribute("isLatestVersion", "True");
+            nodeElement.setAttribute("serverpath", path);
+            nodeElement.setAttribute("name", name);
+            if (node.isCheckedOut())
             {
-                element2.setAttribute("ischeckedout", "True");
+                nodeElement.setAttribute("ischeckedout", "True");
             }
             else
             {
-                element2.setAttribute("ischeckedout", "False");
+                nodeElement.setAttribute("ischeckedout", "False");
             }
             // The live node is always written first with the version "latest", ahead of any stored
             // versions.
-            element2.setAttribute("version", "latest");
-            element2.setAttribute("filetype", text);
-            if (cQNode.isCheckedOutByCurrentUser())
+            nodeElement.setAttribute("version", "latest");
+            nodeElement.setAttribute("filetype", fileType);
+            if (node.isCheckedOutByCurrentUser())
             {
-                element2.setAttribute("isCheckedOutByCurrentUser", "True");
+                nodeElement.setAttribute("isCheckedOutByCurrentUser", "True");
             }
             else
             {
-                element2.setAttribute("isCheckedOutByCurrentUser", "False");
+                nodeElement.setAttribute("isCheckedOutByCurrentUser", "False");
             }
-            element.appendChild(element2);
+            rootElement.appendChild(nodeElement);
             string anyVersionNodePath = MyHttpClient.GetAnyVersionNodePath(cmsSession, nodePath);
-            java.util.List list = null;
+            java.util.List versionLabels = null;
             // Labels come from the custom package's endpoint when it is installed. Otherwise they
-            // are read from the version history further down, so list stays null if no history is
+            // are read from the version history further down, so versionLabels stays null if no history is
             // found.
             if (CQIsCustomPackageInstalled(cmsSession))
             {
-                list = MyHttpClient.GetAnyVersionCommentsNodePath(cmsSession, nodePath);
+                versionLabels = MyHttpClient.GetAnyVersionCommentsNodePath(cmsSession, nodePath);
             }
             if (anyVersionNodePath != null)
             {
-                CQNode cQNode2 = new CQNode(cmsSession, null, anyVersionNodePath, userId);
+                CQNode versionHistoryNode = new CQNode(cmsSession, null, anyVersionNodePath, userId);
                 // Walks up one path segment at a time from the version node until it reaches the
                 // version-history node. If no ancestor has that type, the loop stops only when a
                 // node no longer exists. So the later exists() check decides whether any versions
                 // are listed.
-                while (cQNode2.exists() && !cQNode2.getNodeType().Equals(NT_VERSIONHISTORY))
+                while (versionHistoryNode.exists() && !versionHistoryNode.getNodeType().Equals(NT_VERSIONHISTORY))
                 {
-                    cQNode2 = new CQNode(cmsSession, null, cQNode2.getPath().Substring(0, cQNode2.getPath().LastIndexOf("/")), userId);
+                    versionHistoryNode = new CQNode(cmsSession, null, versionHistoryNode.getPath().Substring(0, versionHistoryNode.getPath().LastIndexOf("/")), userId);
                 }
-                CQNode cQNode3 = cQNode2;
-                if (cQNode3.exists() && !cQNode3.getChildren().isEmpty())
+                if (versionHistoryNode.exists() && !versionHistoryNode.getChildren().isEmpty())
                 {
                     if (!CQIsCustomPackageInstalled(cmsSession))
                     {
-                        list = getAllVersionLabels(cmsSession, cQNode3);
+                        versionLabels = getAllVersionLabels(cmsSession, versionHistoryNode);
                     }
-                    java.util.Iterator iterator = cQNode3.getChildren().iterator();
+                    java.util.Iterator iterator = versionHistoryNode.getChildren().iterator();
                     while (iterator.hasNext())
                     {
-                        string text2 = (string)iterator.next();
+                        string childName = (string)iterator.next();
                         // The labels child and the root version are skipped, so each remaining
                         // child becomes one "node" element with isLatestVersion False.
-                        if (!text2.Equals(JCR_VERSION_LABELS))
+                        if (!childName.Equals(JCR_VERSION_LABELS))
                         {
-                            if (text2.Equals(JCR_VERSION_ROOT))
+                            if (childName.Equals(JCR_VERSION_ROOT))
                             {
                                 continue;
                             }
-                            CQNode cQNode4 = new CQNode(cmsSession, null, cQNode3.getPath() + "/" + text2, userId);
-                            element2 = document.createElement("node");
-                            element2.setAttribute("isLatestVersion", "False");
-                            element2.setAttribute("serverpath", path);
-                            element2.setAttribute("name", name);
-                            element2.setAttribute("version", text2);
+                            CQNode versionNode = new CQNode(cmsSession, null, versionHistoryNode.getPath() + "/" + childName, userId);
+                            nodeElement = document.createElement("node");
+                            nodeElement.setAttribute("isLatestVersion", "False");
+                            nodeElement.setAttribute("serverpath", path);
+                            nodeElement.setAttribute("name", name);
+                            nodeElement.setAttribute("version", childName);
                             CQConnectorUtil.WriteStringToLog("{ShowVersion} Version Node Property jcr:created", nodePath);
-                            element2.setAttribute("createdon", cQNode4.getCreated());
+                            nodeElement.setAttribute("createdon", versionNode.getCreated());
                             CQConnectorUtil.WriteStringToLog("{ShowVersion} Version Node Property jcr:created", nodePath, true);
                             // The checkout flags on every version entry come from the working
                             // node, not from the version node. So all entries repeat the same
                             // checkout state.
-                            if (cQNode.isCheckedOut())
+                            if (node.isCheckedOut())
                             {
-                                element2.setAttribute("ischeckedout", "True");
+                                nodeElement.setAttribute("ischeckedout", "True");
                             }
                             else
                             {
-                                element2.setAttribute("ischeckedout", "False");
+                                nodeElement.setAttribute("ischeckedout", "False");
                             }
                             // Labels are matched to this version by its UUID against the list
                             // gathered above.
-                            element2.setAttribute("versionlabel", getVersionLabels(list, cQNode4.getUUID()));
-                            element2.setAttribute("filetype", text);
+                            nodeElement.setAttribute("versionlabel", getVersionLabels(versionLabels, versionNode.getUUID()));
+                            nodeElement.setAttribute("filetype", fileType);
                             CQConnectorUtil.WriteStringToLog("{ShowVersion} Version Node Is CheckedOut By Current User", nodePath);
-                            if (cQNode.isCheckedOutByCurrentUser())
+                            if (node.isCheckedOutByCurrentUser())
                             {
-                                element2.setAttribute("isCheckedOutByCurrentUser", "True");
+                                nodeElement.setAttribute("isCheckedOutByCurrentUser", "True");
                             }
                             else
                             {
-                                element2.setAttribute("isCheckedOutByCurrentUser", "False");
+                                nodeElement.setAttribute("isCheckedOutByCurrentUser", "False");
                             }
                             CQConnectorUtil.WriteStringToLog("{ShowVersion} Version Node Is CheckedOut By Current User", nodePath, true);
-                            element.appendChild(element2);
+                            rootElement.appendChild(nodeElement);
                         }
                     }
                 }
             }
-            TransformerFactory newInstance = TransformerFactory.newInstance();
-            Transformer transformer = newInstance.newTransformer();
+            TransformerFactory transformerFactory = TransformerFactory.newInstance();
+            Transformer transformer = transformerFactory.newTransformer();
             transformer.setOutputProperty("encoding", "utf-8");
             transformer.setOutputProperty("omit-xml-declaration", "no");
             transformer.setOutputProperty("indent", "yes");
@@ -173,68 +172,67 @@ public partial class CQConnectorInterface : java.lang.Object
     public static CustomPair CheckandGetFMDependants(string cmsSession, string parentNodePath)
     {
         java.util.List list = new java.util.ArrayList();
-        int num = 0;
+        bool hasDependants = false;
         if (CQIsCustomPackageInstalled(cmsSession))
         {
             // The extension is lower-cased before lookup, so "A.INDD" and "a.indd" are treated the
             // same.
             string extension = FilenameUtils.getExtension(parentNodePath).ToLower();
-            int num2 = CQConnectorUtil.TraverserExtension.contains(extension) ? 1 : 0;
+            bool isTraversable = CQConnectorUtil.TraverserExtension.contains(extension);
             // This setting chooses a one-level lookup instead of the full breadth-first walk. The
             // counting rule is the same either way.
             if (CQConnectorUtil.GetResolveOneLevelDepOnOrOf())
             {
-                if (num2 != 0)
+                if (isTraversable)
                 {
                     list = MyHttpClient.GetAllDependantsByBFSLevel1(cmsSession, parentNodePath);
                     if (list.size() <= 0)
                     {
-                        num = 0;
+                        hasDependants = false;
                     }
                     else if (list.size() == 1)
                     {
-                        num = 0;
+                        hasDependants = false;
                     }
                     else
                     {
-                        num = 1;
+                        hasDependants = true;
                     }
                 }
                 else
                 {
-                    num = 0;
+                    hasDependants = false;
                 }
             }
-            else if (num2 != 0)
+            else if (isTraversable)
             {
                 list = MyHttpClient.GetAllDependantsByBFS(cmsSession, parentNodePath);
                 if (list.size() <= 0)
                 {
-                    num = 0;
+                    hasDependants = false;
                 }
                 else if (list.size() == 1)
                 {
-                    num = 0;
+                    hasDependants = false;
                 }
                 else
                 {
-                    num = 1;
+                    hasDependants = true;
                 }
             }
             else
             {
-                num = 0;
+                hasDependants = false;
             }
         }
         CustomPair result = new CustomPair();
         result.value = list;
-        result.key = (num != 0);
+        result.key = hasDependants;
         return result;
     }
 
     public virtual string CRXNodeShowDependents(string cmsSession, string nodePath, bool allDependents)
     {
-        int num = allDependents ? 1 : 0;
         CQConnectorUtil.WriteStringToLog("{CRXNodeShowDependents} nodePath " + nodePath);
         ClearOperationState();
         try
@@ -257,7 +255,7 @@ public partial class CQConnectorInterface : java.lang.Object
             initExecutor();
             try
             {
-                getDependencyData(parentCQNode, cmsSession, document, num != 0, concurrentHashSet);
+                getDependencyData(parentCQNode, cmsSession, document, allDependents, concurrentHashSet);
             }
             finally
             {

@@ -341,27 +341,25 @@ using System.Collections.Generic;
 
 		public static void createCRXApplicationDir(string cmsSession, string userArea, string Name)
 		{
-			string text;
+			string area;
 			// An empty userArea falls back to the default user area; a null userArea throws.
 			if (!userArea.Equals(""))
 			{
-				text = userArea;
+				area = userArea;
 			}
 			else
 			{
-				string text2 = userAreaDir;
-				text = text2;
+				area = userAreaDir;
 			}
 
-			string text3 = text;
-			string text4 = new java.lang.StringBuilder(java.lang.String.valueOf((object)text3)).append("\\")
+			string folder = new java.lang.StringBuilder(java.lang.String.valueOf((object)area)).append("\\")
 				.append(Name)
 				.toString();
-			java.io.File file = new java.io.File(text4);
+			java.io.File file = new java.io.File(folder);
 			// The name and the user area are recorded for the session even if the folder cannot be
 			// made; getWorkingApplicationDir relies on both entries.
 			m_sessionConnNameMap.put(cmsSession, Name);
-			m_sessionUserAreaList.put(cmsSession, text3);
+			m_sessionUserAreaList.put(cmsSession, area);
 			if (!file.exists())
 			{
 				file.mkdirs();
@@ -382,9 +380,8 @@ using System.Collections.Generic;
 			}
 			catch (java.lang.Exception ex)
 			{
-				java.lang.Exception ex2 = ex;
 				WriteStringToLog("  {deleteLocalFile} failed", fileName);
-				WriteStackToLog((System.Exception)ex2);
+				WriteStackToLog(ex);
 			}
 		}
 
@@ -429,9 +426,9 @@ using System.Collections.Generic;
 				// Maps the whole file read-only and decodes it with the platform default charset;
 				// on any failure the method returns null.
 				java.nio.MappedByteBuffer mappedByteBuffer = channel.map(java.nio.channels.FileChannel.MapMode.READ_ONLY, 0L, channel.size());
-				string obj = java.nio.charset.Charset.defaultCharset().decode((java.nio.ByteBuffer)mappedByteBuffer).toString();
+				string content = java.nio.charset.Charset.defaultCharset().decode((java.nio.ByteBuffer)mappedByteBuffer).toString();
 				fileInputStream.close();
-				return obj;
+				return content;
 			}
 			catch (java.lang.Exception)
 			{
@@ -638,11 +635,11 @@ using System.Collections.Generic;
 				java.text.DateFormat dateFormat = new java.text.SimpleDateFormat("HH:mm:ss");
 				java.text.DateFormat dateFormat2 = new java.text.SimpleDateFormat("dd/MM/yyyy HH:mm:ss");
 				java.util.Date date = new java.util.Date();
-				string text = dateFormat2.format(date);
+				string timestamp = dateFormat2.format(date);
 				java.util.Date localTime = GetLocalTime();
-				string text2 = "";
-				string text3 = "[AEM]";
-				text3 = new java.lang.StringBuilder(java.lang.String.valueOf((object)text3)).append(" [Thread = ")
+				string pathTag = "";
+				string prefix = "[AEM]";
+				prefix = new java.lang.StringBuilder(java.lang.String.valueOf((object)prefix)).append(" [Thread = ")
 					.append(java.lang.Thread.currentThread().getId())
 					.append("]")
 					.toString();
@@ -650,16 +647,16 @@ using System.Collections.Generic;
 				// callers pass "" when they have no path.
 				if (nodePath.Length != 0)
 				{
-					text2 = new java.lang.StringBuilder(" [").append(nodePath).append("]")
+					pathTag = new java.lang.StringBuilder(" [").append(nodePath).append("]")
 						.toString();
 				}
 
 				writeStringToFile(filenameToUse, "=======================================================================================================================================================================================================\n");
 				if (!end)
 				{
-					writeStringToFile(filenameToUse, new java.lang.StringBuilder(java.lang.String.valueOf((object)text3)).append(text2).append(message)
+					writeStringToFile(filenameToUse, new java.lang.StringBuilder(java.lang.String.valueOf((object)prefix)).append(pathTag).append(message)
 						.append(" start = (")
-						.append(text)
+						.append(timestamp)
 						.append(") ")
 						.append("\n")
 						.toString());
@@ -673,12 +670,12 @@ using System.Collections.Generic;
 					// Each end entry pops the time pushed by the matching start entry, so start
 					// and end calls must nest in pairs; an end with nothing pushed throws, and the
 					// catch below drops the line.
-					java.util.Date date2 = (java.util.Date)dateStack.pop();
-					writeStringToFile(filenameToUse, new java.lang.StringBuilder(java.lang.String.valueOf((object)text3)).append(text2).append(message)
+					java.util.Date startTime = (java.util.Date)dateStack.pop();
+					writeStringToFile(filenameToUse, new java.lang.StringBuilder(java.lang.String.valueOf((object)prefix)).append(pathTag).append(message)
 						.append(" end = (")
-						.append(text)
+						.append(timestamp)
 						.append("), duration = (")
-						.append(localTime.getTime() - date2.getTime())
+						.append(localTime.getTime() - startTime.getTime())
 						.append(" ms)")
 						.append(") ")
 						.append("\n")
@@ -778,18 +775,18 @@ using System.Collections.Generic;
 		/// </summary>
 		public static string getRelativePath(string targetPath, string basePath, string pathSeparator)
 		{
-			string text;
-			string text2;
+			string normalTarget;
+			string normalBase;
 			try
 			{
 				// Both paths are normalized first so "." and ".." segments and trailing separators
 				// do not upset the segment comparison below.
-				text = org.apache.commons.io.FilenameUtils.normalizeNoEndSeparator(targetPath);
-				text2 = org.apache.commons.io.FilenameUtils.normalizeNoEndSeparator(basePath);
+				normalTarget = org.apache.commons.io.FilenameUtils.normalizeNoEndSeparator(targetPath);
+				normalBase = org.apache.commons.io.FilenameUtils.normalizeNoEndSeparator(basePath);
 				if (pathSeparator.Equals("/"))
 				{
-					text = org.apache.commons.io.FilenameUtils.separatorsToUnix(text);
-					text2 = org.apache.commons.io.FilenameUtils.separatorsToUnix(text2);
+					normalTarget = org.apache.commons.io.FilenameUtils.separatorsToUnix(normalTarget);
+					normalBase = org.apache.commons.io.FilenameUtils.separatorsToUnix(normalBase);
 				}
 				else
 				{
@@ -799,8 +796,8 @@ using System.Collections.Generic;
 						return null;
 					}
 
-					text = org.apache.commons.io.FilenameUtils.separatorsToWindows(text);
-					text2 = org.apache.commons.io.FilenameUtils.separatorsToWindows(text2);
+					normalTarget = org.apache.commons.io.FilenameUtils.separatorsToWindows(normalTarget);
+					normalBase = org.apache.commons.io.FilenameUtils.separatorsToWindows(normalBase);
 				}
 			}
 			catch (java.lang.Exception)
@@ -808,41 +805,41 @@ using System.Collections.Generic;
 				return null;
 			}
 
-			string[] array;
-			string[] array2;
-			java.lang.StringBuffer stringBuffer;
-			int num;
+			string[] baseSegments;
+			string[] targetSegments;
+			java.lang.StringBuffer commonPrefix;
+			int commonCount;
 			try
 			{
 				// The separator is quoted because split takes a regular expression and a bare
 				// backslash would not be a valid pattern.
-				array = java.lang.String.instancehelper_split(text2, java.util.regex.Pattern.quote(pathSeparator));
-				array2 = java.lang.String.instancehelper_split(text, java.util.regex.Pattern.quote(pathSeparator));
-				stringBuffer = new java.lang.StringBuffer();
-				num = 0;
+				baseSegments = java.lang.String.instancehelper_split(normalBase, java.util.regex.Pattern.quote(pathSeparator));
+				targetSegments = java.lang.String.instancehelper_split(normalTarget, java.util.regex.Pattern.quote(pathSeparator));
+				commonPrefix = new java.lang.StringBuffer();
+				commonCount = 0;
 				// Segments are compared ignoring case, so C:\Docs and c:\docs count as the same
 				// prefix.
-				while (num < array2.Length && num < array.Length && string.Equals(array2[num], array[num], StringComparison.OrdinalIgnoreCase))
+				while (commonCount < targetSegments.Length && commonCount < baseSegments.Length && string.Equals(targetSegments[commonCount], baseSegments[commonCount], StringComparison.OrdinalIgnoreCase))
 				{
 					// The last base segment is appended without a trailing separator, so the
 					// prefix length used below matches the target text exactly when the whole base
 					// matches.
-					if (num == array.Length - 1)
+					if (commonCount == baseSegments.Length - 1)
 					{
-						stringBuffer.append(array2[num]);
+						commonPrefix.append(targetSegments[commonCount]);
 					}
 					else
 					{
-						stringBuffer.append(new java.lang.StringBuilder(java.lang.String.valueOf((object)array2[num])).append(pathSeparator)
+						commonPrefix.append(new java.lang.StringBuilder(java.lang.String.valueOf((object)targetSegments[commonCount])).append(pathSeparator)
 							.toString());
 					}
 
-					num++;
+					commonCount++;
 				}
 
 				// With not even the first segment in common (for example different drive letters)
 				// no relative path exists, so null is returned.
-				if (num == 0)
+				if (commonCount == 0)
 				{
 					return null;
 				}
@@ -854,38 +851,37 @@ using System.Collections.Generic;
 
 			try
 			{
-				int num2 = 1;
-				java.io.File file = new java.io.File(text2);
+				bool baseIsFile = true;
+				java.io.File file = new java.io.File(normalBase);
 				// A base that exists decides file or folder from the disk; one that does not is
 				// taken as a file unless the caller's path ends with the separator.
 				if (file.exists())
 				{
-					num2 = (file.isFile() ? 1 : 0);
+					baseIsFile = file.isFile();
 				}
 				else if (basePath.EndsWith(pathSeparator, StringComparison.Ordinal))
 				{
-					num2 = 0;
+					baseIsFile = false;
 				}
 
-				java.lang.StringBuffer stringBuffer2 = new java.lang.StringBuffer();
-				if (array.Length != num)
+				java.lang.StringBuffer relative = new java.lang.StringBuffer();
+				if (baseSegments.Length != commonCount)
 				{
 					// When the base is a file its last segment is the file name, so one fewer ".."
 					// is needed; for example, base C:\a\d\x.dita matched at 2 of 4 segments gives
 					// one "..", and as a folder it gives two.
-					int num3 = (num2 != 0) ? (array.Length - num - 1) : (array.Length - num);
-					for (int i = 0; i < num3; i++)
+					int parentCount = baseIsFile ? (baseSegments.Length - commonCount - 1) : (baseSegments.Length - commonCount);
+					for (int i = 0; i < parentCount; i++)
 					{
-						stringBuffer2.append(new java.lang.StringBuilder("..").append(pathSeparator)
+						relative.append(new java.lang.StringBuilder("..").append(pathSeparator)
 							.toString());
 					}
 				}
 
 				// Keeps the tail of the target past the matched prefix; for example, target
 				// C:\a\b\c.xml and base C:\a\d gives "..\" plus "b\c.xml" when base is a folder.
-				stringBuffer2.append(text.Substring(stringBuffer.length()));
-				string text3 = stringBuffer2.toString();
-				return text3;
+				relative.append(normalTarget.Substring(commonPrefix.length()));
+				return relative.toString();
 			}
 			catch (java.lang.Exception)
 			{
