@@ -56,52 +56,52 @@ public partial class CQConnectorInterface : java.lang.Object
         return resolvedPath;
     }
 
-    private static bool updateContentOfNode(string cmsSession, CQNode dependentsNode, string nodePath, string tmpFilePath, string updatedFilePath, string[] dependents, java.util.List toBeProcessedNodes, bool ignoreLocks)
+    private static bool updateContentOfNode(string cmsSession, CQNode node, string localFilePath, string nodePath, string versionLabel, string[] dependents, java.util.List lockTokenInfos, bool ignoreLocks)
     {
         try
         {
-            string userId = dependentsNode.getUserID();
+            string userId = node.getUserID();
             string lockToken = (string) null;
             // With locks honoured a token must exist unless the lock/unlock menu is disabled, in
             // which case the check-in proceeds without one.
             if (!ignoreLocks)
             {
-                CQConnectorUtil.WriteStringToLog("  {updateContentOfNode} Get Token Info", tmpFilePath);
-                lockToken = getTokenInfoFromList(cmsSession, tmpFilePath, toBeProcessedNodes);
-                CQConnectorUtil.WriteStringToLog("  {updateContentOfNode} Get Token Info", tmpFilePath, true);
+                CQConnectorUtil.WriteStringToLog("  {updateContentOfNode} Get Token Info", nodePath);
+                lockToken = getTokenInfoFromList(cmsSession, nodePath, lockTokenInfos);
+                CQConnectorUtil.WriteStringToLog("  {updateContentOfNode} Get Token Info", nodePath, true);
                 if (lockToken == null && !CQConnectorUtil.IsLockUnLockMenuDisabled())
                 {
-                    CQConnectorUtil.AlwaysWriteStringToLog("!!! Could not acquire token !!!", tmpFilePath);
+                    CQConnectorUtil.AlwaysWriteStringToLog("!!! Could not acquire token !!!", nodePath);
                     return false;
                 }
             }
-            CQConnectorUtil.WriteStringToLog("  {updateContentOfNode} Set FM_DEPENDENTS Property", tmpFilePath);
+            CQConnectorUtil.WriteStringToLog("  {updateContentOfNode} Set FM_DEPENDENTS Property", nodePath);
             // Extensions listed in TraverserExtension get no FM_DEPENDENTS property; the
             // comparison is on the lower-cased extension.
-            if (!CQConnectorUtil.TraverserExtension.contains((object) org.apache.commons.io.FilenameUtils.getExtension(tmpFilePath).ToLower()))
+            if (!CQConnectorUtil.TraverserExtension.contains((object) org.apache.commons.io.FilenameUtils.getExtension(nodePath).ToLower()))
             {
-                setFMDependentProperty(cmsSession, dependentsNode, tmpFilePath, dependents, dependentsNode.isDamAsset());
+                setFMDependentProperty(cmsSession, node, nodePath, dependents, node.isDamAsset());
             }
-            CQConnectorUtil.WriteStringToLog("  {updateContentOfNode} Set FM_DEPENDENTS Property", tmpFilePath, true);
+            CQConnectorUtil.WriteStringToLog("  {updateContentOfNode} Set FM_DEPENDENTS Property", nodePath, true);
             // The token is recorded only after a successful unlock and only when locks are
             // honoured; a failed unlock aborts unless the lock/unlock menu is disabled.
-            if (unlockNode(cmsSession, tmpFilePath, lockToken, ignoreLocks))
+            if (unlockNode(cmsSession, nodePath, lockToken, ignoreLocks))
             {
                 if (!ignoreLocks)
                 {
-                    CQNodeToken.GetNodeTokenList().add((object) new CQNodeToken(tmpFilePath, lockToken, userId, nodePath));
+                    CQNodeToken.GetNodeTokenList().add((object) new CQNodeToken(nodePath, lockToken, userId, localFilePath));
                 }
             }
             else if (!CQConnectorUtil.IsLockUnLockMenuDisabled())
             {
                 return false;
             }
-            if (!checkinSingleNode(cmsSession, dependentsNode, tmpFilePath, nodePath, updatedFilePath))
+            if (!checkinSingleNode(cmsSession, node, nodePath, localFilePath, versionLabel))
             {
                 return false;
             }
             // The path is added to m_newNodePathSet only after the content upload succeeds.
-            m_newNodePathSet.add((object) tmpFilePath);
+            m_newNodePathSet.add((object) nodePath);
             return true;
         }
         catch (java.lang.Exception ex)
@@ -208,22 +208,22 @@ public partial class CQConnectorInterface : java.lang.Object
         return (string) null;
     }
 
-    private static bool checkinSingleNode(string cmsSession, CQNode dependentsNode, string tmpFilePath, string nodePath, string updatedFilePath)
+    private static bool checkinSingleNode(string cmsSession, CQNode node, string nodePath, string localFilePath, string versionLabel)
     {
         try
         {
-            CQConnectorUtil.WriteStringToLog("  {checkinSingleNode} Upload Content", tmpFilePath);
-            if (!MyHttpClient.PutNodeContent(cmsSession, tmpFilePath, nodePath, updatedFilePath, "checkin"))
+            CQConnectorUtil.WriteStringToLog("  {checkinSingleNode} Upload Content", nodePath);
+            if (!MyHttpClient.PutNodeContent(cmsSession, nodePath, localFilePath, versionLabel, "checkin"))
             {
-                CQConnectorUtil.WriteStringToLog("  {checkinSingleNode} Upload Content failed", tmpFilePath, true);
+                CQConnectorUtil.WriteStringToLog("  {checkinSingleNode} Upload Content failed", nodePath, true);
                 return false;
             }
-            CQConnectorUtil.WriteStringToLog("  {checkinSingleNode} Upload Content", tmpFilePath, true);
+            CQConnectorUtil.WriteStringToLog("  {checkinSingleNode} Upload Content", nodePath, true);
             return true;
         }
         catch (java.lang.Exception ex)
         {
-            CQConnectorUtil.WriteStackToLog((System.Exception) ex, tmpFilePath);
+            CQConnectorUtil.WriteStackToLog((System.Exception) ex, nodePath);
             return false;
         }
     }
