@@ -45,21 +45,21 @@ public partial class CQConnectorInterface : java.lang.Object
 
         private string versionLabel;
 
-        private bool moveLabel;
+        private bool ignoreLockTokens;
 
-        internal AddVersionLabelTask(CQConnectorInterface owner, string path, string cmsSession, string label, bool move)
+        internal AddVersionLabelTask(CQConnectorInterface owner, string path, string cmsSession, string label, bool ignoreLockTokens)
           : base("AddVersionLabelTask")
         {
             outer = owner;
             session = cmsSession;
             versionLabel = label;
-            moveLabel = move;
+            this.ignoreLockTokens = ignoreLockTokens;
             nodePath = path;
         }
 
         public override void RunInternal()
         {
-            outer.addVersionLabel(session, nodePath, versionLabel, moveLabel);
+            outer.addVersionLabel(session, nodePath, versionLabel, ignoreLockTokens);
         }
     }
 
@@ -272,7 +272,7 @@ public partial class CQConnectorInterface : java.lang.Object
                     int dotIndex = this.dependent.LastIndexOf(".");
                     string fileType = this.dependent.Substring(dotIndex + 1, this.dependent.Length - dotIndex - 1);
                     // A file type is reported only for nodes that exist. A missing node gets an
-                    // empty type, just as its server path gets the aa() value.
+                    // empty type, just as its server path gets the missing-file message.
                     if (curdependentnode.exists())
                     {
                         element.setAttribute("filetype", fileType);
