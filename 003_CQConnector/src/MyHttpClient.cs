@@ -28,24 +28,24 @@ public partial class MyHttpClient : java.lang.Object
 			if (m_proxyType.Length != 0) {
 				if (m_proxyType.Equals("http", StringComparison.OrdinalIgnoreCase)) {
 					CQConnectorUtil.WriteStringToLog(new java.lang.StringBuilder().append("proxy type is http").append(m_proxyType).toString());
-					org.apache.http.HttpHost httpHost2 = new org.apache.http.HttpHost(m_proxyServer, m_proxyPort, "http");
-					requestConfig = org.apache.http.client.config.RequestConfig.custom().setProxy(httpHost2).build();
+					org.apache.http.HttpHost proxyHost = new org.apache.http.HttpHost(m_proxyServer, m_proxyPort, "http");
+					requestConfig = org.apache.http.client.config.RequestConfig.custom().setProxy(proxyHost).build();
 				} else if (m_proxyType.Equals("https", StringComparison.OrdinalIgnoreCase)) {
 					CQConnectorUtil.WriteStringToLog(new java.lang.StringBuilder().append("proxy type is https").append(m_proxyType).toString());
-					org.apache.http.HttpHost httpHost2 = new org.apache.http.HttpHost(m_proxyServer, m_proxyPort, "https");
-					requestConfig = org.apache.http.client.config.RequestConfig.custom().setProxy(httpHost2).build();
+					org.apache.http.HttpHost proxyHost = new org.apache.http.HttpHost(m_proxyServer, m_proxyPort, "https");
+					requestConfig = org.apache.http.client.config.RequestConfig.custom().setProxy(proxyHost).build();
 				}
 			}
-			MyHttpClient.HttpRequestInfo obj = new MyHttpClient.HttpRequestInfo(closeableHttpClient, httpHost, new org.apache.http.auth.UsernamePasswordCredentials(userName, password), workspace, requestConfig);
-			m_SessionHttpClientMap.put(cmsSession, obj);
+			MyHttpClient.HttpRequestInfo requestInfo = new MyHttpClient.HttpRequestInfo(closeableHttpClient, httpHost, new org.apache.http.auth.UsernamePasswordCredentials(userName, password), workspace, requestConfig);
+			m_SessionHttpClientMap.put(cmsSession, requestInfo);
 			CQConnectorUtil.WriteStringToLog("InitHttpClient :: GetToken");
-			string text = GetToken(cmsSession);
-			if (text == null || text.Length == 0) {
+			string loginToken = GetToken(cmsSession);
+			if (loginToken == null || loginToken.Length == 0) {
 				CQConnectorUtil.WriteStringToLog("InitHttpClient :: Login failed");
 				LogoutHttpClient(cmsSession);
 				return false;
 			}
-			obj.setLoginToken(text);
+			requestInfo.setLoginToken(loginToken);
 			string metaDataInfoAsString = GetMetaDataInfoAsString(cmsSession, "/.0.json");
 			CQConnectorUtil.WriteStringToLog(new java.lang.StringBuilder().append("InitHttpClient :: GetMetaDataInfoAsString ").append(metaDataInfoAsString).toString());
 			if (metaDataInfoAsString != null) {
@@ -65,26 +65,23 @@ public partial class MyHttpClient : java.lang.Object
 	}
 
 	public static string GetPreferenceNodePath(string cmsSession, string username) {
-		string text = new java.lang.StringBuilder().append("/bin/security/authorizables.json?filter=").append(username).toString();
+		string requestUri = new java.lang.StringBuilder().append("/bin/security/authorizables.json?filter=").append(username).toString();
 		try {
 			CQConnectorUtil.WriteStringToLog("Trying to get user preference node", "nodeuri");
-			string text2 = GetMetaDataInfoAsString(cmsSession, text);
+			string responseBody = GetMetaDataInfoAsString(cmsSession, requestUri);
 			org.json.simple.parser.JSONParser jSONParser = new org.json.simple.parser.JSONParser();
-			object obj = jSONParser.parse(text2);
-			org.json.simple.JSONObject jSONObject = (org.json.simple.JSONObject)obj;
+			org.json.simple.JSONObject jSONObject = (org.json.simple.JSONObject)jSONParser.parse(responseBody);
 			if (jSONObject.containsKey("authorizables")) {
-				object @object = jSONObject.get("authorizables");
-				if (@object is org.json.simple.JSONArray) {
-					org.json.simple.JSONArray jSONArray = (org.json.simple.JSONArray)@object;
+				object authorizables = jSONObject.get("authorizables");
+				if (authorizables is org.json.simple.JSONArray) {
+					org.json.simple.JSONArray jSONArray = (org.json.simple.JSONArray)authorizables;
 					for (int i = 0; i < jSONArray.size(); i++) {
 						if (!(jSONArray.get(i) is org.json.simple.JSONObject)) {
 							continue;
 						}
-						org.json.simple.JSONObject obj2 = (org.json.simple.JSONObject)jSONArray.get(i);
-						if (obj2.containsKey("principal") && obj2.containsKey("type") && obj2.containsKey("home")) {
-							object obj3 = obj2.get("home");
-							string text3 = obj3.ToString();
-							return text3;
+						org.json.simple.JSONObject authorizable = (org.json.simple.JSONObject)jSONArray.get(i);
+						if (authorizable.containsKey("principal") && authorizable.containsKey("type") && authorizable.containsKey("home")) {
+							return authorizable.get("home").ToString();
 						}
 					}
 				}
@@ -94,9 +91,9 @@ public partial class MyHttpClient : java.lang.Object
 			if (ex2 == null) {
 				throw;
 			}
-			CQConnectorUtil.WriteStackToLog(ex2, text);
+			CQConnectorUtil.WriteStackToLog(ex2, requestUri);
 		}
-		CQConnectorUtil.WriteStringToLog("!!! GetPreferenceNodePath :: Response is BAD !!!", text);
+		CQConnectorUtil.WriteStringToLog("!!! GetPreferenceNodePath :: Response is BAD !!!", requestUri);
 		return null;
 	}
 
@@ -104,8 +101,7 @@ public partial class MyHttpClient : java.lang.Object
 		try {
 			CQConnectorUtil.WriteStringToLog(new java.lang.StringBuilder().append("{GetUserID} cmsSession").append(cmsSession).toString());
 			CQConnectorUtil.WriteStringToLog(new java.lang.StringBuilder().append("{GetUserID} return value").append(((MyHttpClient.HttpRequestInfo)m_SessionHttpClientMap.get(cmsSession)).getUserCredentials().getUserName()).toString());
-			string text = ((MyHttpClient.HttpRequestInfo)m_SessionHttpClientMap.get(cmsSession)).getUserCredentials().getUserName();
-			return text;
+			return ((MyHttpClient.HttpRequestInfo)m_SessionHttpClientMap.get(cmsSession)).getUserCredentials().getUserName();
 		} catch (System.Exception ex) {
 			java.lang.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
 			if (ex2 == null) {
@@ -130,27 +126,26 @@ public partial class MyHttpClient : java.lang.Object
 	public static string GetOwnerAndFileStatus(string cmsSession, string path) {
 		org.apache.http.impl.client.CloseableHttpClient closeableHttpClient = ((MyHttpClient.HttpRequestInfo)m_SessionHttpClientMap.get(cmsSession)).getClient();
 		org.apache.http.HttpHost targetHost = ((MyHttpClient.HttpRequestInfo)m_SessionHttpClientMap.get(cmsSession)).getTargetHost();
-		string text = new java.lang.StringBuilder().append(CQConnectorUtil.NULLSTRING).append(CQConnectorUtil.OWNERSTATUSSEPARATOR).append(CQConnectorUtil.NULLSTRING).toString();
-		string text2 = "";
+		string ownerAndStatus = new java.lang.StringBuilder().append(CQConnectorUtil.NULLSTRING).append(CQConnectorUtil.OWNERSTATUSSEPARATOR).append(CQConnectorUtil.NULLSTRING).toString();
+		string cacheUri = "";
 		try {
-			string text3 = org.apache.commons.httpclient.util.URIUtil.encodeQuery(new java.lang.StringBuilder().append(targetHost.toURI()).append("/bin/fmdita/versioncontrol").toString());
-			text2 = text3;
-			CustomPair pair = CQConnectorInterface.addToCache(path, text3);
+			string requestUri = org.apache.commons.httpclient.util.URIUtil.encodeQuery(new java.lang.StringBuilder().append(targetHost.toURI()).append("/bin/fmdita/versioncontrol").toString());
+			cacheUri = requestUri;
+			CustomPair pair = CQConnectorInterface.addToCache(path, requestUri);
 			if (pair != null) {
 				java.util.List list = pair.value;
 				if (list != null && !list.isEmpty()) {
-					string text4 = (string)list.get(list.size() - 1);
-					return text4;
+					return (string)list.get(list.size() - 1);
 				}
 			}
-			org.apache.http.client.methods.HttpPost httpPost = new org.apache.http.client.methods.HttpPost(text3);
-			CQConnectorUtil.WriteStringToLog(new java.lang.StringBuilder().append("GetOwnerAndFileStatus : HttpPost uri ").append(text3).toString());
-			java.util.ArrayList arrayList2 = new java.util.ArrayList();
-			arrayList2.add(new org.apache.http.message.BasicNameValuePair("_charset_", "utf-8"));
-			arrayList2.add(new org.apache.http.message.BasicNameValuePair("operation", "lockstatus"));
-			arrayList2.add(new org.apache.http.message.BasicNameValuePair("files", path));
+			org.apache.http.client.methods.HttpPost httpPost = new org.apache.http.client.methods.HttpPost(requestUri);
+			CQConnectorUtil.WriteStringToLog(new java.lang.StringBuilder().append("GetOwnerAndFileStatus : HttpPost uri ").append(requestUri).toString());
+			java.util.ArrayList formParams = new java.util.ArrayList();
+			formParams.add(new org.apache.http.message.BasicNameValuePair("_charset_", "utf-8"));
+			formParams.add(new org.apache.http.message.BasicNameValuePair("operation", "lockstatus"));
+			formParams.add(new org.apache.http.message.BasicNameValuePair("files", path));
 			CQConnectorUtil.WriteStringToLog(new java.lang.StringBuilder().append("GetOwnerAndFileStatus : HttpPost BasicNameValuePair _charset_ utf-8 operation lockstatus files ").append(path).toString());
-			org.apache.http.client.entity.UrlEncodedFormEntity urlEncodedFormEntity = new org.apache.http.client.entity.UrlEncodedFormEntity(arrayList2, "UTF-8");
+			org.apache.http.client.entity.UrlEncodedFormEntity urlEncodedFormEntity = new org.apache.http.client.entity.UrlEncodedFormEntity(formParams, "UTF-8");
 			httpPost.setEntity(urlEncodedFormEntity);
 			org.apache.http.client.config.RequestConfig requestConfig = ((MyHttpClient.HttpRequestInfo)m_SessionHttpClientMap.get(cmsSession)).getRequestConfig();
 			if (requestConfig != null) {
@@ -169,28 +164,28 @@ public partial class MyHttpClient : java.lang.Object
 			CQConnectorUtil.WriteStringToLog(new java.lang.StringBuilder().append("GetOwnerAndFileStatus response=").append(httpResponse.ToString()).toString());
 			int statusCode = httpResponse.getStatusLine().getStatusCode();
 			if (statusCode >= 200 && statusCode < 400) {
-				CQConnectorUtil.WriteStringToLog(new java.lang.StringBuilder().append("HTTP getFileLockStatusAndOwner response is GOOD = ").append(statusCode).toString(), text3);
+				CQConnectorUtil.WriteStringToLog(new java.lang.StringBuilder().append("HTTP getFileLockStatusAndOwner response is GOOD = ").append(statusCode).toString(), requestUri);
 				CQConnectorUtil.WriteStringToLog("HTTP getFileLockStatusAndOwner response is GOOD for path= ", path);
 				org.apache.http.HttpEntity entity = httpResponse.getEntity();
-				string text6 = org.apache.http.util.EntityUtils.toString(httpResponse.getEntity(), "UTF-8");
-				CQConnectorUtil.WriteStringToLog("response", text6);
-				if (!text6.Contains("\"status\":\"error\"")) {
-					int num = text6.LastIndexOf('{');
-					int num2 = text6.IndexOf('}');
-					text6 = java.lang.String.instancehelper_substring(text6, num, num2 + 1);
+				string responseBody = org.apache.http.util.EntityUtils.toString(httpResponse.getEntity(), "UTF-8");
+				CQConnectorUtil.WriteStringToLog("response", responseBody);
+				if (!responseBody.Contains("\"status\":\"error\"")) {
+					int jsonStart = responseBody.LastIndexOf('{');
+					int jsonEnd = responseBody.IndexOf('}');
+					responseBody = java.lang.String.instancehelper_substring(responseBody, jsonStart, jsonEnd + 1);
 					org.json.simple.parser.JSONParser jSONParser = new org.json.simple.parser.JSONParser();
-					org.json.simple.JSONObject jSONObject = (org.json.simple.JSONObject)jSONParser.parse(text6);
+					org.json.simple.JSONObject jSONObject = (org.json.simple.JSONObject)jSONParser.parse(responseBody);
 					string status = (string)jSONObject.get("status");
 					string currentUser = (string)jSONObject.get("currentuser");
 					string isOwner = (string)jSONObject.get("isOwner");
 					string owner = (string)jSONObject.get("owner");
 					if (!owner.Equals(CQConnectorUtil.EMPTYSTRING)) {
-						text = new java.lang.StringBuilder().append(owner).append(CQConnectorUtil.OWNERSTATUSSEPARATOR).append(status).toString();
+						ownerAndStatus = new java.lang.StringBuilder().append(owner).append(CQConnectorUtil.OWNERSTATUSSEPARATOR).append(status).toString();
 					} else if (status.Equals(CQConnectorUtil.FILEUNLOCKEDSTRING) && owner.Equals(CQConnectorUtil.EMPTYSTRING)) {
-						text = new java.lang.StringBuilder().append(currentUser).append(CQConnectorUtil.OWNERSTATUSSEPARATOR).append(status).toString();
+						ownerAndStatus = new java.lang.StringBuilder().append(currentUser).append(CQConnectorUtil.OWNERSTATUSSEPARATOR).append(status).toString();
 					}
 					CQConnectorUtil.WriteStringToLog("fileInfo current user is  ", currentUser);
-					CQConnectorUtil.WriteStringToLog(new java.lang.StringBuilder().append("HTTP getFileLockStatusAndOwner response is = ").append(text6).toString(), text3);
+					CQConnectorUtil.WriteStringToLog(new java.lang.StringBuilder().append("HTTP getFileLockStatusAndOwner response is = ").append(responseBody).toString(), requestUri);
 					if (entity != null) {
 						org.apache.http.util.EntityUtils.consume(entity);
 					}
@@ -198,11 +193,11 @@ public partial class MyHttpClient : java.lang.Object
 					if (entity != null) {
 						org.apache.http.util.EntityUtils.consume(entity);
 					}
-					CQConnectorUtil.WriteStringToLog("response", text6);
+					CQConnectorUtil.WriteStringToLog("response", responseBody);
 					CQConnectorUtil.WriteStringToLog("response has status error");
 				}
 			} else {
-				CQConnectorUtil.WriteStringToLog(new java.lang.StringBuilder().append("HTTP getFileLockStatusAndOwner response is BAD = ").append(statusCode).toString(), text3);
+				CQConnectorUtil.WriteStringToLog(new java.lang.StringBuilder().append("HTTP getFileLockStatusAndOwner response is BAD = ").append(statusCode).toString(), requestUri);
 				CQConnectorUtil.WriteStringToLog("HTTP getFileLockStatusAndOwner response is BAD for path= ", path);
 			}
 			org.apache.http.util.EntityUtils.consume(httpResponse.getEntity());
@@ -213,8 +208,8 @@ public partial class MyHttpClient : java.lang.Object
 			}
 			CQConnectorUtil.WriteStackToLog(ex7);
 		}
-		CQConnectorInterface.updateWithResponse(path, text2, false, new java.util.ArrayList(java.util.Arrays.asList(new string[] { text })));
-		return text;
+		CQConnectorInterface.updateWithResponse(path, cacheUri, false, new java.util.ArrayList(java.util.Arrays.asList(new string[] { ownerAndStatus })));
+		return ownerAndStatus;
 	}
 
 	public static void LogoutHttpClient(string cmsSession) {
@@ -230,25 +225,24 @@ public partial class MyHttpClient : java.lang.Object
 	}
 
 	public static string GetVersionNodePath(string cmsSession, string nodePath, string version) {
-		string text = null;
+		string renditionsPath = null;
 		try {
-			string text2 = GetMetaDataInfoAsString(cmsSession, new java.lang.StringBuilder().append(nodePath).append(".version.json").toString());
+			string responseBody = GetMetaDataInfoAsString(cmsSession, new java.lang.StringBuilder().append(nodePath).append(".version.json").toString());
 			org.json.simple.parser.JSONParser jSONParser = new org.json.simple.parser.JSONParser();
-			object obj = jSONParser.parse(text2);
-			org.json.simple.JSONObject jSONObject = (org.json.simple.JSONObject)obj;
-			object @object = jSONObject.get("versions");
-			if (@object is org.json.simple.JSONArray) {
-				org.json.simple.JSONArray jSONArray = (org.json.simple.JSONArray)@object;
+			org.json.simple.JSONObject jSONObject = (org.json.simple.JSONObject)jSONParser.parse(responseBody);
+			object versions = jSONObject.get("versions");
+			if (versions is org.json.simple.JSONArray) {
+				org.json.simple.JSONArray jSONArray = (org.json.simple.JSONArray)versions;
 				for (int i = 0; i < jSONArray.size(); i++) {
 					if (!(jSONArray.get(i) is org.json.simple.JSONObject)) {
 						continue;
 					}
-					org.json.simple.JSONObject obj2 = (org.json.simple.JSONObject)jSONArray.get(i);
-					if (obj2.containsKey("version")) {
-						string text4 = obj2.get("version").ToString();
-						if (text4.Equals(version)) {
-							if (obj2.containsKey("renditionsPath")) {
-								text = obj2.get("renditionsPath").ToString();
+					org.json.simple.JSONObject versionJson = (org.json.simple.JSONObject)jSONArray.get(i);
+					if (versionJson.containsKey("version")) {
+						string versionName = versionJson.get("version").ToString();
+						if (versionName.Equals(version)) {
+							if (versionJson.containsKey("renditionsPath")) {
+								renditionsPath = versionJson.get("renditionsPath").ToString();
 							}
 							break;
 						}
@@ -262,6 +256,6 @@ public partial class MyHttpClient : java.lang.Object
 			}
 			CQConnectorUtil.WriteStackToLog(ex3);
 		}
-		return text;
+		return renditionsPath;
 	}
 }
