@@ -75,9 +75,9 @@ public partial class MyHttpClient : java.lang.Object
 					{
 						// Several values for one key become repeated fields of the same name, so
 						// the key is sent as a multi-valued property.
-						string text = (string)iterator2.next();
-						((java.util.List)arrayList).add((java.lang.Object)new BasicNameValuePair((string)entry.getKey(), text));
-						CQConnectorUtil.WriteStringToLog(new StringBuilder().append("HTTP UPDATE PROPERTIES: value = ").append(text).toString(), (string)entry.getKey());
+						string value = (string)iterator2.next();
+						arrayList.add(new BasicNameValuePair((string)entry.getKey(), value));
+						CQConnectorUtil.WriteStringToLog(new StringBuilder().append("HTTP UPDATE PROPERTIES: value = ").append(value).toString(), (string)entry.getKey());
 					}
 				}
 				// The check runs only after a whole entry is added, so a batch can exceed
@@ -193,22 +193,21 @@ public partial class MyHttpClient : java.lang.Object
 			string metaDataInfoAsString = MyHttpClient.GetMetaDataInfoAsString(cmsSession, new StringBuilder().append(nodePath).append(".version.json").toString());
 			CQConnectorUtil.WriteStringToLog(new StringBuilder().append("VersionJson:").append(metaDataInfoAsString).toString());
 			JSONParser jSONParser = new JSONParser();
-			object obj = jSONParser.parse(metaDataInfoAsString);
 			// A response whose top level is not a JSON object throws here, and the method returns
 			// null.
-			JSONObject jSONObject = (JSONObject)obj;
-			object obj2 = ((java.util.HashMap)jSONObject).get((object)"versions");
-			if (obj2 is JSONArray)
+			JSONObject jSONObject = (JSONObject)jSONParser.parse(metaDataInfoAsString);
+			object versions = jSONObject.get("versions");
+			if (versions is JSONArray)
 			{
-				JSONArray jSONArray = (JSONArray)obj2;
-				for (int i = 0; i < ((java.util.ArrayList)jSONArray).size(); i++)
+				JSONArray jSONArray = (JSONArray)versions;
+				for (int i = 0; i < jSONArray.size(); i++)
 				{
-					if (((java.util.ArrayList)jSONArray).get(i) is JSONObject)
+					if (jSONArray.get(i) is JSONObject)
 					{
-						object obj3 = ((java.util.ArrayList)jSONArray).get(i);
-						if (((java.util.HashMap)(JSONObject)obj3).containsKey((object)"renditionsPath"))
+						JSONObject versionJson = (JSONObject)jSONArray.get(i);
+						if (versionJson.containsKey("renditionsPath"))
 						{
-							result = java.lang.Object.instancehelper_toString(((java.util.HashMap)(JSONObject)obj3).get((object)"renditionsPath"));
+							result = java.lang.Object.instancehelper_toString(versionJson.get("renditionsPath"));
 							CQConnectorUtil.WriteStringToLog(new StringBuilder().append("versionRenditionPath:").append(result).toString());
 							break;
 						}
@@ -241,26 +240,25 @@ public partial class MyHttpClient : java.lang.Object
 			string metaDataInfoAsString = MyHttpClient.GetMetaDataInfoAsString(cmsSession, new StringBuilder().append(nodePath).append(".version.json").toString());
 			CQConnectorUtil.WriteStringToLog(new StringBuilder().append("VersionJson:").append(metaDataInfoAsString).toString());
 			JSONParser jSONParser = new JSONParser();
-			object obj = jSONParser.parse(metaDataInfoAsString);
-			JSONObject jSONObject = (JSONObject)obj;
-			object obj2 = ((java.util.HashMap)jSONObject).get((object)"versions");
+			JSONObject jSONObject = (JSONObject)jSONParser.parse(metaDataInfoAsString);
+			object versions = jSONObject.get("versions");
 			arrayList = new java.util.ArrayList();
-			if (obj2 is JSONArray)
+			if (versions is JSONArray)
 			{
-				JSONArray jSONArray = (JSONArray)obj2;
-				for (int i = 0; i < ((java.util.ArrayList)jSONArray).size(); i++)
+				JSONArray jSONArray = (JSONArray)versions;
+				for (int i = 0; i < jSONArray.size(); i++)
 				{
-					if (((java.util.ArrayList)jSONArray).get(i) is JSONObject)
+					if (jSONArray.get(i) is JSONObject)
 					{
-						object obj3 = ((java.util.ArrayList)jSONArray).get(i);
-						if (((java.util.HashMap)(JSONObject)obj3).containsKey((object)"comment"))
+						JSONObject versionJson = (JSONObject)jSONArray.get(i);
+						if (versionJson.containsKey("comment"))
 						{
-							string text = java.lang.Object.instancehelper_toString(((java.util.HashMap)(JSONObject)obj3).get((object)"comment"));
+							string comment = java.lang.Object.instancehelper_toString(versionJson.get("comment"));
 							// A version without an "id" key gives a null here, which
 							// instancehelper_toString is not shown to handle.
-							string text2 = java.lang.Object.instancehelper_toString(((java.util.HashMap)(JSONObject)obj3).get((object)"id"));
-							CQConnectorUtil.WriteStringToLog(new StringBuilder().append("comment:").append(text).append("id ").append(text2).toString());
-							((java.util.List)arrayList).add((java.lang.Object)new BasicNameValuePair(text, text2));
+							string versionId = java.lang.Object.instancehelper_toString(versionJson.get("id"));
+							CQConnectorUtil.WriteStringToLog(new StringBuilder().append("comment:").append(comment).append("id ").append(versionId).toString());
+							arrayList.add(new BasicNameValuePair(comment, versionId));
 						}
 					}
 				}
@@ -275,7 +273,7 @@ public partial class MyHttpClient : java.lang.Object
 			}
 			CQConnectorUtil.WriteStackToLog(ex);
 		}
-		return (java.util.List)(object)arrayList;
+		return arrayList;
 	}
 
 	/// <summary>
@@ -290,27 +288,27 @@ public partial class MyHttpClient : java.lang.Object
 		java.util.ArrayList arrayList = new java.util.ArrayList();
 		// Holds the built URL so the cache update after a failure uses the same key as a lookup;
 		// it is still empty if the failure came before the URL was built.
-		string text = "";
+		string cacheUri = "";
 		try
 		{
-			string text2 = URIUtil.encodeQuery(new StringBuilder().append(targetHost.toURI()?.ToString()).append("/bin/publishlistener").toString());
-			java.util.ArrayList arrayList2 = new java.util.ArrayList();
-			arrayList2.add((java.lang.Object)new BasicNameValuePair("operation", "visit"));
-			arrayList2.add((java.lang.Object)new BasicNameValuePair("traverse", "DIRECTNONKEYEDREFS"));
-			arrayList2.add((java.lang.Object)new BasicNameValuePair("root", path));
-			arrayList2.add((java.lang.Object)new BasicNameValuePair("visitor", "path"));
+			string requestUri = URIUtil.encodeQuery(new StringBuilder().append(targetHost.toURI()?.ToString()).append("/bin/publishlistener").toString());
+			java.util.ArrayList queryParams = new java.util.ArrayList();
+			queryParams.add(new BasicNameValuePair("operation", "visit"));
+			queryParams.add(new BasicNameValuePair("traverse", "DIRECTNONKEYEDREFS"));
+			queryParams.add(new BasicNameValuePair("root", path));
+			queryParams.add(new BasicNameValuePair("visitor", "path"));
 			// The query string is encoded separately, so only the base URL goes through
 			// encodeQuery and the parameter values are not encoded twice.
-			text2 = new StringBuilder().append(text2).append("?").append(URLEncodedUtils.format((java.util.List)arrayList2, "utf-8")).toString();
-			text = text2;
+			requestUri = new StringBuilder().append(requestUri).append("?").append(URLEncodedUtils.format(queryParams, "utf-8")).toString();
+			cacheUri = requestUri;
 			// A non-null pair means this path and URL already have a cached result, which is
 			// returned without a request.
-			CustomPair customPair = CQConnectorInterface.addToCache(path, text2);
+			CustomPair customPair = CQConnectorInterface.addToCache(path, requestUri);
 			if (customPair != null)
 			{
 				return customPair.value;
 			}
-			HttpGet httpGet = new HttpGet(text2);
+			HttpGet httpGet = new HttpGet(requestUri);
 			RequestConfig requestConfig = ((HttpRequestInfo)MyHttpClient.m_SessionHttpClientMap.get(cmsSession)).getRequestConfig();
 			if (requestConfig != null)
 			{
@@ -333,52 +331,51 @@ public partial class MyHttpClient : java.lang.Object
 			int statusCode = httpResponse.getStatusLine().getStatusCode();
 			if (statusCode >= 200 && statusCode < 400)
 			{
-				CQConnectorUtil.WriteStringToLog(new StringBuilder().append("HTTP GetAllDependantsByBFS response is GOOD = ").append(statusCode).toString(), text2);
+				CQConnectorUtil.WriteStringToLog(new StringBuilder().append("HTTP GetAllDependantsByBFS response is GOOD = ").append(statusCode).toString(), requestUri);
 				HttpEntity entity = httpResponse.getEntity();
 				if (entity != null)
 				{
-					string text3 = EntityUtils.toString(entity, "UTF-8");
-					CQConnectorUtil.WriteStringToLog(new StringBuilder().append("HTTP GetAllDependantsByBFS Response = ").append(text3).toString());
+					string responseBody = EntityUtils.toString(entity, "UTF-8");
+					CQConnectorUtil.WriteStringToLog(new StringBuilder().append("HTTP GetAllDependantsByBFS Response = ").append(responseBody).toString());
 					EntityUtils.consume(entity);
 					JSONParser jSONParser = new JSONParser();
-					object obj = jSONParser.parse(text3);
-					JSONObject jSONObject = (JSONObject)obj;
-					object obj2 = ((java.util.HashMap)jSONObject).get((object)"paths");
-					if (obj2 is JSONArray)
+					JSONObject jSONObject = (JSONObject)jSONParser.parse(responseBody);
+					object refs = jSONObject.get("paths");
+					if (refs is JSONArray)
 					{
-						JSONArray jSONArray = (JSONArray)obj2;
-						for (int i = 0; i < ((java.util.ArrayList)jSONArray).size(); i++)
+						JSONArray jSONArray = (JSONArray)refs;
+						for (int i = 0; i < jSONArray.size(); i++)
 						{
 							// Entries that are not strings are skipped, so the list holds only
 							// string paths.
-							if (((java.util.ArrayList)jSONArray).get(i) is string)
+							if (jSONArray.get(i) is string)
 							{
-								((java.util.List)arrayList).add((object)java.lang.Object.instancehelper_toString(((java.util.ArrayList)jSONArray).get(i)));
+								arrayList.add(java.lang.Object.instancehelper_toString(jSONArray.get(i)));
 							}
 						}
 					}
-					obj2 = ((java.util.HashMap)jSONObject).get((object)"missing");
-					if (obj2 is JSONArray)
+					refs = jSONObject.get("missing");
+					if (refs is JSONArray)
 					{
-						JSONArray jSONArray = (JSONArray)obj2;
-						for (int i = 0; i < ((java.util.ArrayList)jSONArray).size(); i++)
+						JSONArray jSONArray = (JSONArray)refs;
+						for (int i = 0; i < jSONArray.size(); i++)
 						{
-							if (((java.util.ArrayList)jSONArray).get(i) is string)
+							if (jSONArray.get(i) is string)
 							{
-								((java.util.List)arrayList).add((object)java.lang.Object.instancehelper_toString(((java.util.ArrayList)jSONArray).get(i)));
+								arrayList.add(java.lang.Object.instancehelper_toString(jSONArray.get(i)));
 							}
 						}
 					}
 					// The result is cached and returned only when the body was read and parsed.
-					CQConnectorInterface.updateWithResponse(path, text, false, arrayList);
+					CQConnectorInterface.updateWithResponse(path, cacheUri, false, arrayList);
 					return arrayList;
 				}
 			}
 			else
 			{
-				// The log text names a different operation but logs this request's failing status
+				// The log cacheUri names a different operation but logs this request's failing status
 				// and URL.
-				CQConnectorUtil.WriteStringToLog(new StringBuilder().append("HTTP CommentStatusChange response is BAD = ").append(statusCode).toString(), text2);
+				CQConnectorUtil.WriteStringToLog(new StringBuilder().append("HTTP CommentStatusChange response is BAD = ").append(statusCode).toString(), requestUri);
 				EntityUtils.consume(httpResponse.getEntity());
 			}
 		}
@@ -393,7 +390,7 @@ public partial class MyHttpClient : java.lang.Object
 		}
 		// Failures, empty bodies and bad statuses also reach the cache, with whatever the list
 		// held when the error happened, often an empty list.
-		CQConnectorInterface.updateWithResponse(path, text, false, arrayList);
+		CQConnectorInterface.updateWithResponse(path, cacheUri, false, arrayList);
 		return arrayList;
 	}
 }
