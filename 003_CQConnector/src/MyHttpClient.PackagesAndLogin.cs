@@ -15,7 +15,7 @@ public partial class MyHttpClient : global::java.lang.Object
         global::org.apache.http.impl.client.CloseableHttpClient closeableHttpClient = ((MyHttpClient.HttpRequestInfo) global::MyHttpClient.m_SessionHttpClientMap.get((object) cmsSession)).getClient();
         global::org.apache.http.HttpHost httpHost = ((MyHttpClient.HttpRequestInfo) global::MyHttpClient.m_SessionHttpClientMap.get((object) cmsSession)).getTargetHost();
         string uri = "";
-        int num = 0;
+        bool installed = false;
         try
         {
             string requestUri = global::org.apache.commons.httpclient.util.URIUtil.encodeQuery(httpHost.toURI() + "/bin/publishlistener");
@@ -47,7 +47,7 @@ public partial class MyHttpClient : global::java.lang.Object
             if (statusCode >= 200 && statusCode < 400)
             {
                 global::CQConnectorUtil.WriteStringToLog("HTTP IsCustomPackageInstalled response is GOOD = " + (object) statusCode, requestUri);
-                num = 1;
+                installed = true;
                 global::org.apache.http.HttpEntity entity = httpResponse.getEntity();
                 // The body is drained so the pooled connection can be reused by later calls on the
                 // same session client.
@@ -68,8 +68,8 @@ public partial class MyHttpClient : global::java.lang.Object
         }
         // The result is stored even when the request threw, so a failure is cached as false. If
         // the exception came before uri was set, the stored URI is the empty string.
-        global::CQConnectorInterface.updateWithResponse(cmsSession, uri, num != 0, (java.util.List) null);
-        return num != 0;
+        global::CQConnectorInterface.updateWithResponse(cmsSession, uri, installed, (java.util.List) null);
+        return installed;
     }
 
     /// <summary>
@@ -81,19 +81,19 @@ public partial class MyHttpClient : global::java.lang.Object
     {
         global::org.apache.http.impl.client.CloseableHttpClient closeableHttpClient = ((MyHttpClient.HttpRequestInfo) global::MyHttpClient.m_SessionHttpClientMap.get((object) cmsSession)).getClient();
         global::org.apache.http.HttpHost httpHost = ((MyHttpClient.HttpRequestInfo) global::MyHttpClient.m_SessionHttpClientMap.get((object) cmsSession)).getTargetHost();
-        int num = 0;
+        bool installed = false;
         try
         {
-            string str = global::org.apache.commons.httpclient.util.URIUtil.encodeQuery(httpHost.toURI() + "/bin/fmdita/versioncontrol");
-            global::CQConnectorUtil.WriteStringToLog("IsVersionAPIPackageInstalled :: uri " + str);
-            global::java.util.ArrayList arrayList = new global::java.util.ArrayList();
-            arrayList.add((object) new global::org.apache.http.message.BasicNameValuePair("operation", "lockstatus"));
-            arrayList.add((object) new global::org.apache.http.message.BasicNameValuePair("filePath", path));
+            string requestUri = global::org.apache.commons.httpclient.util.URIUtil.encodeQuery(httpHost.toURI() + "/bin/fmdita/versioncontrol");
+            global::CQConnectorUtil.WriteStringToLog("IsVersionAPIPackageInstalled :: uri " + requestUri);
+            global::java.util.ArrayList queryParams = new global::java.util.ArrayList();
+            queryParams.add(new global::org.apache.http.message.BasicNameValuePair("operation", "lockstatus"));
+            queryParams.add(new global::org.apache.http.message.BasicNameValuePair("filePath", path));
             global::CQConnectorUtil.WriteStringToLog("IsVersionAPIPackageInstalled :: basic name value  operation lockstatus filePath " + path);
             // The query pairs are form-encoded as UTF-8 and appended after the base URI has been
             // encoded, so the path is not encoded twice.
-            str = str + "?" + global::org.apache.http.client.utils.URLEncodedUtils.format((global::java.util.List) arrayList, "utf-8");
-            global::org.apache.http.client.methods.HttpGet httpGet = new global::org.apache.http.client.methods.HttpGet(str);
+            requestUri = requestUri + "?" + global::org.apache.http.client.utils.URLEncodedUtils.format(queryParams, "utf-8");
+            global::org.apache.http.client.methods.HttpGet httpGet = new global::org.apache.http.client.methods.HttpGet(requestUri);
             global::org.apache.http.client.config.RequestConfig requestConfig = ((MyHttpClient.HttpRequestInfo) global::MyHttpClient.m_SessionHttpClientMap.get((object) cmsSession)).getRequestConfig();
             if (requestConfig != null)
                 httpGet.setConfig(requestConfig);
@@ -109,15 +109,15 @@ public partial class MyHttpClient : global::java.lang.Object
             int statusCode = httpResponse.getStatusLine().getStatusCode();
             if (statusCode >= 200 && statusCode < 400)
             {
-                global::CQConnectorUtil.WriteStringToLog("HTTP IsVersionAPIPackageInstalled response is GOOD = " + (object) statusCode, str);
-                num = 1;
+                global::CQConnectorUtil.WriteStringToLog("HTTP IsVersionAPIPackageInstalled response is GOOD = " + (object) statusCode, requestUri);
+                installed = true;
                 global::org.apache.http.HttpEntity entity = httpResponse.getEntity();
                 if (entity != null)
                     global::org.apache.http.util.EntityUtils.consume(entity);
             }
             else
             {
-                global::CQConnectorUtil.WriteStringToLog("HTTP IsVersionAPIPackageInstalled response is BAD = " + (object) statusCode, str);
+                global::CQConnectorUtil.WriteStringToLog("HTTP IsVersionAPIPackageInstalled response is BAD = " + (object) statusCode, requestUri);
                 global::org.apache.http.util.EntityUtils.consume(httpResponse.getEntity());
             }
         }
@@ -125,7 +125,7 @@ public partial class MyHttpClient : global::java.lang.Object
         {
             global::CQConnectorUtil.WriteStackToLog(ex);
         }
-        return num != 0;
+        return installed;
     }
 
     /// <summary>
@@ -154,12 +154,12 @@ public partial class MyHttpClient : global::java.lang.Object
         {
             global::org.apache.http.impl.client.CloseableHttpClient closeableHttpClient = ((MyHttpClient.HttpRequestInfo) global::MyHttpClient.m_SessionHttpClientMap.get((object) cmsSession)).getClient();
             global::org.apache.http.HttpHost httpHost = ((MyHttpClient.HttpRequestInfo) global::MyHttpClient.m_SessionHttpClientMap.get((object) cmsSession)).getTargetHost();
-            string str = global::org.apache.commons.httpclient.util.URIUtil.encodeQuery(httpHost.toURI() + nodeuri);
+            string requestUri = global::org.apache.commons.httpclient.util.URIUtil.encodeQuery(httpHost.toURI() + nodeuri);
             // Every '+' left after encoding is escaped as %2b so the server reads it as a literal
             // plus rather than a space. The logged string below is the form before this
             // replacement.
-            global::org.apache.http.client.methods.HttpDelete httpDelete = new global::org.apache.http.client.methods.HttpDelete(global::java.lang.String.instancehelper_replaceAll(str, "\\+", "%2b"));
-            global::CQConnectorUtil.WriteStringToLog("{Delete} HttpDelete uri " + str);
+            global::org.apache.http.client.methods.HttpDelete httpDelete = new global::org.apache.http.client.methods.HttpDelete(global::java.lang.String.instancehelper_replaceAll(requestUri, "\\+", "%2b"));
+            global::CQConnectorUtil.WriteStringToLog("{Delete} HttpDelete uri " + requestUri);
             global::org.apache.http.client.config.RequestConfig requestConfig = ((MyHttpClient.HttpRequestInfo) global::MyHttpClient.m_SessionHttpClientMap.get((object) cmsSession)).getRequestConfig();
             if (requestConfig != null)
                 httpDelete.setConfig(requestConfig);
@@ -198,7 +198,7 @@ public partial class MyHttpClient : global::java.lang.Object
     /// </summary>
     private static string GetToken(string cmsSession)
     {
-        string str1 = (string) null;
+        string loginToken = (string) null;
         try
         {
             global::org.apache.http.auth.UsernamePasswordCredentials userCredentials = ((MyHttpClient.HttpRequestInfo) global::MyHttpClient.m_SessionHttpClientMap.get((object) cmsSession)).getUserCredentials();
@@ -221,19 +221,18 @@ public partial class MyHttpClient : global::java.lang.Object
             global::CQConnectorUtil.WriteStringToLog("GetToken :: response " + httpResponse.getStatusLine().getReasonPhrase());
             global::org.apache.http.Header[] headers = httpResponse.getHeaders("Set-Cookie");
             global::org.apache.http.util.EntityUtils.consume(httpResponse.getEntity());
-            global::org.apache.http.Header[] header1 = headers;
-            int length = header1.Length;
+            int length = headers.Length;
             for (int index = 0; index < length; ++index)
             {
-                global::org.apache.http.Header header2 = header1[index];
-                string str2 = header2.getValue();
-                if (global::java.lang.String.instancehelper_startsWith(str2, "login-token="))
+                global::org.apache.http.Header header = headers[index];
+                string cookie = header.getValue();
+                if (global::java.lang.String.instancehelper_startsWith(cookie, "login-token="))
                 {
                     // A token is taken only when a ';' follows it; a cookie with no attributes
                     // yields nothing from this header.
-                    int num = global::java.lang.String.instancehelper_indexOf(str2, ';');
-                    if (num > 0)
-                        str1 = global::java.lang.String.instancehelper_substring(str2, global::java.lang.String.instancehelper_length("login-token") + 1, num);
+                    int separatorIndex = global::java.lang.String.instancehelper_indexOf(cookie, ';');
+                    if (separatorIndex > 0)
+                        loginToken = global::java.lang.String.instancehelper_substring(cookie, global::java.lang.String.instancehelper_length("login-token") + 1, separatorIndex);
                 }
             }
         }
@@ -243,7 +242,7 @@ public partial class MyHttpClient : global::java.lang.Object
         }
         // Null when no login-token cookie came back or any step threw; callers must expect null
         // rather than an exception.
-        return str1;
+        return loginToken;
     }
 
     /// <summary>
