@@ -16,18 +16,18 @@ public partial class MyHttpClient
 		global::org.apache.http.impl.client.CloseableHttpClient closeableHttpClient;
 		global::org.apache.http.HttpHost httpHost;
 		global::org.apache.http.client.methods.HttpPost httpPost;
-		string text = null;
+		string encodedUri = null;
 		try
 		{
 			// Every lookup assumes cmsSession is already in m_SessionHttpClientMap; a missing
 			// entry throws, which the catch below turns into a false return.
 			closeableHttpClient = ((HttpRequestInfo)m_SessionHttpClientMap.get(cmsSession)).getClient();
 			httpHost = ((HttpRequestInfo)m_SessionHttpClientMap.get(cmsSession)).getTargetHost();
-			text = URIUtil.encodeQuery(new StringBuilder().Append(httpHost.toURI()).Append(uri).ToString(), "utf-8");
+			encodedUri = URIUtil.encodeQuery(new StringBuilder().Append(httpHost.toURI()).Append(uri).ToString(), "utf-8");
 			// encodeQuery leaves '+' as is, and a server decoding the query as form data would
 			// read it as a space; rewriting it to %2b keeps a literal plus in the path or labels.
-			string string2 = text.Replace("+", "%2b");
-			httpPost = new global::org.apache.http.client.methods.HttpPost(string2);
+			string requestUri = encodedUri.Replace("+", "%2b");
+			httpPost = new global::org.apache.http.client.methods.HttpPost(requestUri);
 			CQConnectorUtil.WriteStringToLog(new StringBuilder().Append("{SetNodeVersionLabels} HttpPost uri ").Append(uri).ToString());
 			CQConnectorUtil.WriteStringToLog(new StringBuilder().Append("{SetNodeVersionLabels} HttpPost sEntity ").Append(versionLabels).ToString());
 			// The labels string is sent verbatim as the request body; no form encoding is applied.
@@ -51,10 +51,10 @@ public partial class MyHttpClient
 			{
 				CQConnectorUtil.WriteStackToLog(ex);
 			}
-			int num = httpResponse.getStatusLine().getStatusCode();
-			CQConnectorUtil.WriteStringToLog(new StringBuilder().Append("Put Content response = ").Append(num).ToString(), uri);
+			int statusCode = httpResponse.getStatusLine().getStatusCode();
+			CQConnectorUtil.WriteStringToLog(new StringBuilder().Append("Put Content response = ").Append(statusCode).ToString(), uri);
 			// Any 2xx or 3xx status counts as success; redirects are not followed up here.
-			if (num >= 200 && num < 400)
+			if (statusCode >= 200 && statusCode < 400)
 			{
 				global::org.apache.http.HttpEntity httpEntity = httpResponse.getEntity();
 				if (httpEntity != null)
@@ -88,7 +88,7 @@ public partial class MyHttpClient
 		global::org.apache.http.impl.client.CloseableHttpClient closeableHttpClient;
 		global::org.apache.http.HttpHost httpHost;
 		global::org.apache.http.client.methods.HttpPost httpPost;
-		string text = null;
+		string requestUri = null;
 		global::org.apache.http.HttpResponse httpResponse;
 		try
 		{
@@ -96,14 +96,14 @@ public partial class MyHttpClient
 			httpHost = ((HttpRequestInfo)m_SessionHttpClientMap.get(session)).getTargetHost();
 			// Unlike the other overload, no "+" to "%2b" rewrite is applied here, so a '+' in the
 			// path is sent as encoded by encodeQuery alone.
-			text = URIUtil.encodeQuery(new StringBuilder().Append(httpHost.toURI()).Append(path).ToString());
-			httpPost = new global::org.apache.http.client.methods.HttpPost(text);
+			requestUri = URIUtil.encodeQuery(new StringBuilder().Append(httpHost.toURI()).Append(path).ToString());
+			httpPost = new global::org.apache.http.client.methods.HttpPost(requestUri);
 			ArrayList arrayList = new ArrayList();
 			// The label is the form field name and baseVersion its value, so the body becomes
 			// "versionLabel=baseVersion", form-encoded as UTF-8.
 			global::org.apache.http.message.BasicNameValuePair basicNameValuePair = new global::org.apache.http.message.BasicNameValuePair(versionLabel, baseVersion);
 			arrayList.add(basicNameValuePair);
-			CQConnectorUtil.WriteStringToLog(new StringBuilder().Append("{SetNodeVersionLabels} HttpPost uri ").Append(text).ToString());
+			CQConnectorUtil.WriteStringToLog(new StringBuilder().Append("{SetNodeVersionLabels} HttpPost uri ").Append(requestUri).ToString());
 			CQConnectorUtil.WriteStringToLog(new StringBuilder().Append("{SetNodeVersionLabels} HttpPost BasicNameValuePair ").Append(versionLabel).Append(" ").Append(baseVersion).ToString());
 			global::org.apache.http.client.entity.UrlEncodedFormEntity urlEncodedFormEntity = new global::org.apache.http.client.entity.UrlEncodedFormEntity(arrayList, "utf-8");
 			httpPost.setEntity(urlEncodedFormEntity);
@@ -121,9 +121,9 @@ public partial class MyHttpClient
 			{
 				CQConnectorUtil.WriteStackToLog(ex);
 			}
-			int num = httpResponse.getStatusLine().getStatusCode();
-			CQConnectorUtil.WriteStringToLog(new StringBuilder().Append("Set FMDependency Property: Response status is: ").Append(num).ToString(), path);
-			if (num >= 200 && num < 400)
+			int statusCode = httpResponse.getStatusLine().getStatusCode();
+			CQConnectorUtil.WriteStringToLog(new StringBuilder().Append("Set FMDependency Property: Response status is: ").Append(statusCode).ToString(), path);
+			if (statusCode >= 200 && statusCode < 400)
 			{
 				global::org.apache.http.util.EntityUtils.consume(httpResponse.getEntity());
 				CQConnectorUtil.WriteStringToLog("Set FMDependency Property: Response is OK", path);
@@ -157,14 +157,14 @@ public partial class MyHttpClient
 		{
 			global::org.apache.http.impl.client.CloseableHttpClient closeableHttpClient = ((HttpRequestInfo)m_SessionHttpClientMap.get(cmsSession)).getClient();
 			global::org.apache.http.HttpHost httpHost = ((HttpRequestInfo)m_SessionHttpClientMap.get(cmsSession)).getTargetHost();
-			string text = URIUtil.encodeQuery(new StringBuilder().Append(httpHost.toURI()).Append(nodeName).ToString());
+			string encodedUri = URIUtil.encodeQuery(new StringBuilder().Append(httpHost.toURI()).Append(nodeName).ToString());
 			// Same '+' handling as SetNodeVersionLabels, so node names containing a plus reach the
 			// server unchanged.
-			string string2 = text.Replace("+", "%2b");
-			global::org.apache.http.client.methods.HttpPut httpPut = new global::org.apache.http.client.methods.HttpPut(string2);
+			string requestUri = encodedUri.Replace("+", "%2b");
+			global::org.apache.http.client.methods.HttpPut httpPut = new global::org.apache.http.client.methods.HttpPut(requestUri);
 			global::java.io.File file = new global::java.io.File(jsonFileName);
 			global::org.apache.http.entity.FileEntity fileEntity = new global::org.apache.http.entity.FileEntity(file);
-			CQConnectorUtil.WriteStringToLog(new StringBuilder().Append("{PutMetadataInfo} HttpPost uri ").Append(text).ToString());
+			CQConnectorUtil.WriteStringToLog(new StringBuilder().Append("{PutMetadataInfo} HttpPost uri ").Append(encodedUri).ToString());
 			httpPut.setEntity(fileEntity);
 			CQConnectorUtil.WriteStringToLog(new StringBuilder().Append("{PutMetadataInfo} HttpPost enity ").Append(file.getPath()).ToString());
 			global::org.apache.http.client.config.RequestConfig requestConfig = ((HttpRequestInfo)m_SessionHttpClientMap.get(cmsSession)).getRequestConfig();
@@ -181,8 +181,8 @@ public partial class MyHttpClient
 			{
 				CQConnectorUtil.WriteStackToLog(ex);
 			}
-			int num = httpResponse.getStatusLine().getStatusCode();
-			if (num >= 200 && num < 400)
+			int statusCode = httpResponse.getStatusLine().getStatusCode();
+			if (statusCode >= 200 && statusCode < 400)
 			{
 				global::org.apache.http.HttpEntity httpEntity = httpResponse.getEntity();
 				if (httpEntity != null)
@@ -217,9 +217,9 @@ public partial class MyHttpClient
 		global::org.apache.http.HttpHost httpHost = ((HttpRequestInfo)m_SessionHttpClientMap.get(cmsSession)).getTargetHost();
 		try
 		{
-			string text = URIUtil.encodeQuery(new StringBuilder().Append(httpHost.toURI()).Append("/crx/packmgr/service.jsp?cmd=ls").ToString());
-			global::org.apache.http.client.methods.HttpGet httpGet = new global::org.apache.http.client.methods.HttpGet(text);
-			CQConnectorUtil.WriteStringToLog(new StringBuilder().Append("IsVersionAPIPackageInstalled ::HttpGet uri ").Append(text).ToString());
+			string requestUri = URIUtil.encodeQuery(new StringBuilder().Append(httpHost.toURI()).Append("/crx/packmgr/service.jsp?cmd=ls").ToString());
+			global::org.apache.http.client.methods.HttpGet httpGet = new global::org.apache.http.client.methods.HttpGet(requestUri);
+			CQConnectorUtil.WriteStringToLog(new StringBuilder().Append("IsVersionAPIPackageInstalled ::HttpGet uri ").Append(requestUri).ToString());
 			global::org.apache.http.client.config.RequestConfig requestConfig = ((HttpRequestInfo)m_SessionHttpClientMap.get(cmsSession)).getRequestConfig();
 			if (requestConfig != null)
 			{
@@ -234,24 +234,23 @@ public partial class MyHttpClient
 			{
 				CQConnectorUtil.WriteStackToLog(ex);
 			}
-			int num = httpResponse.getStatusLine().getStatusCode();
-			if (num >= 200 && num < 400)
+			int statusCode = httpResponse.getStatusLine().getStatusCode();
+			if (statusCode >= 200 && statusCode < 400)
 			{
-				CQConnectorUtil.WriteStringToLog(new StringBuilder().Append("HTTP GetCustomPackageInstalledVersion response is GOOD = ").Append(num).ToString(), text);
+				CQConnectorUtil.WriteStringToLog(new StringBuilder().Append("HTTP GetCustomPackageInstalledVersion response is GOOD = ").Append(statusCode).ToString(), requestUri);
 				global::org.apache.http.HttpEntity httpEntity = httpResponse.getEntity();
 				if (httpEntity != null)
 				{
 					// The body is read into a string before parsing; toString consumes the stream,
 					// so the following consume has nothing left to release.
-					string text2 = EntityUtils.toString(httpEntity, "UTF-8");
+					string responseBody = EntityUtils.toString(httpEntity, "UTF-8");
 					global::org.apache.http.util.EntityUtils.consume(httpEntity);
-					string versionFromCQPackageList = CQXmlParser.GetVersionFromCQPackageList(text2);
-					return versionFromCQPackageList;
+					return CQXmlParser.GetVersionFromCQPackageList(responseBody);
 				}
 			}
 			else
 			{
-				CQConnectorUtil.WriteStringToLog(new StringBuilder().Append("HTTP GetCustomPackageInstalledVersion response is BAD = ").Append(num).ToString(), text);
+				CQConnectorUtil.WriteStringToLog(new StringBuilder().Append("HTTP GetCustomPackageInstalledVersion response is BAD = ").Append(statusCode).ToString(), requestUri);
 				EntityUtils.consume(httpResponse.getEntity());
 			}
 		}
