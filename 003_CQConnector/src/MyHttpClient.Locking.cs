@@ -42,10 +42,9 @@ public partial class MyHttpClient : java.lang.Object
             {
                 throw;
             }
-            java.lang.Exception x = ex2;
             // A handled read failure is printed to the Java console rather than the connector log,
             // and the method returns null.
-            java.lang.System.@out.println(java.lang.Throwable.instancehelper_getMessage(x));
+            java.lang.System.@out.println(java.lang.Throwable.instancehelper_getMessage(ex2));
         }
         return null;
     }
@@ -105,8 +104,7 @@ public partial class MyHttpClient : java.lang.Object
                 {
                     throw;
                 }
-                java.lang.Exception x = ex2;
-                CQConnectorUtil.WriteStackToLog(x);
+                CQConnectorUtil.WriteStackToLog(ex2);
             }
             int status_code = response.getStatusLine().getStatusCode();
             // The body is consumed before any return so the pooled connection is released for
@@ -134,8 +132,7 @@ public partial class MyHttpClient : java.lang.Object
             {
                 throw;
             }
-            java.lang.Exception ex3 = ex2;
-            CQConnectorUtil.WriteStackToLog(ex3, nodeName);
+            CQConnectorUtil.WriteStackToLog(ex2, nodeName);
         }
         return null;
     }
@@ -183,8 +180,7 @@ public partial class MyHttpClient : java.lang.Object
                 {
                     throw;
                 }
-                java.lang.Exception x = ex2;
-                CQConnectorUtil.WriteStackToLog(x);
+                CQConnectorUtil.WriteStackToLog(ex2);
             }
             int statusCode = response.getStatusLine().getStatusCode();
             EntityUtils.consume(response.getEntity());
@@ -205,8 +201,7 @@ public partial class MyHttpClient : java.lang.Object
             {
                 throw;
             }
-            java.lang.Exception ex3 = ex2;
-            CQConnectorUtil.WriteStackToLog(ex3, nodeName);
+            CQConnectorUtil.WriteStackToLog(ex2, nodeName);
         }
         return null;
     }
@@ -244,8 +239,7 @@ public partial class MyHttpClient : java.lang.Object
                 {
                     throw;
                 }
-                java.lang.Exception x = ex2;
-                CQConnectorUtil.WriteStackToLog(x);
+                CQConnectorUtil.WriteStackToLog(ex2);
             }
             int statusCode = response.getStatusLine().getStatusCode();
             // The body is consumed before the result is reported so the connection goes back to
@@ -267,8 +261,7 @@ public partial class MyHttpClient : java.lang.Object
             {
                 throw;
             }
-            java.lang.Exception ex3 = ex2;
-            CQConnectorUtil.WriteStackToLog(ex3, remoteURI);
+            CQConnectorUtil.WriteStackToLog(ex2, remoteURI);
         }
         return false;
     }
@@ -311,8 +304,7 @@ public partial class MyHttpClient : java.lang.Object
                 {
                     throw;
                 }
-                java.lang.Exception x = ex2;
-                CQConnectorUtil.WriteStackToLog(x);
+                CQConnectorUtil.WriteStackToLog(ex2);
             }
             // The status is read before the entity is consumed so it stays available for the
             // checks that follow.
@@ -335,8 +327,7 @@ public partial class MyHttpClient : java.lang.Object
             {
                 throw;
             }
-            java.lang.Exception ex3 = ex2;
-            CQConnectorUtil.WriteStackToLog(ex3, remoteURI);
+            CQConnectorUtil.WriteStackToLog(ex2, remoteURI);
         }
         return false;
     }
