@@ -567,8 +567,8 @@ using System;
 		{
 			try
 			{
-				string text = MyHttpClient.GetMetaDataInfoAsString(this.cmsSession, this.nodePath + ".1.json");
-				if (text == null || text.Length == 0)
+				string nodeJson = MyHttpClient.GetMetaDataInfoAsString(this.cmsSession, this.nodePath + ".1.json");
+				if (nodeJson == null || nodeJson.Length == 0)
 				{
 					this.exist = false;
 				}
@@ -576,8 +576,7 @@ using System;
 				{
 					this.exist = true;
 					global::org.json.simple.parser.JSONParser jSONParser = new global::org.json.simple.parser.JSONParser();
-					object obj = jSONParser.parse(text);
-					global::org.json.simple.JSONObject jsonObject = (global::org.json.simple.JSONObject)obj;
+					global::org.json.simple.JSONObject jsonObject = (global::org.json.simple.JSONObject)jSONParser.parse(nodeJson);
 					this.parseJson(jsonObject, this.nodePath);
 					return;
 				}

@@ -103,8 +103,7 @@ public partial class MyHttpClient
 			string metaDataInfoAsString = GetMetaDataInfoAsString(cmsSession, nodePath);
 
 			JSONParser jsonParser = new JSONParser();
-			object obj = jsonParser.parse(metaDataInfoAsString);
-			JSONObject jsonObject = (JSONObject)obj;
+			JSONObject jsonObject = (JSONObject)jsonParser.parse(metaDataInfoAsString);
 
 			// A missing userId key, unparsable metadata or a non-object root all give an empty
 			// list, never null.
@@ -119,11 +118,11 @@ public partial class MyHttpClient
 
 					while (iterator.hasNext())
 					{
-						object obj2 = iterator.next();
+						object element = iterator.next();
 
 						// A non-string element throws here. The catch then returns the entries
 						// added before it, so the result can be partial.
-						stringArrayList.add((string)obj2);
+						stringArrayList.add((string)element);
 					}
 				}
 				else

@@ -23,11 +23,11 @@ public partial class MyHttpClient : Object
             CQConnectorUtil.WriteStringToLog("{GetMetaDataInfoAsString}");
             CloseableHttpClient closeableHttpClient = ((HttpRequestInfo)MyHttpClient.m_SessionHttpClientMap.get(cmsSession)).getClient();
             HttpHost targetHost = ((HttpRequestInfo)MyHttpClient.m_SessionHttpClientMap.get(cmsSession)).getTargetHost();
-            string str = URIUtil.encodeQuery(new StringBuilder().append(targetHost.toURI()).append(nodeuri).toString());
+            string requestUri = URIUtil.encodeQuery(new StringBuilder().append(targetHost.toURI()).append(nodeuri).toString());
             // Literal '+' is escaped to %2b after query encoding so the server does not read it as
             // a space; only the GET gets this, the POST paths below keep '+' as it is.
-            HttpGet httpGet = new HttpGet(str.Replace("+", "%2b"));
-            CQConnectorUtil.WriteStringToLog(new StringBuilder().append("GetMetaDataInfoAsString HttpGet uri ").append(str).toString());
+            HttpGet httpGet = new HttpGet(requestUri.Replace("+", "%2b"));
+            CQConnectorUtil.WriteStringToLog(new StringBuilder().append("GetMetaDataInfoAsString HttpGet uri ").append(requestUri).toString());
             RequestConfig requestConfig = ((HttpRequestInfo)MyHttpClient.m_SessionHttpClientMap.get(cmsSession)).getRequestConfig();
             if (requestConfig != null)
                 httpGet.setConfig(requestConfig);
@@ -55,10 +55,10 @@ public partial class MyHttpClient : Object
                     // The body is decoded as UTF-8 regardless of any charset the response
                     // declares. A success status with no entity falls through and returns null,
                     // the same as a failure.
-                    string str1 = EntityUtils.toString(entity, "UTF-8");
+                    string responseBody = EntityUtils.toString(entity, "UTF-8");
                     EntityUtils.consume(entity);
                     CQConnectorUtil.WriteStringToLog("Response is Ok", nodeuri);
-                    return str1;
+                    return responseBody;
                 }
             }
             // The entity is consumed on the non-success path so the pooled connection can be
@@ -92,9 +92,9 @@ public partial class MyHttpClient : Object
         {
             CloseableHttpClient closeableHttpClient = ((HttpRequestInfo)MyHttpClient.m_SessionHttpClientMap.get(session)).getClient();
             HttpHost targetHost = ((HttpRequestInfo)MyHttpClient.m_SessionHttpClientMap.get(session)).getTargetHost();
-            string str = URIUtil.encodeQuery(new StringBuilder().append(targetHost.toURI()).append(path).toString());
-            HttpPost httpPost = new HttpPost(str);
-            CQConnectorUtil.WriteStringToLog(new StringBuilder().append("{SetFMDependencyProperty} HttpPost uri ").append(str).toString());
+            string requestUri = URIUtil.encodeQuery(new StringBuilder().append(targetHost.toURI()).append(path).toString());
+            HttpPost httpPost = new HttpPost(requestUri);
+            CQConnectorUtil.WriteStringToLog(new StringBuilder().append("{SetFMDependencyProperty} HttpPost uri ").append(requestUri).toString());
             ArrayList arrayList = new ArrayList();
             // The _charset_ field tells the server to decode the form fields as UTF-8, which
             // matches the entity encoding below.
@@ -163,8 +163,8 @@ public partial class MyHttpClient : Object
         {
             CloseableHttpClient closeableHttpClient = ((HttpRequestInfo)MyHttpClient.m_SessionHttpClientMap.get(session)).getClient();
             HttpHost targetHost = ((HttpRequestInfo)MyHttpClient.m_SessionHttpClientMap.get(session)).getTargetHost();
-            string str = URIUtil.encodeQuery(new StringBuilder().append(targetHost.toURI()).append(path).toString());
-            HttpPost httpPost = new HttpPost(str);
+            string requestUri = URIUtil.encodeQuery(new StringBuilder().append(targetHost.toURI()).append(path).toString());
+            HttpPost httpPost = new HttpPost(requestUri);
             ArrayList arrayList = new ArrayList();
             // The same field name is repeated so that both mixin values reach the server as one
             // multi-valued property.
@@ -174,7 +174,7 @@ public partial class MyHttpClient : Object
             // applies. The values are plain ASCII, so the result is the same.
             UrlEncodedFormEntity urlEncodedFormEntity = new UrlEncodedFormEntity(arrayList);
             httpPost.setEntity(urlEncodedFormEntity);
-            CQConnectorUtil.WriteStringToLog(new StringBuilder().append("{UpdateMixinProperties} HttpPost uri ").append(str).toString());
+            CQConnectorUtil.WriteStringToLog(new StringBuilder().append("{UpdateMixinProperties} HttpPost uri ").append(requestUri).toString());
             CQConnectorUtil.WriteStringToLog("{UpdateMixinProperties} HttpPost BasicNameValuePair ./jcr:mixinTypes mix:lockable./jcr:mixinTypes mix:versionable");
             RequestConfig requestConfig = ((HttpRequestInfo)MyHttpClient.m_SessionHttpClientMap.get(session)).getRequestConfig();
             if (requestConfig != null)
