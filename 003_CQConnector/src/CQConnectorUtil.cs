@@ -236,8 +236,8 @@ using System.Collections.Generic;
 				java.util.Iterator iterator = @in.iterator();
 				while (iterator.hasNext())
 				{
-					string text = (string)iterator.next();
-					stringBuilder.append(text);
+					string item = (string)iterator.next();
+					stringBuilder.append(item);
 					stringBuilder.append("\t");
 				}
 
@@ -261,8 +261,8 @@ using System.Collections.Generic;
 				java.util.Iterator iterator = @in.iterator();
 				while (iterator.hasNext())
 				{
-					string text = (string)iterator.next();
-					stringBuilder.append(text);
+					string item = (string)iterator.next();
+					stringBuilder.append(item);
 					stringBuilder.append("\t");
 				}
 
@@ -309,28 +309,28 @@ using System.Collections.Generic;
 		public static java.io.File getWorkingApplicationDir(string cmsSession)
 		{
 			// An unknown session has no map entries and yields a path like "null\null".
-			string text = new java.lang.StringBuilder(java.lang.String.valueOf(m_sessionUserAreaList.get(cmsSession))).append("\\")
+			string dirPath = new java.lang.StringBuilder(java.lang.String.valueOf(m_sessionUserAreaList.get(cmsSession))).append("\\")
 				.append((string)m_sessionConnNameMap.get(cmsSession))
 				.toString();
-			return new java.io.File(text);
+			return new java.io.File(dirPath);
 		}
 
 		public static java.io.File getViewOnlyApplicationDir(string cmsSession)
 		{
-			string text = new java.lang.StringBuilder(java.lang.String.valueOf(m_sessionUserAreaList.get(cmsSession))).append("\\")
+			string dirPath = new java.lang.StringBuilder(java.lang.String.valueOf(m_sessionUserAreaList.get(cmsSession))).append("\\")
 				.append((string)m_sessionConnNameMap.get(cmsSession))
 				.append("_viewOnly")
 				.toString();
-			return new java.io.File(text);
+			return new java.io.File(dirPath);
 		}
 
 		public static void cleanUp(string cmsSession)
 		{
-			string text = new java.lang.StringBuilder(java.lang.String.valueOf(m_sessionUserAreaList.get(cmsSession))).append("\\")
+			string dirPath = new java.lang.StringBuilder(java.lang.String.valueOf(m_sessionUserAreaList.get(cmsSession))).append("\\")
 				.append((string)m_sessionConnNameMap.get(cmsSession))
 				.append("_viewOnly")
 				.toString();
-			java.io.File file = new java.io.File(text);
+			java.io.File file = new java.io.File(dirPath);
 			if (file.exists())
 			{
 				// File.delete removes a folder only when it is empty, so a _viewOnly folder with
@@ -728,14 +728,14 @@ using System.Collections.Generic;
 		{
 			java.text.DateFormat dateFormat = new java.text.SimpleDateFormat("yyyy-MM-dd");
 			java.util.Calendar instance = java.util.Calendar.getInstance();
-			string text = dateFormat.format(instance.getTime());
-			m_CurrentDate = text;
+			string currentDate = dateFormat.format(instance.getTime());
+			m_CurrentDate = currentDate;
 			// fileNameNew is built with the date while fileNameOld has none, so these differ and
 			// the daily name is rebuilt on every call.
 			if (!fileNameOld.Equals(fileNameNew))
 			{
 				fileNameNew = new java.lang.StringBuilder(java.lang.String.valueOf((object)java.lang.System.getenv("APPDATA"))).append("\\Adobe\\FrameMaker\\CQ\\cqconnectorj_")
-					.append(text)
+					.append(currentDate)
 					.append(".log")
 					.toString();
 				filenameToUse = fileNameNew;
