@@ -337,13 +337,13 @@ public partial class CQConnectorInterface : java.lang.Object
                             // other overload under the same label; each item is trimmed, so "a, b"
                             // yields "a" and "b".
                             string[] array = java.lang.String.instancehelper_split((string) hm.get((object) key), ",");
-                            foreach (string text in array)
+                            foreach (string mimeType in array)
                             {
                                 // m_prefix is shared and post-incremented across every call, so
                                 // property indices keep rising across sections and groups; with
                                 // idx 2 and m_prefix 5 this appends
                                 // "2_group.property.5_value=text/xml&" and leaves m_prefix at 6.
-                                sb.append((string) new java.lang.StringBuilder().append(idx).append("_group.property.").append(m_prefix++).append("_value=").append(text.Trim()).append("&").toString());
+                                sb.append((string) new java.lang.StringBuilder().append(idx).append("_group.property.").append(m_prefix++).append("_value=").append(mimeType.Trim()).append("&").toString());
                             }
                         }
                     }
@@ -373,9 +373,9 @@ public partial class CQConnectorInterface : java.lang.Object
                 {
                     org.w3c.dom.Element element = (org.w3c.dom.Element) item;
                     string[] array = java.lang.String.instancehelper_split(element.getAttribute("mimetypes"), ",");
-                    foreach (string text in array)
+                    foreach (string mimeType in array)
                     {
-                        sb.append((string) new java.lang.StringBuilder().append(idx).append("_group.property.").append(m_prefix++).append("_value=").append(text.Trim()).append("&").toString());
+                        sb.append((string) new java.lang.StringBuilder().append(idx).append("_group.property.").append(m_prefix++).append("_value=").append(mimeType.Trim()).append("&").toString());
                     }
                 }
             }

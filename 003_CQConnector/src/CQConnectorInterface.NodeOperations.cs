@@ -331,10 +331,10 @@ public partial class CQConnectorInterface : Object
 			query.append("fulltext=" + versionLabel + "&");
 			query.append("p.limit=-1&");
 			query.append("p.offset=0");
-			string text = executeQuery(cmsSession, query);
-			if (!String.instancehelper_isEmpty(text))
+			string queryResult = executeQuery(cmsSession, query);
+			if (!String.instancehelper_isEmpty(queryResult))
 			{
-				return matchVersionHistoryNode(cmsSession, text);
+				return matchVersionHistoryNode(cmsSession, queryResult);
 			}
 		}
 		catch (System.Exception ex)

@@ -339,13 +339,13 @@ public partial class CQConnectorInterface : java.lang.Object
         ClearOperationState();
         try
         {
-            string text = MyHttpClient.GetMetaDataInfoAsString(cmsSession, nodePath + ".1.json");
+            string nodeJson = MyHttpClient.GetMetaDataInfoAsString(cmsSession, nodePath + ".1.json");
             // A missing node returns null without storing an error message.
-            if (text == null || text.Length == 0)
+            if (nodeJson == null || nodeJson.Length == 0)
             {
                 return null;
             }
-            org.json.simple.JSONObject json = (org.json.simple.JSONObject)new org.json.simple.parser.JSONParser().parse(text);
+            org.json.simple.JSONObject json = (org.json.simple.JSONObject)new org.json.simple.parser.JSONParser().parse(nodeJson);
             Document document = DocumentBuilderFactory.newInstance().newDocumentBuilder().newDocument();
             Element element = document.createElement("root");
             document.appendChild(element);

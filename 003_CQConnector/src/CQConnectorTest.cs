@@ -21,7 +21,7 @@ public class CQConnectorTest : java.lang.Object
 	{
 		try
 		{
-			string[] array2 = new string[6]
+			string[] settings = new string[6]
 			{
 				"aemserver",
 				"http://localhost:4502",
@@ -33,7 +33,7 @@ public class CQConnectorTest : java.lang.Object
 			CQConnectorInterface cQConnectorInterface = new CQConnectorInterface();
 			// The six settings are passed positionally, so their order in the array must match the
 			// parameter order.
-			cQConnectorInterface.CreateCRXSession(array2[0], array2[1], array2[2], array2[3], array2[4], array2[5], true, false, false);
+			cQConnectorInterface.CreateCRXSession(settings[0], settings[1], settings[2], settings[3], settings[4], settings[5], true, false, false);
 		}
 		catch (System.Exception ex)
 		{

@@ -157,8 +157,8 @@ public class CQExecutorService : Object, ExecutorService
     {
         // Reads the status once for the log and again for the return value; a job changing it
         // between the two reads makes the logged value differ from the returned one.
-        string str = taskStatus.GetStatus() ? "True" : "False";
-        CQConnectorUtil.WriteStringToLog(new StringBuilder().append("GetTaskStatus: Value ").append(str).toString());
+        string statusText = taskStatus.GetStatus() ? "True" : "False";
+        CQConnectorUtil.WriteStringToLog(new StringBuilder().append("GetTaskStatus: Value ").append(statusText).toString());
         return taskStatus.GetStatus();
     }
 

@@ -19,9 +19,9 @@ public class CQStopWatch : Object
     [LineNumberTable(new byte[] { 159, 161, 102 })]
     public virtual double elapsedTime()
     {
-        long num = java.lang.System.currentTimeMillis();
+        long now = java.lang.System.currentTimeMillis();
         // Milliseconds to seconds; 2500 ms gives 2.5. A change to the system clock can make this
         // jump or go negative.
-        return (double) (num - this.start) / 1000.0;
+        return (double) (now - this.start) / 1000.0;
     }
 }

@@ -42,7 +42,7 @@ public class InMemoryCache
     public virtual CustomPair refer(String nodepath, String Uri)
     {
         int hashvalue = getHash(nodepath, Uri);
-        int flag = 0;
+        bool createEntry = false;
         CustomPair customPair;
 
         if (!hashSet.contains(java.lang.Integer.valueOf(hashvalue)))
@@ -59,7 +59,7 @@ public class InMemoryCache
                     hashSet.remove(java.lang.Integer.valueOf(customPair.valueI));
                 }
             }
-            flag = 1;
+            createEntry = true;
         }
         else
         {
@@ -83,7 +83,7 @@ public class InMemoryCache
             // For example, with TTL 1000, a hit at 1500 ms expires and a hit at 900 ms refreshes.
             if (Math.Abs(currentTimeInEpoch - customPair.ecpochTime) > timeTTL)
             {
-                flag = 1;
+                createEntry = true;
                 CQConnectorUtil.WriteStringToLog("REMOVING FROM CACHE SINCE TIME EXPIRED" + customPair.keyS + " = " + customPair.valueS + " ," + customPair.ecpochTime);
 
                 doublyQueue.remove(java.lang.Integer.valueOf(hashvalue));
@@ -99,7 +99,7 @@ public class InMemoryCache
             }
         }
 
-        if (flag == 1)
+        if (createEntry)
         {
             customPair = new CustomPair();
             customPair.valueI = hashvalue;

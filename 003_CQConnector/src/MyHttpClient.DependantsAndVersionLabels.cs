@@ -25,7 +25,7 @@ public partial class MyHttpClient : java.lang.Object
 		CloseableHttpClient client = ((MyHttpClient.HttpRequestInfo)m_SessionHttpClientMap.get(cmsSession)).getClient();
 		HttpHost targetHost = ((MyHttpClient.HttpRequestInfo)m_SessionHttpClientMap.get(cmsSession)).getTargetHost();
 		java.util.ArrayList list = new java.util.ArrayList();
-		string str = "";
+		string cacheUri = "";
 		try
 		{
 			string requestUri = URIUtil.encodeQuery(targetHost.toURI() + "/bin/publishlistener");
@@ -37,7 +37,7 @@ public partial class MyHttpClient : java.lang.Object
 			// The parameters are form-encoded as UTF-8 and appended after the encoded base
 			// address, so a root such as "/a b" is sent as root=%2Fa+b.
 			requestUri = requestUri + "?" + URLEncodedUtils.format(nameValues, "utf-8");
-			str = requestUri;
+			cacheUri = requestUri;
 			HttpGet httpGet = new HttpGet(requestUri);
 			// A non-null pair means this path and request were already answered and the stored
 			// list is returned without a network call.
@@ -119,7 +119,7 @@ public partial class MyHttpClient : java.lang.Object
 		}
 		// Reached on a bad status, a missing entity or any exception, so the cache is still
 		// updated and the caller gets an empty or partial list instead of an exception.
-		CQConnectorInterface.updateWithResponse(path, str, false, list);
+		CQConnectorInterface.updateWithResponse(path, cacheUri, false, list);
 		return list;
 	}
 
