@@ -419,7 +419,7 @@ public partial class CQConnectorInterface
 	{
 		try
 		{
-			if (m_nodePathMapCheckCylicDependancy.containsKey(newNodePath))
+			if (m_nodePathMapCheckCyclicDependency.containsKey(newNodePath))
 			{
 				return true;
 			}
@@ -434,15 +434,15 @@ public partial class CQConnectorInterface
 	{
 		try
 		{
-			if (m_nodePathMapCheckCylicDependancy.containsKey(newNodePath))
+			if (m_nodePathMapCheckCyclicDependency.containsKey(newNodePath))
 			{
 				// This counts how many times each path has been visited. A path with any count is
 				// reported as seen by IsnodeIsSeen.
-				m_nodePathMapCheckCylicDependancy.put(newNodePath, java.lang.Integer.valueOf(((java.lang.Integer)m_nodePathMapCheckCylicDependancy.@get(newNodePath)).intValue() + 1));
+				m_nodePathMapCheckCyclicDependency.put(newNodePath, java.lang.Integer.valueOf(((java.lang.Integer)m_nodePathMapCheckCyclicDependency.@get(newNodePath)).intValue() + 1));
 			}
 			else
 			{
-				m_nodePathMapCheckCylicDependancy.put(newNodePath, java.lang.Integer.valueOf(1));
+				m_nodePathMapCheckCyclicDependency.put(newNodePath, java.lang.Integer.valueOf(1));
 			}
 		}
 		catch (Exception)

@@ -171,7 +171,7 @@ public partial class CQConnectorInterface:java.lang.Object
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void ClearCyclicDependancyMap()
     {
-        m_nodePathMapCheckCylicDependancy.clear();
+        m_nodePathMapCheckCyclicDependency.clear();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -341,7 +341,7 @@ public partial class CQConnectorInterface:java.lang.Object
                     prefStrings.add(nodeToken.getNodePath() + "::" + nodeToken.getLockToken() + "::" + lastModifiedTime);
                 }
             }
-            setLockTockenInfo(cmsSession, userId, prefStrings);
+            setLockTokenInfo(cmsSession, userId, prefStrings);
         }
         catch (Exception ex)
         {
@@ -506,7 +506,7 @@ public partial class CQConnectorInterface:java.lang.Object
                     }
                 }
             }
-            setLockTockenInfo(cmsSession, userId, prefStrings);
+            setLockTokenInfo(cmsSession, userId, prefStrings);
         }
         catch (Exception ex)
         {

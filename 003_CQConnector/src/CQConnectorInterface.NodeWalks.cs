@@ -322,15 +322,15 @@ public partial class CQConnectorInterface
     private void getDependencyData(CQNode node, string cmsSession, Document doc, bool recursive, ConcurrentHashSet elements)
     {
         String path = node.getPath();
-        if (m_nodePathMapCheckCylicDependancyDep.containsKey(path))
+        if (m_nodePathMapCheckCyclicDependencyDep.containsKey(path))
         {
             CQConnectorUtil.WriteStringToLog("{downloadNodeAndDependents}keyy is already present in the map" + path);
-            m_nodePathMapCheckCylicDependancyDep.put(path, java.lang.Integer.valueOf(((java.lang.Integer)m_nodePathMapCheckCylicDependancyDep.get(path)).intValue() + 1));
-            CQConnectorUtil.WriteStringToLog("{downloadNodeAndDependents}" + m_nodePathMapCheckCylicDependancyDep.get(path));
+            m_nodePathMapCheckCyclicDependencyDep.put(path, java.lang.Integer.valueOf(((java.lang.Integer)m_nodePathMapCheckCyclicDependencyDep.get(path)).intValue() + 1));
+            CQConnectorUtil.WriteStringToLog("{downloadNodeAndDependents}" + m_nodePathMapCheckCyclicDependencyDep.get(path));
         }
         else
         {
-            m_nodePathMapCheckCylicDependancyDep.put(path, java.lang.Integer.valueOf(1));
+            m_nodePathMapCheckCyclicDependencyDep.put(path, java.lang.Integer.valueOf(1));
         }
         try
         {
@@ -350,7 +350,7 @@ public partial class CQConnectorInterface
 
     private void ClearCyclicDependancyMapDep()
     {
-        m_nodePathMapCheckCylicDependancyDep.clear();
+        m_nodePathMapCheckCyclicDependencyDep.clear();
     }
 
     private void getCheckoutFiles(String cmsSession, CQNode folder, Document doc, Element parent)

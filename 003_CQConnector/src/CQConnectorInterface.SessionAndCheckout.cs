@@ -50,8 +50,8 @@ public partial class CQConnectorInterface
         // Insertion order, so "the first marked entry" is the first one the host marked.
         m_markNodePathMap = new LinkedHashMap();
         m_propertyMap = new java.util.concurrent.ConcurrentHashMap();
-        m_nodePathMapCheckCylicDependancy = new java.util.concurrent.ConcurrentHashMap();
-        m_nodePathMapCheckCylicDependancyDep = new java.util.concurrent.ConcurrentHashMap();
+        m_nodePathMapCheckCyclicDependency = new java.util.concurrent.ConcurrentHashMap();
+        m_nodePathMapCheckCyclicDependencyDep = new java.util.concurrent.ConcurrentHashMap();
         inmemCache = new InMemoryCache(CQConnectorUtil.MaxCacheCapacity.intValue());
     }
 
@@ -154,7 +154,7 @@ public partial class CQConnectorInterface
     /// Writes the token entries where getLockTokenInfo reads them: the user's preference node when
     /// it exists, otherwise the user's entry under the everyone folder.
     /// </summary>
-    private static void setLockTockenInfo(string cmsSession, string userId, List tokens)
+    private static void setLockTokenInfo(string cmsSession, string userId, List tokens)
     {
         CQNode preference = userPrefNode(cmsSession, userId);
         if (preference != null && preference.exists())

@@ -440,9 +440,9 @@ public partial class CQConnectorInterface
             return m_missingFileMessage;
         }
 
-        internal static ConcurrentHashMap AccessNodePathMapCheckCylicDependancyDep()
+        internal static ConcurrentHashMap AccessNodePathMapCheckCyclicDependencyDep()
         {
-            return m_nodePathMapCheckCylicDependancyDep;
+            return m_nodePathMapCheckCyclicDependencyDep;
         }
 
         internal static void AccessGetDependencyData(CQConnectorInterface connector, CQNode node, string cmsSession, Document document,

@@ -298,11 +298,11 @@ public partial class CQConnectorInterface : java.lang.Object
                     // If a path has already been seen, only its count goes up. Recursion happens
                     // only the first time, which keeps shared or cyclic dependents from being
                     // walked again.
-                    if (CQConnectorInterface.AccessNodePathMapCheckCylicDependancyDep().containsKey(childPath))
+                    if (CQConnectorInterface.AccessNodePathMapCheckCyclicDependencyDep().containsKey(childPath))
                     {
                         CQConnectorUtil.WriteStringToLog("{downloadNodeAndDependents}keyy is already present in the map" + childPath);
-                        CQConnectorInterface.AccessNodePathMapCheckCylicDependancyDep().put(childPath, java.lang.Integer.valueOf(((java.lang.Integer)CQConnectorInterface.AccessNodePathMapCheckCylicDependancyDep().get(childPath)).intValue() + 1));
-                        CQConnectorUtil.WriteStringToLog("{downloadNodeAndDependents}" + CQConnectorInterface.AccessNodePathMapCheckCylicDependancyDep().get(childPath));
+                        CQConnectorInterface.AccessNodePathMapCheckCyclicDependencyDep().put(childPath, java.lang.Integer.valueOf(((java.lang.Integer)CQConnectorInterface.AccessNodePathMapCheckCyclicDependencyDep().get(childPath)).intValue() + 1));
+                        CQConnectorUtil.WriteStringToLog("{downloadNodeAndDependents}" + CQConnectorInterface.AccessNodePathMapCheckCyclicDependencyDep().get(childPath));
                     }
                     else if (this.recursive)
                     {

@@ -78,8 +78,8 @@ public partial class CQConnectorInterface : java.lang.Object
     private static ConcurrentHashSet m_newNodePathSet;
     private static Map m_markNodePathMap;
     public static java.util.concurrent.ConcurrentHashMap m_propertyMap;
-    private static java.util.concurrent.ConcurrentHashMap m_nodePathMapCheckCylicDependancy;
-    private static java.util.concurrent.ConcurrentHashMap m_nodePathMapCheckCylicDependancyDep;
+    private static java.util.concurrent.ConcurrentHashMap m_nodePathMapCheckCyclicDependency;
+    private static java.util.concurrent.ConcurrentHashMap m_nodePathMapCheckCyclicDependencyDep;
 
     public static InMemoryCache inmemCache;
 
