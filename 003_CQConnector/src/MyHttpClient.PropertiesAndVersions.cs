@@ -99,12 +99,12 @@ public partial class MyHttpClient : java.lang.Object
 					}
 					catch (System.Exception exception)
 					{
-						java.lang.Exception ex3 = IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(exception, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-						if (ex3 == null)
+						java.lang.Exception ex = IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(exception, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+						if (ex == null)
 						{
 							throw;
 						}
-						CQConnectorUtil.WriteStackToLog(ex3);
+						CQConnectorUtil.WriteStackToLog(ex);
 					}
 					int statusCode = httpResponse.getStatusLine().getStatusCode();
 					// Consuming the entity frees the pooled connection so the same client can be
@@ -129,12 +129,12 @@ public partial class MyHttpClient : java.lang.Object
 			}
 			catch (System.Exception exception)
 			{
-				java.lang.Exception ex6 = IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(exception, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				if (ex6 == null)
+				java.lang.Exception ex = IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(exception, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				if (ex == null)
 				{
 					throw;
 				}
-				CQConnectorUtil.WriteStackToLog(ex6);
+				CQConnectorUtil.WriteStackToLog(ex);
 				CQConnectorUtil.WriteStringToLog("HTTP UPDATE PROPERTIES: Response is BAD");
 				return false;
 			}
@@ -162,12 +162,12 @@ public partial class MyHttpClient : java.lang.Object
 		}
 		catch (System.Exception exception)
 		{
-			java.lang.Exception ex7 = IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(exception, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-			if (ex7 == null)
+			java.lang.Exception ex = IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(exception, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+			if (ex == null)
 			{
 				throw;
 			}
-			CQConnectorUtil.WriteStackToLog(ex7);
+			CQConnectorUtil.WriteStackToLog(ex);
 		}
 		CQConnectorUtil.WriteStringToLog("HTTP UPDATE PROPERTIES: Response is BAD");
 		return false;
@@ -321,12 +321,12 @@ public partial class MyHttpClient : java.lang.Object
 			}
 			catch (System.Exception exception)
 			{
-				java.lang.Exception ex3 = IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(exception, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				if (ex3 == null)
+				java.lang.Exception ex = IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(exception, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				if (ex == null)
 				{
 					throw;
 				}
-				CQConnectorUtil.WriteStackToLog(ex3);
+				CQConnectorUtil.WriteStackToLog(ex);
 			}
 			int statusCode = httpResponse.getStatusLine().getStatusCode();
 			if (statusCode >= 200 && statusCode < 400)
@@ -381,12 +381,12 @@ public partial class MyHttpClient : java.lang.Object
 		}
 		catch (System.Exception exception)
 		{
-			java.lang.Exception ex6 = IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(exception, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-			if (ex6 == null)
+			java.lang.Exception ex = IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(exception, IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+			if (ex == null)
 			{
 				throw;
 			}
-			CQConnectorUtil.WriteStackToLog(ex6);
+			CQConnectorUtil.WriteStackToLog(ex);
 		}
 		// Failures, empty bodies and bad statuses also reach the cache, with whatever the list
 		// held when the error happened, often an empty list.

@@ -13,17 +13,17 @@ public partial class MyHttpClient : java.lang.Object
 	public static bool InitHttpClient(string cmsSession, string server, string userName, string password, string workspace) {
 		try {
 			MyHttpClient.CustomHttpResponseInterceptor customHttpResponseInterceptor = new MyHttpClient.CustomHttpResponseInterceptor(cmsSession);
-			java.net.URL uRL = new java.net.URL(server);
+			java.net.URL serverUrl = new java.net.URL(server);
 			java.lang.System.setProperty("https.protocols", "TLSv1,TLSv1.1,TLSv1.2");
 			org.apache.http.impl.conn.PoolingHttpClientConnectionManager poolingHttpClientConnectionManager = new org.apache.http.impl.conn.PoolingHttpClientConnectionManager();
 			poolingHttpClientConnectionManager.setMaxTotal(CQConnectorInterface.MYTHREADS);
 			poolingHttpClientConnectionManager.setDefaultMaxPerRoute(CQConnectorInterface.MYTHREADS);
 			org.apache.http.impl.client.CloseableHttpClient closeableHttpClient = org.apache.http.impl.client.HttpClients.custom().setConnectionManager(poolingHttpClientConnectionManager).addInterceptorLast(customHttpResponseInterceptor)
 				.build();
-			org.apache.http.HttpHost httpHost = new org.apache.http.HttpHost(uRL.getHost(), uRL.getPort(), uRL.getProtocol());
-			CQConnectorUtil.WriteStringToLog(new java.lang.StringBuilder().append("url host  ").append(uRL.getHost()).toString());
-			CQConnectorUtil.WriteStringToLog(new java.lang.StringBuilder().append("url port ").append(uRL.getPort()).toString());
-			CQConnectorUtil.WriteStringToLog(new java.lang.StringBuilder().append("url.getProtocol() ").append(uRL.getProtocol()).toString());
+			org.apache.http.HttpHost httpHost = new org.apache.http.HttpHost(serverUrl.getHost(), serverUrl.getPort(), serverUrl.getProtocol());
+			CQConnectorUtil.WriteStringToLog(new java.lang.StringBuilder().append("url host  ").append(serverUrl.getHost()).toString());
+			CQConnectorUtil.WriteStringToLog(new java.lang.StringBuilder().append("url port ").append(serverUrl.getPort()).toString());
+			CQConnectorUtil.WriteStringToLog(new java.lang.StringBuilder().append("url.getProtocol() ").append(serverUrl.getProtocol()).toString());
 			org.apache.http.client.config.RequestConfig requestConfig = null;
 			if (m_proxyType.Length != 0) {
 				if (m_proxyType.Equals("http", StringComparison.OrdinalIgnoreCase)) {
@@ -154,12 +154,12 @@ public partial class MyHttpClient : java.lang.Object
 			org.apache.http.HttpResponse httpResponse = closeableHttpClient.execute(targetHost, httpPost, ((MyHttpClient.HttpRequestInfo)m_SessionHttpClientMap.get(cmsSession)).getContext());
 			try {
 				CQConnectorUtil.WriteStringToLog(new java.lang.StringBuilder().append("get owner and file status :: response ").append(httpResponse.getStatusLine().getReasonPhrase()).toString());
-			} catch (System.Exception ex4) {
-				java.lang.Exception ex5 = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex4, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-				if (ex5 == null) {
+			} catch (System.Exception ex) {
+				java.lang.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+				if (ex2 == null) {
 					throw;
 				}
-				CQConnectorUtil.WriteStackToLog(ex5);
+				CQConnectorUtil.WriteStackToLog(ex2);
 			}
 			CQConnectorUtil.WriteStringToLog(new java.lang.StringBuilder().append("GetOwnerAndFileStatus response=").append(httpResponse.ToString()).toString());
 			int statusCode = httpResponse.getStatusLine().getStatusCode();
@@ -201,12 +201,12 @@ public partial class MyHttpClient : java.lang.Object
 				CQConnectorUtil.WriteStringToLog("HTTP getFileLockStatusAndOwner response is BAD for path= ", path);
 			}
 			org.apache.http.util.EntityUtils.consume(httpResponse.getEntity());
-		} catch (System.Exception ex6) {
-			java.lang.Exception ex7 = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex6, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-			if (ex7 == null) {
+		} catch (System.Exception ex) {
+			java.lang.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+			if (ex2 == null) {
 				throw;
 			}
-			CQConnectorUtil.WriteStackToLog(ex7);
+			CQConnectorUtil.WriteStackToLog(ex2);
 		}
 		CQConnectorInterface.updateWithResponse(path, cacheUri, false, new java.util.ArrayList(java.util.Arrays.asList(new string[] { ownerAndStatus })));
 		return ownerAndStatus;
@@ -216,11 +216,11 @@ public partial class MyHttpClient : java.lang.Object
 		try {
 			m_SessionHttpClientMap.remove(cmsSession);
 		} catch (System.Exception ex) {
-			java.lang.Exception ex3 = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-			if (ex3 == null) {
+			java.lang.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+			if (ex2 == null) {
 				throw;
 			}
-			CQConnectorUtil.WriteStackToLog(ex3);
+			CQConnectorUtil.WriteStackToLog(ex2);
 		}
 	}
 
@@ -250,11 +250,11 @@ public partial class MyHttpClient : java.lang.Object
 				}
 			}
 		} catch (System.Exception ex) {
-			java.lang.Exception ex3 = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
-			if (ex3 == null) {
+			java.lang.Exception ex2 = global::IKVM.Runtime.ByteCodeHelper.MapException<java.lang.Exception>(ex, global::IKVM.Runtime.ByteCodeHelper.MapFlags.None);
+			if (ex2 == null) {
 				throw;
 			}
-			CQConnectorUtil.WriteStackToLog(ex3);
+			CQConnectorUtil.WriteStackToLog(ex2);
 		}
 		return renditionsPath;
 	}
