@@ -373,7 +373,7 @@ public partial class MyHttpClient : java.lang.Object
 			}
 			else
 			{
-				// The log cacheUri names a different operation but logs this request's failing status
+				// The log text names a different operation but logs this request's failing status
 				// and URL.
 				CQConnectorUtil.WriteStringToLog(new StringBuilder().append("HTTP CommentStatusChange response is BAD = ").append(statusCode).toString(), requestUri);
 				EntityUtils.consume(httpResponse.getEntity());
