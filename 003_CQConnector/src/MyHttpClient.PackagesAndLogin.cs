@@ -10,6 +10,7 @@ public partial class MyHttpClient : global::java.lang.Object
     /// session and URI. The session must already have an entry in m_SessionHttpClientMap; a missing
     /// one fails before the try block and is not caught.
     /// </summary>
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
     public static bool IsCustomPackageInstalled(string cmsSession)
     {
         global::org.apache.http.impl.client.CloseableHttpClient closeableHttpClient = ((MyHttpClient.HttpRequestInfo) global::MyHttpClient.m_SessionHttpClientMap.get((object) cmsSession)).getClient();

@@ -427,11 +427,7 @@ public class Part003CheckinTests : IDisposable
         string a = Local("admin", "/content/dam/d/a.fm"), b = Local("admin", "/content/dam/d/img/b.png");
         File.WriteAllText(b, "png");
 
-        // One task at a time: a task that asks whether the package is installed while another's
-        // answer is still on its way reads the cache entry as "not installed".
-        connector.SetMaxThreads(1);
-        try { Checkin(s, "admin", "v2é", "/content/dam/d/a.fm", "two", "<node>" + a + "<uri>img/b.png</uri></node><node>" + b + "</node>"); }
-        finally { connector.SetMaxThreads(10); }
+        Checkin(s, "admin", "v2é", "/content/dam/d/a.fm", "two", "<node>" + a + "<uri>img/b.png</uri></node><node>" + b + "</node>");
 
         Assert.Equal("", connector.GetMissingFileAlert() + connector.GetErrorMessage());
         Assert.Equal("two", Get("/content/dam/d/a.fm"));
